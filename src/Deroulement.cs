@@ -1,4 +1,3 @@
-using Synera;
 using Rewired;
 using System;
 using System.Collections;

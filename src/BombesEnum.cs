@@ -1,0 +1,9 @@
+namespace FenviTor.ArmedFlyingRobotFrog
+{
+    public enum BombesEnum
+    {
+        NONE,
+        EXPLOSIVE,
+        PACKANTE
+    }
+}

@@ -1,0 +1,8 @@
+namespace FenviTor.ArmedFlyingRobotFrog
+{
+    public enum LanguagesEnum
+    {
+        en,
+        fr
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenviTor.ArmedFlyingRobotFrog
+{
+    public enum ScrollViewElementsEnum
+    {
+        content,
+        scrollrect,
+        horizontalScrollbar,
+        verticalScrollbar
+    }
+}

@@ -1,0 +1,9 @@
+namespace FenviTor.ArmedFlyingRobotFrog
+{
+    public enum TutorialEnum
+    {
+        NONE,
+        BASICS,
+        BONUSES
+    }
+}

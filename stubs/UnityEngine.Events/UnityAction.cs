@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityAction delegates: plain delegates written for this project.
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+}
