@@ -1,0 +1,379 @@
+// The scene's layout as the Unity scene would hold it: which object sits under which, which
+// start hidden, and the static labels. Read by SceneBuilder.
+using System.Collections.Generic;
+
+namespace FenviTor.ArmedFlyingRobotFrog.Example
+{
+    internal static class SceneLayout
+    {
+        // child object name -> parent object name. Roots: "Canvas" (every UI object ultimately),
+        // or no entry (world objects such as the frog, the camera, templates, managers).
+        // Sibling order = insertion order; it matters where GetComponentInChildren picks the first match.
+        internal static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+        {
+            // Top-level UI panels: each is shown/hidden on its own (UIManager.cs:302-366 CacherMenuPanels/AfficherMenu, Deroulement.cs:1434-1500 Escape).
+            { "uiMenuPanel", "Canvas" }, { "titleLayout", "Canvas" }, { "uiGameTitle", "Canvas" },
+            { "uiFenviTorLoadingPanel", "Canvas" }, { "uiBtnFenviTor", "Canvas" }, { "uiTxtVersion", "Canvas" },
+            { "uiGameModesPanel", "Canvas" }, { "uiTutorialSelectionPanel", "Canvas" }, { "uiInfoPanel", "Canvas" },
+            { "uiOptionsPanel", "Canvas" }, { "uiWipeDataPanel", "Canvas" }, { "uiConfirmWipeDataPanel", "Canvas" },
+            { "uiBarPanel", "Canvas" }, { "bonusBarPanel", "Canvas" }, { "uiBonusBarPanel", "Canvas" }, { "uiArmesBarPanel", "Canvas" },
+            { "uiProgressionSlider", "Canvas" }, { "uiBtnPause", "uiBarPanel" }, { "uiBtnReloadTraining", "Canvas" }, { "uiBtnStopTraining", "Canvas" },
+            { "uiBtnTrainingMessagePanel", "Canvas" }, { "uiNbTotalEtoilesPanel", "Canvas" },
+            { "barreDeVieContainer", "Canvas" }, { "barreDeFureurContainer", "Canvas" },
+            { "uiMessagePanel", "Canvas" }, { "uiMessagePanelRectTransform", "Canvas" }, { "bossStarsX3", "Canvas" },
+            { "uiSelectLevelPanel", "Canvas" }, { "uiShoppingCartPanel", "Canvas" }, { "uiArsenalPanel", "Canvas" }, { "uiTxtStarsLeft", "uiArsenalPanel" },
+            { "uiStuffCategoriesPanel", "Canvas" }, { "uiStuffListPanel", "Canvas" }, { "uiConfirmEquipStuffPanel", "Canvas" },
+            { "slider", "Canvas" }, { "uiImgStuffToEquipVisual", "Canvas" },
+            { "uiGamePadPanel", "Canvas" }, { "bulleBD", "Canvas" }, { "canvasMenu", "Canvas" },
+
+            // Main menu buttons: Deroulement.cs:78 (uiMenuPanel "gérer l'affichage des boutons"); AfficherMenu focuses Reprendre/CurrentWorldTour (UIManager.cs:348-360);
+            // Escape with the menu open refocuses uiBtnInfo/uiBtnArsenalPanel/uiBtnOptions (Deroulement.cs:1441,1467,1493).
+            { "uiBtnReprendre", "uiMenuPanel" }, { "uiBtnCurrentWorldTour", "uiMenuPanel" }, { "uiBtnNouvellePartie", "uiMenuPanel" },
+            { "uiBtnArsenalPanel", "uiMenuPanel" }, { "uiBtnOptions", "uiMenuPanel" }, { "uiBtnInfo", "uiMenuPanel" }, { "uiBtnQuitter", "uiMenuPanel" },
+            // Resume icon swapped with the button (UIManager.cs:784-810).
+            { "uiBtnReprendreIcone", "uiBtnReprendre" },
+
+            // Loading panel hidden when loading ends (Deroulement.cs:613); the slider's handle image (LoadingScreen.cs:11,86).
+            { "loadingSlider", "uiFenviTorLoadingPanel" }, { "uiTxtVersionFromLoadingCanvas", "uiFenviTorLoadingPanel" },
+            { "handleImg", "loadingSlider" },
+
+            // Game modes panel opened by Nouvelle partie, closed by its close button (Deroulement.cs:879-885, 869-872).
+            { "uiBtnTraining", "uiGameModesPanel" }, { "uiBtnTutorial", "uiGameModesPanel" }, { "uiBtnCloseGameModesPanel", "uiGameModesPanel" },
+            // Tutorial selection panel opened by uiBtnTutorial (Deroulement.cs:803-806, 714-718).
+            { "uiBtnCommonBasicsTutorial", "uiTutorialSelectionPanel" }, { "uiBtnBonusesTutorial", "uiTutorialSelectionPanel" },
+            { "uiBtnCloseTutorialSelectionPanel", "uiTutorialSelectionPanel" },
+            // Info panel (Deroulement.cs:844-870). It also needs an unnamed Scrollbar child (see notes).
+            { "uiBtnReadManual", "uiInfoPanel" }, { "uiBtnCloseInfoPanel", "uiInfoPanel" },
+
+            // Options panel: opening it selects uiBtnSound (Deroulement.cs:685-691); with it open, focus defaults to uiBtnRewiredRemapper (Deroulement.cs:1399-1405);
+            // closing the wipe panel refocuses uiBtnCleanData (SavedGameManager.cs:133-139).
+            { "uiBtnSound", "uiOptionsPanel" }, { "uiBtnRewiredRemapper", "uiOptionsPanel" }, { "uiBtnToggleVibration", "uiOptionsPanel" },
+            { "uiBtnCleanData", "uiOptionsPanel" }, { "uiBtnCloseOptionsPanel", "uiOptionsPanel" },
+            // Sound on/off icon of the sound button (UIManager.cs:772-782).
+            { "soundIcon", "uiBtnSound" },
+
+            // Wipe data panel: first Button under uiWipeDataPanelLayout gets focus, uiBtnWipeSettings first (SavedGameManager.cs:116-127, 164).
+            { "uiWipeDataPanelLayout", "uiWipeDataPanel" }, { "uiBtnCloseWipeDataPanel", "uiWipeDataPanel" },
+            { "uiBtnWipeSettings", "uiWipeDataPanelLayout" }, { "uiBtnWipeSavedGame", "uiWipeDataPanelLayout" },
+            // Confirm wipe panel: tag, text and icon filled before it is shown (SavedGameManager.cs:207-233, 144-205).
+            { "uiConfirmWipeDataPanelDatatag", "uiConfirmWipeDataPanel" }, { "whatToWipeImg", "uiConfirmWipeDataPanel" },
+            { "uiTxtConfirmWipeDataPanel", "uiConfirmWipeDataPanel" },
+            { "uiBtnOKConfirmWipeData", "uiConfirmWipeDataPanel" }, { "uiBtnCancelConfirmWipeData", "uiConfirmWipeDataPanel" },
+
+            // Game bar: level/score panels "dans la barre" (UIManager.cs:36-39), mode icon beside the level panel (UIManager.cs:742), button named InUIBar.
+            { "uiBarModeIconImage", "uiBarPanel" }, { "uiBarNiveauPanel", "uiBarPanel" }, { "uiBarScorePanel", "uiBarPanel" },
+            { "uiBtnControlMapMentionInUIBar", "uiBarPanel" },
+            // Level label of the level panel (Deroulement.cs:2226-2227).
+            { "uiTextNiveau", "uiBarNiveauPanel" }, { "uiTextNiveau_surligne", "uiBarNiveauPanel" },
+            // Tutorial step buttons shown with the training message panel (UIManager.cs:403-410).
+            { "uiBtnTrainingPreviousStep", "uiBtnTrainingMessagePanel" }, { "uiBtnTrainingNextStep", "uiBtnTrainingMessagePanel" },
+
+            // Bonus bar holds the bonus buttons (Deroulement.cs:84 "gérer l'affichage des boutons des bonus").
+            { "uiBtnBonus1", "uiBonusBarPanel" }, { "uiBtnBonus2", "uiBonusBarPanel" }, { "uiBtnBonus3", "uiBonusBarPanel" }, { "uiBtnBonus4", "uiBonusBarPanel" },
+            // Count, icon and timer fill of each bonus button (Deroulement.cs:1705-1800 MajBonusesButtons, AnimateTimer1-4, uiBtnBonusN_onClick).
+            { "uiTextBtnBonus1", "uiBtnBonus1" }, { "iconBtnBonus1", "uiBtnBonus1" }, { "timerBtnBonus1", "uiBtnBonus1" },
+            { "uiTextBtnBonus2", "uiBtnBonus2" }, { "iconBtnBonus2", "uiBtnBonus2" }, { "timerBtnBonus2", "uiBtnBonus2" },
+            { "uiTextBtnBonus3", "uiBtnBonus3" }, { "iconBtnBonus3", "uiBtnBonus3" }, { "timerBtnBonus3", "uiBtnBonus3" },
+            { "uiTextBtnBonus4", "uiBtnBonus4" }, { "iconBtnBonus4", "uiBtnBonus4" }, { "timerBtnBonus4", "uiBtnBonus4" },
+            // Weapons bar ("Armes bar panel", UIManager.cs:62) holds the weapon buttons; icon and ammo text per button (MunitionsManager.cs:18-32, 534-541).
+            { "uiBtnArme001", "uiArmesBarPanel" }, { "uiBtnArme002", "uiArmesBarPanel" }, { "uiBtnArme003", "uiArmesBarPanel" },
+            { "uiBtnArme004", "uiArmesBarPanel" }, { "uiBtnArme005", "uiArmesBarPanel" },
+            { "uiIconBtnArme001", "uiBtnArme001" }, { "uiTxtBtnArme001", "uiBtnArme001" }, { "uiIconBtnArme002", "uiBtnArme002" }, { "uiTxtBtnArme002", "uiBtnArme002" },
+            { "uiIconBtnArme003", "uiBtnArme003" }, { "uiTxtBtnArme003", "uiBtnArme003" }, { "uiIconBtnArme004", "uiBtnArme004" }, { "uiTxtBtnArme004", "uiBtnArme004" },
+            { "uiIconBtnArme005", "uiBtnArme005" }, { "uiTxtBtnArme005", "uiBtnArme005" },
+            // Life and fury bars inside their containers, toggled as a whole (UIManager.cs:333-334, 437-438; RobotFrog.cs:88-90, 577-585).
+            { "BarreDeVie", "barreDeVieContainer" }, { "BarreDeFureur", "barreDeFureurContainer" }, { "uiBtnBarreFureur", "barreDeFureurContainer" },
+            // Star total label and its fitter (StarsManager.cs:447-459).
+            { "uiTxtNbTotalEtoiles", "uiNbTotalEtoilesPanel" }, { "uiTxtNbTotalEtoiles_surligne", "uiNbTotalEtoilesPanel" },
+            { "uiTxtNbTotalEtoilesFitter", "uiNbTotalEtoilesPanel" },
+
+            // Message panel: text set then panel shown (UIManager.cs:514-529, 575-609); end-level buttons checked through uiEndLevelButtons (Deroulement.cs:3347-3361).
+            { "uiTxtMessage", "uiMessagePanel" }, { "uiTxtMessage_surligne", "uiMessagePanel" }, { "uiEndLevelButtons", "uiMessagePanel" },
+            { "uiBtnNextOrReload", "uiEndLevelButtons" }, { "uiBtnEndStageSelectLevel", "uiEndLevelButtons" },
+            { "uiBtnEndLevelArsenalPanel", "uiEndLevelButtons" }, { "uiBtnEndLevelArsenal", "uiEndLevelButtons" },
+            // Label and icon of the Next/Reload button (UIManager.cs:478, 812-822).
+            { "uiTxtBtnNextOrReload", "uiBtnNextOrReload" }, { "btnNextOrReloadIcon", "uiBtnNextOrReload" },
+            // Star panels "dans le panel message" (UIManager.cs:40-43) and their stars (Deroulement.cs:3052-3201); score gauge shown with them (Deroulement.cs:3099-3104).
+            { "uiScoreStarsPanel", "uiMessagePanel" }, { "uiAdditionalStarsPanel", "uiMessagePanel" }, { "uiScoreSlider", "uiMessagePanel" },
+            { "uiScoreEtoile1", "uiScoreStarsPanel" }, { "uiScoreEtoile2", "uiScoreStarsPanel" }, { "uiScoreEtoile3", "uiScoreStarsPanel" },
+            { "uiScoreEtoile4", "uiScoreStarsPanel" }, { "uiScoreEtoile5", "uiScoreStarsPanel" }, { "uiScoreEtoile6", "uiScoreStarsPanel" },
+            { "uiScoreEtoile7", "uiScoreStarsPanel" },
+            { "uiAdditionalEtoile1", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile2", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile3", "uiAdditionalStarsPanel" },
+            { "uiAdditionalEtoile4", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile5", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile6", "uiAdditionalStarsPanel" },
+            { "uiAdditionalEtoile7", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile8", "uiAdditionalStarsPanel" },
+            // Score label anchored at the slider's top-left, its outline stretched over the label (Deroulement.cs:3023-3047).
+            { "uiTextHardcoreScoreBehindSlider", "uiScoreSlider" }, { "uiTextHardcoreScoreBehindSlider_RT", "uiScoreSlider" },
+            { "uiTextHardcoreScoreBehindSlider_surligne", "uiTextHardcoreScoreBehindSlider" },
+            { "uiTextHardcoreScoreBehindSlider_surligne_RT", "uiTextHardcoreScoreBehindSlider_RT" },
+            // Boss star burst: BossStarsX3 animates rt/img while bossStarsX3 is shown (BossStarsX3.cs:36-90, Deroulement.cs:2842).
+            { "rt", "bossStarsX3" }, { "img", "rt" },
+
+            // World tour panel: close button, scrollbar, level buttons with their image (LevelSelector.cs:1211-1217, 1742-1860, 68-96 "image du bouton").
+            { "uiBtnCloseSelectLevelPanel", "uiSelectLevelPanel" }, { "scrbar", "uiSelectLevelPanel" },
+            { "uiSelectLevelStartingNewGameMessage", "uiSelectLevelPanel" },
+            { "uiTxtSelectLevelStartingNewGameMessage", "uiSelectLevelStartingNewGameMessage" },
+            { "uiBtnSelectLevel01", "uiSelectLevelPanel" }, { "uiBtnSelectLevel02", "uiSelectLevelPanel" }, { "uiBtnSelectLevel03", "uiSelectLevelPanel" },
+            { "uiBtnSelectLevel04", "uiSelectLevelPanel" }, { "uiBtnSelectLevel05", "uiSelectLevelPanel" }, { "uiBtnSelectLevel06", "uiSelectLevelPanel" },
+            { "uiBtnSelectLevel07", "uiSelectLevelPanel" }, { "uiBtnSelectLevel08", "uiSelectLevelPanel" },
+            { "uiImgSelectLevel01", "uiBtnSelectLevel01" }, { "uiImgSelectLevel02", "uiBtnSelectLevel02" }, { "uiImgSelectLevel03", "uiBtnSelectLevel03" },
+            { "uiImgSelectLevel04", "uiBtnSelectLevel04" }, { "uiImgSelectLevel05", "uiBtnSelectLevel05" }, { "uiImgSelectLevel06", "uiBtnSelectLevel06" },
+            { "uiImgSelectLevel07", "uiBtnSelectLevel07" }, { "uiImgSelectLevel08", "uiBtnSelectLevel08" },
+            // Lock images "en haut de l'écran" of the panel (LevelSelector.cs:298-328, 1368-1378).
+            { "uiImgLevel01LockedUnlocked", "uiSelectLevelPanel" }, { "uiImgLevel02LockedUnlocked", "uiSelectLevelPanel" },
+            { "uiImgLevel03LockedUnlocked", "uiSelectLevelPanel" }, { "uiImgLevel04LockedUnlocked", "uiSelectLevelPanel" },
+            { "uiImgLevel05LockedUnlocked", "uiSelectLevelPanel" }, { "uiImgLevel06LockedUnlocked", "uiSelectLevelPanel" },
+            { "uiImgLevel07LockedUnlocked", "uiSelectLevelPanel" }, { "uiImgLevel08LockedUnlocked", "uiSelectLevelPanel" },
+            // Cost buttons shown for locked levels, labelled with the cost text (LevelSelector.cs:1352-1363 "CostLabel", 595-597, 1383-1393).
+            { "uiBtnLevel01Cost", "uiSelectLevelPanel" }, { "uiBtnLevel02Cost", "uiSelectLevelPanel" }, { "uiBtnLevel03Cost", "uiSelectLevelPanel" },
+            { "uiBtnLevel04Cost", "uiSelectLevelPanel" }, { "uiBtnLevel05Cost", "uiSelectLevelPanel" }, { "uiBtnLevel06Cost", "uiSelectLevelPanel" },
+            { "uiBtnLevel07Cost", "uiSelectLevelPanel" }, { "uiBtnLevel08Cost", "uiSelectLevelPanel" },
+            { "uiTxtBtnSelectLevel01Cost", "uiBtnLevel01Cost" }, { "uiTxtBtnSelectLevel02Cost", "uiBtnLevel02Cost" }, { "uiTxtBtnSelectLevel03Cost", "uiBtnLevel03Cost" },
+            { "uiTxtBtnSelectLevel04Cost", "uiBtnLevel04Cost" }, { "uiTxtBtnSelectLevel05Cost", "uiBtnLevel05Cost" }, { "uiTxtBtnSelectLevel06Cost", "uiBtnLevel06Cost" },
+            { "uiTxtBtnSelectLevel07Cost", "uiBtnLevel07Cost" }, { "uiTxtBtnSelectLevel08Cost", "uiBtnLevel08Cost" },
+            // Per-level OK/Cancel prompt: panel shown, then its Unlock or Cancel button selected (LevelSelector.cs:953-1008, 1340-1350).
+            { "uiSelectLevel01OKCancelButtonsPanel", "uiSelectLevelPanel" }, { "uiSelectLevel02OKCancelButtonsPanel", "uiSelectLevelPanel" },
+            { "uiSelectLevel03OKCancelButtonsPanel", "uiSelectLevelPanel" }, { "uiSelectLevel04OKCancelButtonsPanel", "uiSelectLevelPanel" },
+            { "uiSelectLevel05OKCancelButtonsPanel", "uiSelectLevelPanel" }, { "uiSelectLevel06OKCancelButtonsPanel", "uiSelectLevelPanel" },
+            { "uiSelectLevel07OKCancelButtonsPanel", "uiSelectLevelPanel" }, { "uiSelectLevel08OKCancelButtonsPanel", "uiSelectLevelPanel" },
+            { "uiBtnSelectLevel01Unlock", "uiSelectLevel01OKCancelButtonsPanel" }, { "uiBtnSelectLevel01Cancel", "uiSelectLevel01OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel02Unlock", "uiSelectLevel02OKCancelButtonsPanel" }, { "uiBtnSelectLevel02Cancel", "uiSelectLevel02OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel03Unlock", "uiSelectLevel03OKCancelButtonsPanel" }, { "uiBtnSelectLevel03Cancel", "uiSelectLevel03OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel04Unlock", "uiSelectLevel04OKCancelButtonsPanel" }, { "uiBtnSelectLevel04Cancel", "uiSelectLevel04OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel05Unlock", "uiSelectLevel05OKCancelButtonsPanel" }, { "uiBtnSelectLevel05Cancel", "uiSelectLevel05OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel06Unlock", "uiSelectLevel06OKCancelButtonsPanel" }, { "uiBtnSelectLevel06Cancel", "uiSelectLevel06OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel07Unlock", "uiSelectLevel07OKCancelButtonsPanel" }, { "uiBtnSelectLevel07Cancel", "uiSelectLevel07OKCancelButtonsPanel" },
+            { "uiBtnSelectLevel08Unlock", "uiSelectLevel08OKCancelButtonsPanel" }, { "uiBtnSelectLevel08Cancel", "uiSelectLevel08OKCancelButtonsPanel" },
+            // Cancel label written then the Cancel button shown (LevelSelector.cs:957-958, 975-1000).
+            { "uiTxtBtnSelectLevel01Cancel", "uiBtnSelectLevel01Cancel" }, { "uiTxtBtnSelectLevel02Cancel", "uiBtnSelectLevel02Cancel" },
+            { "uiTxtBtnSelectLevel03Cancel", "uiBtnSelectLevel03Cancel" }, { "uiTxtBtnSelectLevel04Cancel", "uiBtnSelectLevel04Cancel" },
+            { "uiTxtBtnSelectLevel05Cancel", "uiBtnSelectLevel05Cancel" }, { "uiTxtBtnSelectLevel06Cancel", "uiBtnSelectLevel06Cancel" },
+            { "uiTxtBtnSelectLevel07Cancel", "uiBtnSelectLevel07Cancel" }, { "uiTxtBtnSelectLevel08Cancel", "uiBtnSelectLevel08Cancel" },
+
+            // Shopping cart: text, icon and the item's OK/Cancel layout set, cart shown, OK selected (StarsManager.cs:748-761, 552-630; LevelSelector.cs:393-413, 619-637).
+            { "uiImgObjectToBuy", "uiShoppingCartPanel" }, { "uiTxtShoppingCart", "uiShoppingCartPanel" },
+            { "BuyLevelButtonsLayout", "uiShoppingCartPanel" },
+            { "uiBtnOKBuyLevel", "BuyLevelButtonsLayout" }, { "uiBtnCancelBuyLevel", "BuyLevelButtonsLayout" },
+            { "Object002ButtonsLayout", "uiShoppingCartPanel" }, { "Object003ButtonsLayout", "uiShoppingCartPanel" }, { "Object004ButtonsLayout", "uiShoppingCartPanel" },
+            { "Object005ButtonsLayout", "uiShoppingCartPanel" }, { "Object006ButtonsLayout", "uiShoppingCartPanel" },
+            { "Bonus001ButtonsLayout", "uiShoppingCartPanel" }, { "Bonus002ButtonsLayout", "uiShoppingCartPanel" },
+            { "Bonus003ButtonsLayout", "uiShoppingCartPanel" }, { "Bonus004ButtonsLayout", "uiShoppingCartPanel" },
+            { "uiBtnOKBuyObject002", "Object002ButtonsLayout" }, { "uiBtnCancelBuyObject002", "Object002ButtonsLayout" },
+            { "uiBtnOKBuyObject003", "Object003ButtonsLayout" }, { "uiBtnCancelBuyObject003", "Object003ButtonsLayout" },
+            { "uiBtnOKBuyObject004", "Object004ButtonsLayout" }, { "uiBtnCancelBuyObject004", "Object004ButtonsLayout" },
+            { "uiBtnOKBuyObject005", "Object005ButtonsLayout" }, { "uiBtnCancelBuyObject005", "Object005ButtonsLayout" },
+            { "uiBtnOKBuyObject006", "Object006ButtonsLayout" }, { "uiBtnCancelBuyObject006", "Object006ButtonsLayout" },
+            { "uiBtnOKBuyBonus001", "Bonus001ButtonsLayout" }, { "uiBtnCancelBuyBonus001", "Bonus001ButtonsLayout" },
+            { "uiBtnOKBuyBonus002", "Bonus002ButtonsLayout" }, { "uiBtnCancelBuyBonus002", "Bonus002ButtonsLayout" },
+            { "uiBtnOKBuyBonus003", "Bonus003ButtonsLayout" }, { "uiBtnCancelBuyBonus003", "Bonus003ButtonsLayout" },
+            { "uiBtnOKBuyBonus004", "Bonus004ButtonsLayout" }, { "uiBtnCancelBuyBonus004", "Bonus004ButtonsLayout" },
+
+            // Arsenal: close button, three tab buttons and tab panels toggled by ArsenalToggleButtonsGroup (StarsManager.cs:470-497; ArsenalToggleButtonsGroup.cs:87-170).
+            { "uiBtnCloseArsenalPanel", "uiArsenalPanel" },
+            { "uiBtnArsenalAmmo", "uiArsenalPanel" }, { "uiBtnArsenalBonuses", "uiArsenalPanel" }, { "uiBtnArsenalLabo", "uiArsenalPanel" },
+            { "uiArsenalAmmoPanel", "uiArsenalPanel" }, { "uiArsenalBonusesPanel", "uiArsenalPanel" }, { "uiArsenalLaboPanel", "uiArsenalPanel" },
+            // Tab content: the first Button found under the ammo/bonuses tab must be a row button (ArsenalToggleButtonsGroup.cs:99; StarsManager.cs:2131, 2222).
+            { "uiWeaponsPanel", "uiArsenalAmmoPanel" }, { "uiBonusesPanel", "uiArsenalBonusesPanel" },
+            // Weapon rows (Less, More, Buy per row; StarsManager.cs:2150-2310) and their scrollbar.
+            { "uiBtnLessObject002", "uiWeaponsPanel" }, { "uiBtnMoreObject002", "uiWeaponsPanel" }, { "uiBtnBuyObject002", "uiWeaponsPanel" },
+            { "uiTxtNbObject002ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject002ToBuy", "uiWeaponsPanel" },
+            { "uiBtnLessObject003", "uiWeaponsPanel" }, { "uiBtnMoreObject003", "uiWeaponsPanel" }, { "uiBtnBuyObject003", "uiWeaponsPanel" },
+            { "uiTxtNbObject003ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject003ToBuy", "uiWeaponsPanel" },
+            { "uiBtnLessObject004", "uiWeaponsPanel" }, { "uiBtnMoreObject004", "uiWeaponsPanel" }, { "uiBtnBuyObject004", "uiWeaponsPanel" },
+            { "uiTxtNbObject004ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject004ToBuy", "uiWeaponsPanel" },
+            { "uiBtnLessObject005", "uiWeaponsPanel" }, { "uiBtnMoreObject005", "uiWeaponsPanel" }, { "uiBtnBuyObject005", "uiWeaponsPanel" },
+            { "uiTxtNbObject005ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject005ToBuy", "uiWeaponsPanel" },
+            { "uiBtnLessObject006", "uiWeaponsPanel" }, { "uiBtnMoreObject006", "uiWeaponsPanel" }, { "uiBtnBuyObject006", "uiWeaponsPanel" },
+            { "uiTxtNbObject006ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject006ToBuy", "uiWeaponsPanel" },
+            { "scrbarWeaponsPanel", "uiWeaponsPanel" },
+            // Bonus rows and their scrollbar (StarsManager.cs:2150-2220).
+            { "uiBtnLessBonus001", "uiBonusesPanel" }, { "uiBtnMoreBonus001", "uiBonusesPanel" }, { "uiBtnBuyBonus001", "uiBonusesPanel" },
+            { "uiTxtNbBonus001ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus001ToBuy", "uiBonusesPanel" },
+            { "uiBtnLessBonus002", "uiBonusesPanel" }, { "uiBtnMoreBonus002", "uiBonusesPanel" }, { "uiBtnBuyBonus002", "uiBonusesPanel" },
+            { "uiTxtNbBonus002ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus002ToBuy", "uiBonusesPanel" },
+            { "uiBtnLessBonus003", "uiBonusesPanel" }, { "uiBtnMoreBonus003", "uiBonusesPanel" }, { "uiBtnBuyBonus003", "uiBonusesPanel" },
+            { "uiTxtNbBonus003ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus003ToBuy", "uiBonusesPanel" },
+            { "uiBtnLessBonus004", "uiBonusesPanel" }, { "uiBtnMoreBonus004", "uiBonusesPanel" }, { "uiBtnBuyBonus004", "uiBonusesPanel" },
+            { "uiTxtNbBonus004ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus004ToBuy", "uiBonusesPanel" },
+            { "scrbarBonusesPanel", "uiBonusesPanel" },
+
+            // Colour slider parts: handle and background of the slider (ColorSlider.cs:24, 34).
+            { "sliderHandle", "slider" }, { "sliderBg", "slider" },
+
+            // Control map panel: gamepad page focuses uiBtnRewiredRemapperFromTraining, keyboard/mouse page focuses uiBtnToGamepadLayout (Deroulement.cs:1407-1429).
+            { "uiGamePadPanelGamepadSubPanel", "uiGamePadPanel" }, { "uiGamePadPanelKeyboardMouseSubPanel", "uiGamePadPanel" },
+            { "uiBtnRewiredRemapperFromTraining", "uiGamePadPanelGamepadSubPanel" },
+            { "uiBtnToGamepadLayout", "uiGamePadPanelKeyboardMouseSubPanel" },
+            { "uiBtnToKeyboardMouseLayout", "uiGamePadPanel" },
+
+            // Speech bubble text set then bubble shown (BulleBDManager.cs:78-79).
+            { "bulleBDTxt", "bulleBD" },
+
+            // World: the shaken transform carries the camera (CameraShake.cs:7, 50-58).
+            { "camera", "camTransform" },
+            // World: Explosion toggles its effects but never moves them, so they sit under it (Explosion.cs:91-93, 104-107).
+            { "explosion1", "expl" }, { "explosion2", "expl" }, { "explosion3", "expl" },
+            // World: renderers faded while only their object is toggled (Deroulement.cs:995-1012, 1028-1060, 1287-1340; RobotFrog.cs:471-510).
+            { "glassShieldSR", "glassShield" }, { "roueDenteeSR", "roueDentee" },
+            { "miniFrog1SR", "miniFrog1" }, { "miniFrogBouche1SR", "miniFrog1" }, { "miniFrogBoucheDessus1SR", "miniFrog1" },
+            { "miniFrog2SR", "miniFrog2" }, { "miniFrogBouche2SR", "miniFrog2" }, { "miniFrogBoucheDessus2SR", "miniFrog2" },
+            // World: mouth/belly renderers coloured with the frog (RobotFrog.cs:335-355) on the toggled/moved mouth and belly objects (RobotFrog.cs:602-606; DetecteurBombe.cs:138-140).
+            { "boucheSR", "bouche" }, { "bouche_dessusSR", "dessusBouche" }, { "ventre_maskSR", "ventremask" },
+        };
+
+        // Objects that are inactive when the scene loads (SetActive(false) in the editor).
+        internal static readonly HashSet<string> InactiveAtStart = new HashSet<string>
+        {
+            // On-demand panels hidden at start (UIManager.cs:302-316 CacherMenuPanels, 322-334 AfficherMenu; BulleBDManager.cs:46).
+            "uiGameModesPanel", "uiInfoPanel", "uiBtnTrainingMessagePanel", "uiTutorialSelectionPanel", "uiArsenalPanel", "uiSelectLevelPanel",
+            "uiStuffCategoriesPanel", "uiStuffListPanel", "uiConfirmEquipStuffPanel", "uiOptionsPanel", "uiConfirmWipeDataPanel", "uiWipeDataPanel",
+            "uiGamePadPanel", "bulleBD",
+            // Resume only once a level > 0 exists (Deroulement.cs:375, 3464; NouvellePartie shows it).
+            "uiBtnReprendre",
+            // Message panel and end-level content (UIManager.cs:557-568 CacherMessageEtBouton; Deroulement.cs:2056-2083 ResetLevelValues).
+            "uiMessagePanel", "uiBtnNextOrReload", "uiBtnEndStageSelectLevel", "uiBtnEndLevelArsenal", "uiBtnEndLevelArsenalPanel",
+            "uiScoreStarsPanel", "uiAdditionalStarsPanel", "bossStarsX3", "uiScoreSlider",
+            "uiTextHardcoreScoreBehindSlider", "uiTextHardcoreScoreBehindSlider_surligne",
+            "uiScoreEtoile1", "uiScoreEtoile2", "uiScoreEtoile3", "uiScoreEtoile4", "uiScoreEtoile5", "uiScoreEtoile6", "uiScoreEtoile7",
+            "uiAdditionalEtoile1", "uiAdditionalEtoile2", "uiAdditionalEtoile3", "uiAdditionalEtoile4",
+            "uiAdditionalEtoile5", "uiAdditionalEtoile6", "uiAdditionalEtoile7", "uiAdditionalEtoile8",
+            // Bar items only shown in tutorial/training, score panel never shown (UIManager.cs:385-430).
+            "uiBarScorePanel", "uiBtnReloadTraining", "uiBtnStopTraining", "uiBtnControlMapMentionInUIBar",
+            "uiBtnTrainingPreviousStep", "uiBtnTrainingNextStep",
+            // Shopping cart and its OK/Cancel layouts (StarsManager.cs:381-393; LevelSelector.cs:570).
+            "uiShoppingCartPanel", "BuyLevelButtonsLayout",
+            "Object002ButtonsLayout", "Object003ButtonsLayout", "Object004ButtonsLayout", "Object005ButtonsLayout", "Object006ButtonsLayout",
+            "Bonus001ButtonsLayout", "Bonus002ButtonsLayout", "Bonus003ButtonsLayout", "Bonus004ButtonsLayout",
+            // Per-level unlock prompts (LevelSelector.cs:1340-1350 HideAllSubButtons).
+            "uiSelectLevel01OKCancelButtonsPanel", "uiSelectLevel02OKCancelButtonsPanel", "uiSelectLevel03OKCancelButtonsPanel", "uiSelectLevel04OKCancelButtonsPanel",
+            "uiSelectLevel05OKCancelButtonsPanel", "uiSelectLevel06OKCancelButtonsPanel", "uiSelectLevel07OKCancelButtonsPanel", "uiSelectLevel08OKCancelButtonsPanel",
+            // Arsenal opens on the ammo tab (ArsenalToggleButtonsGroup.cs:87-92, 144-170).
+            "uiArsenalBonusesPanel", "uiArsenalLaboPanel",
+            // Control map opens on the gamepad page (Deroulement.cs:1421-1429).
+            "uiGamePadPanelKeyboardMouseSubPanel",
+
+            // Templates whose clones are SetActive(true) right after Instantiate: RobotFrog.cs:1171-1175, 1341, 1363, 1373...; MiniFrog.cs:181-187;
+            // Deroulement.cs:2323-2324 (bombe); MunitionsManager.cs:549-552, 639-641; Mouche.cs:301-309, 321-326 (bulletDeMouche copy).
+            "bullet", "laser", "bombe", "bombArme005", "bombePackante",
+            // flame is not cloned: the object itself is switched on while firing weapon 3 (RobotFrog.cs:1139-1141, 1402-1431).
+            "flame",
+            // Per-fly effect templates cloned under each fly (SpriteFactory.cs:500-547); Mouche activates its copies on hit/death (Mouche.cs:301-326, 416-469, 614-622).
+            "fumeeMoucheAbattue", "fumeeToxique", "bulletDeMouche", "impactDeBalle", "impactDeFlammes", "impactDeLaser", "impactDeSlash", "mortDeBoss",
+            // Cloned WITHOUT SetActive(true) (RobotFrog.cs:288), but the copy is only ever shown by SetActive(false)+SetActive(true) on each hit (RobotFrog.cs:987-989).
+            "impactDeBalleDoNotUse",
+            // Bomb explosion effects (Explosion.cs:91-93, 104-107), bomb warning (Deroulement.cs:2311, ResetLevelValues).
+            "explosion1", "explosion2", "explosion3", "warningDeBombe",
+            // Bonus visuals shown on demand (Deroulement.cs:1004, 1045-1046, 1300-1334; RobotFrog.cs:203, 477).
+            "glassShield", "miniFrog1", "miniFrog2", "roueDentee",
+            // Frog extras shown only while aiming/slashing/firing (RobotFrog.cs:583-606, 632-669, 759, 1051, 1100).
+            "crosshairs", "slashTrail", "fingerTouch", "bouche", "dessusBouche",
+        };
+
+        // Objects that are UI (get a RectTransform, live under "Canvas") although their field type is GameObject.
+        // (Buttons/Text/Image/Slider/... fields are UI anyway.)
+        internal static readonly HashSet<string> UiObjects = new HashSet<string>
+        {
+            // UIManager / Deroulement panels (RectTransform read: UIManager.cs:276, 288, 426, 744; the rest are panels of the menus above).
+            "uiMenuPanel", "titleLayout", "uiGameTitle", "uiFenviTorLoadingPanel", "uiBarPanel", "uiBarNiveauPanel", "uiBarScorePanel",
+            "uiInfoPanel", "uiGameModesPanel", "uiOptionsPanel", "uiSelectLevelPanel", "uiArsenalPanel", "uiTutorialSelectionPanel",
+            "uiScoreStarsPanel", "uiAdditionalStarsPanel", "uiMessagePanel", "uiEndLevelButtons", "uiBonusBarPanel", "bonusBarPanel", "uiArmesBarPanel",
+            "uiBtnTrainingMessagePanel", "uiNbTotalEtoilesPanel", "uiStuffCategoriesPanel", "uiStuffListPanel", "uiConfirmEquipStuffPanel",
+            "barreDeVieContainer", "barreDeFureurContainer", "bossStarsX3", "uiGamePadPanel",
+            "uiGamePadPanelGamepadSubPanel", "uiGamePadPanelKeyboardMouseSubPanel",
+            "uiWipeDataPanel", "uiWipeDataPanelLayout", "uiConfirmWipeDataPanel", "uiConfirmWipeDataPanelDatatag",
+            // Score stars (TwinklingStar reads an Image on them, TwinklingStar.cs:24).
+            "uiScoreEtoile1", "uiScoreEtoile2", "uiScoreEtoile3", "uiScoreEtoile4", "uiScoreEtoile5", "uiScoreEtoile6", "uiScoreEtoile7",
+            "uiAdditionalEtoile1", "uiAdditionalEtoile2", "uiAdditionalEtoile3", "uiAdditionalEtoile4",
+            "uiAdditionalEtoile5", "uiAdditionalEtoile6", "uiAdditionalEtoile7", "uiAdditionalEtoile8",
+            // World tour, cart and arsenal panels (LevelSelector, StarsManager, ArsenalToggleButtonsGroup).
+            "uiSelectLevelStartingNewGameMessage",
+            "uiSelectLevel01OKCancelButtonsPanel", "uiSelectLevel02OKCancelButtonsPanel", "uiSelectLevel03OKCancelButtonsPanel", "uiSelectLevel04OKCancelButtonsPanel",
+            "uiSelectLevel05OKCancelButtonsPanel", "uiSelectLevel06OKCancelButtonsPanel", "uiSelectLevel07OKCancelButtonsPanel", "uiSelectLevel08OKCancelButtonsPanel",
+            "uiShoppingCartPanel", "BuyLevelButtonsLayout",
+            "Object002ButtonsLayout", "Object003ButtonsLayout", "Object004ButtonsLayout", "Object005ButtonsLayout", "Object006ButtonsLayout",
+            "Bonus001ButtonsLayout", "Bonus002ButtonsLayout", "Bonus003ButtonsLayout", "Bonus004ButtonsLayout",
+            "uiArsenalAmmoPanel", "uiArsenalBonusesPanel", "uiArsenalLaboPanel", "uiWeaponsPanel", "uiBonusesPanel",
+            // Speech bubble: its RectTransform is positioned in screen space (BulleBDManager.cs:36-45).
+            "bulleBD",
+        };
+    }
+}
+
+/*
+NOTES FOR SceneBuilder (facts read from the code; not data).
+
+(1) Objects that must be a CHILD of a specific object for the code to work
+  - uiInfoPanel must contain a Scrollbar: uiInfoPanel.GetComponentInChildren<Scrollbar>() then scrollbar.gameObject
+    (Deroulement.cs:848-851). No Scrollbar field belongs to it (scrbar / scrbarWeaponsPanel / scrbarBonusesPanel are
+    elsewhere), so an unnamed Scrollbar must be added under uiInfoPanel, or clicking uiBtnInfo throws.
+  - uiBtnWipeSettings and uiBtnWipeSavedGame under uiWipeDataPanelLayout, uiBtnWipeSettings first: the first Button found
+    gets focus (SavedGameManager.cs:123, 164; 164-166 throw if none). uiBtnCloseWipeDataPanel must NOT be in the layout.
+  - Arsenal tabs: panelContent.GetComponentInChildren<Button>(false) focuses the first active Button of uiArsenalAmmoPanel /
+    uiArsenalBonusesPanel / uiArsenalLaboPanel (ArsenalToggleButtonsGroup.cs:99): uiBtnLessObject002 / uiBtnLessBonus001
+    (weapon and bonus rows live under uiWeaponsPanel / uiBonusesPanel, children of the tabs). Labo has no field button: null is handled.
+  - TwoSizedPanel (no field names its host): its object needs a Button descendant whose GetChild(0) holds an Image, and a
+    Text descendant (TwoSizedPanel.cs: GetComponentInChildren<Button>(), .transform.GetChild(0).GetComponent<Image>(),
+    GetComponentInChildren<Text>()). Not placed in Parents; if the builder attaches it, it must create those children.
+  - bombArme005 must carry an Explosion on itself or a descendant: Instantiate(bombArme005).GetComponentInChildren<Explosion>(true)
+    then expl.mustExplode (MunitionsManager.cs:549-586). No field names it ("expl" is DetecteurBombe's); the builder must add one.
+  - explosion1..3 under the Explosion object ("expl"): Explosion only toggles them (Explosion.cs:91-93, 104-107).
+  - camera under camTransform (or the same object): CameraShake moves camTransform.localPosition (CameraShake.cs:7, 50-58).
+  - Frog parts must be children of the RobotFrog object (no field names it): the code moves only the frog's transform and
+    never positions flyingfrogSR, bouche, dessusBouche, bouchedessus, ventremask, glassShield, roueDentee, slashTrail, expl;
+    DetecteurBombe places bouche/ventremask/bouchedessus relative to flyingfrogSR (DetecteurBombe.cs:138-140, 318-320, 363-365).
+    NOT children: flame ("parented elsewhere", moved by hand, RobotFrog.cs:748-749), crosshairs (world-positioned),
+    warningDeBombe and bombe (positioned in Deroulement.cs:602-605), miniFrog1/2 (InitializePosition, RobotFrog.cs:652-657).
+  - Renderers faded while only their object is toggled: glassShieldSR in glassShield, roueDenteeSR in roueDentee,
+    miniFrog{1,2}SR / miniFrogBouche{1,2}SR / miniFrogBoucheDessus{1,2}SR in miniFrog{1,2} (Deroulement.cs:995-1060, 1318-1334).
+  - Score label anchored to the slider's top-left and its outline stretched over the label (Deroulement.cs:3023-3047):
+    uiTextHardcoreScoreBehindSlider(_RT) in uiScoreSlider, _surligne(_RT) in the label.
+  - handleImg in loadingSlider (LoadingScreen.cs:11, 86); sliderHandle/sliderBg in slider (ColorSlider.cs:24, 34);
+    bulleBDTxt in bulleBD (BulleBDManager.cs:78-79); rt/img in bossStarsX3 (BossStarsX3 resets on OnEnable).
+  - Components (not children) the code reads: uiBtnOKBuyLevel needs a DataTag (LevelSelector.cs:623); nuageGlidyFrog needs
+    a SpriteRenderer (UIManager.cs:265-266); bullet/laser/flame need Munition (Mouche FrappeMouche); bombe needs Rigidbody2D (Bombe.cs).
+  - Same object in the editor, separate objects under name-based wiring (each side only sees its own name):
+    uiMessagePanel/uiMessagePanelRectTransform, uiTextHardcoreScoreBehindSlider(_surligne)/_RT, uiConfirmWipeDataPanel/
+    uiConfirmWipeDataPanelDatatag, uiTxtNbTotalEtoiles/uiTxtNbTotalEtoilesFitter, bossStarsX3/rt/img, uiBtnEndLevelArsenal
+    (UIManager)/uiBtnEndLevelArsenalPanel (Deroulement, StarsManager), uiBonusBarPanel/bonusBarPanel, nuageGlidy/nuageGlidyFrog,
+    camera/camTransform, detecteur/detecteurBombe, dessusBouche/bouchedessus, bouche/boucheSR, ventremask/ventre_maskSR,
+    controlMapper/controlmapper, uiArsenalAmmoPanel/uiWeaponsPanel and uiArsenalBonusesPanel/uiBonusesPanel (StarsManager.Update
+    tests uiBonusesPanel.activeSelf first, StarsManager.cs:2131; while both stay activeSelf the weapons scroll branch never runs).
+
+(2) Deroulement / UIManager Start: what throws if missing (null) or inactive
+  - Deroulement.Awake: ReInput.players (Rewired) must exist. Start waits (hangs, no throw) on SavedGameManager,
+    LocalizationManager, AssetsLoadingHelper, SpriteFactory, SceneManager, LevelSelector, LoadingScreen .isInitialized.
+  - Deroulement.Start, NullReferenceException if null: uiBtnReprendre (375); soundIcon, uiBtnReprendreIcone, uiBarModeIconImage
+    (UIManager SetCorrect*), uiBarNiveauPanel AND its RectTransform (GetComponent<RectTransform>().anchoredPosition,
+    UIManager.cs:744-765: must be UI); listeners on uiBtnPause, uiBtnReprendre, uiBtnCurrentWorldTour, uiBtnNouvellePartie,
+    uiBtnQuitter, uiBtnNextOrReload, uiBtnBonus1-4, uiBtnTraining, uiBtnTutorial, uiBtnReloadTraining, uiBtnStopTraining,
+    uiBtnCloseTutorialSelectionPanel, uiBtnCommonBasicsTutorial, uiBtnBonusesTutorial, uiBtnCloseGameModesPanel,
+    uiBtnCloseInfoPanel, uiBtnFenviTor, uiBtnReadManual, uiBtnInfo, uiBtnSound, uiBtnEndStageSelectLevel, uiBtnOptions,
+    uiBtnCloseOptionsPanel, uiBtnControlMapMentionInUIBar, uiBtnToggleVibration (Toggle); the "sounds" bundle;
+    warningDeBombe, bombe (602-605); uiFenviTorLoadingPanel (613); AfficherMenu: uiMenuPanel, titleLayout, uiBarPanel,
+    uiBonusBarPanel, uiArmesBarPanel, uiProgressionSlider, uiNbTotalEtoilesPanel, uiBtnFenviTor, uiBtnTrainingMessagePanel,
+    barreDeFureurContainer, barreDeVieContainer, uiGamePadPanel, then CacherMessageEtBouton: uiMessagePanel, uiBtnNextOrReload,
+    uiBtnEndStageSelectLevel, uiBtnEndLevelArsenal, uiScoreStarsPanel, uiAdditionalStarsPanel, bossStarsX3; EventSystem.current
+    must exist (SetSelectedGameObject); MajBonusesButtons: uiTextBtnBonus1-4, uiBtnBonus1-4.
+  - Inactive: nothing above throws when the target is inactive (SetActive/GetComponent/AddListener work on inactive objects);
+    only Deroulement's own object must be active (StartCoroutine). uiBtnCurrentWorldTour (and uiMenuPanel) should be active so
+    focus lands on a visible button at level 0 (UIManager.cs:348-360). First Update: controlmapper must be non-null
+    (Deroulement.cs:1393), plus uiInfoPanel, uiOptionsPanel, uiWipeDataPanel, uiConfirmWipeDataPanel, uiGamePadPanel and its subpanels.
+  - UIManager.Start (waits AssetsLoadingHelper + LoadingScreen; "ui" bundle must be non-null): CacherMenuPanels throws if any of
+    uiGameModesPanel, uiInfoPanel, uiBtnTrainingMessagePanel, uiTutorialSelectionPanel, uiArsenalPanel, uiSelectLevelPanel,
+    uiStuffCategoriesPanel, uiStuffListPanel, uiConfirmEquipStuffPanel, uiOptionsPanel, uiConfirmWipeDataPanel, uiWipeDataPanel
+    is null; SetUiLimitsForSprites throws without Camera.main (camera tagged MainCamera), without a SpriteRenderer on
+    nuageGlidyFrog (sr.bounds, UIManager.cs:265-266), without a RectTransform on uiBarPanel / uiArmesBarPanel (276-290);
+    ProgressOnLoad needs loadingSlider.
+
+(3) Tags (and name checks) the code relies on
+  - "MainCamera": camera (Camera.main in Helpers.cs:66-151, RobotFrog.cs:197, Bonus.cs:34, FullwidthSprite.cs:21, UIManager Start).
+  - "munition": bullet, laser, flame templates (Mouche.cs:410 triggers from bullet/laser, 463 particle hits from flame);
+    their names must start with "bullet" / "laser" / "flame" (Mouche.cs:414, 420, 466; clones keep the prefix).
+  - "Player": the RobotFrog object itself (slash hit box = Munition added to the frog, RobotFrog.cs:219; Mouche.cs:410, 425).
+    No field names it.
+  - "bulletDeMouche": bulletDeMouche template (RobotFrog.cs:966); the per-fly copies and their clones inherit it.
+  - "fumeeToxique": fumeeToxique template (particle collision, RobotFrog.cs:902).
+  - "BombePackante": set at runtime on the bombePackante clone after it lands (MunitionsManager.cs:664) and searched with
+    FindGameObjectsWithTag by Mouche.cs:152-237; the template must stay untagged; the tag must exist.
+  - Name checks: the roueDentee object must be NAMED "rouedentee" (Mouche.cs:446, differs from the field name's case);
+    bomb objects must be named starting with "bomb" (DetecteurBombe.cs:50: bombe, and also bombArme005/bombePackante match).
+*/
