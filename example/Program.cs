@@ -42,9 +42,19 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
     /// <summary>The running game and the commands that drive it.</summary>
     public sealed class Game
     {
-        private readonly TextWriter output;
+        private TextWriter output;
+
+        // Held buttons and axes, with the real time at which each is let go.
+        private readonly System.Collections.Generic.List<Tuple<string, float, float>> heldInputs = new System.Collections.Generic.List<Tuple<string, float, float>>();
 
         public bool HasQuit { get; private set; }
+
+        /// <summary>Where the commands print.</summary>
+        public TextWriter Output
+        {
+            get { return output; }
+            set { output = value; }
+        }
 
         public Game(string dataFolder, TextWriter output)
         {
@@ -57,11 +67,27 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
             EngineHost.OpenURLHandler = url => output.WriteLine("open url: " + url);
             EngineHost.QuitHandler = Quit;
+            EngineHost.Reset();
+            UnityEngine.Input.HostReset();
+            Rewired.ReInput.HostReset();
             SceneBuilder.Build();
         }
 
         public void Frame()
         {
+            if (HasQuit)
+            {
+                return;
+            }
+            foreach (var held in heldInputs.Where(h => h.Item3 <= Time.realtimeSinceStartup).ToList())
+            {
+                heldInputs.Remove(held);
+                if (!heldInputs.Any(h => h.Item1 == held.Item1))
+                {
+                    Rewired.ReInput.HostSetButton(held.Item1, false);
+                    Rewired.ReInput.HostSetAxis(held.Item1, 0f);
+                }
+            }
             UnityEngine.Input.HostNextFrame();
             Rewired.ReInput.HostNextFrame();
             EngineHost.RunFrame();
@@ -93,7 +119,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         /// <summary>Runs one command line.</summary>
         public void Run(string line)
         {
-            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // An action's name has its spaces written as underscores: Move_Horizontal.
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => w.Replace('_', ' ')).ToArray();
             if (words.Length == 0 || words[0].StartsWith("#"))
             {
                 return;
@@ -122,16 +149,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                     Frame();
                     break;
                 case "hold":
+                    // Held while the next commands run the frames.
                     Rewired.ReInput.HostSetButton(words[1], true);
-                    Wait(float.Parse(words[2], inv));
-                    Rewired.ReInput.HostSetButton(words[1], false);
-                    Frame();
+                    heldInputs.Add(Tuple.Create(words[1], 1f, Time.realtimeSinceStartup + float.Parse(words[2], inv)));
                     break;
                 case "axis":
                     Rewired.ReInput.HostSetAxis(words[1], float.Parse(words[2], inv));
-                    Wait(float.Parse(words[3], inv));
-                    Rewired.ReInput.HostSetAxis(words[1], 0f);
-                    Frame();
+                    heldInputs.Add(Tuple.Create(words[1], float.Parse(words[2], inv), Time.realtimeSinceStartup + float.Parse(words[3], inv)));
                     break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
@@ -211,10 +235,17 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             sb.AppendLine("selected: " + (selected == null ? "none" : selected.name));
             var world = EngineHost.GameObjects()
                 .Where(g => g.activeInHierarchy && !(g.transform is RectTransform) && (g.GetComponent<SpriteRenderer>() != null || g.GetComponent<Collider2D>() != null))
-                .GroupBy(g => g.name).OrderBy(g => g.Key, StringComparer.Ordinal)
+                .GroupBy(g => WorldName(g.name)).OrderBy(g => g.Key, StringComparer.Ordinal)
                 .Select(g => g.Count() == 1 ? g.Key : g.Key + " x" + g.Count());
             sb.AppendLine("world: " + string.Join(", ", world));
             return sb.ToString();
+        }
+
+        // Flies and pickups carry an index and a unique id in their names: "Mouche_001_018_<id>" counts as "Mouche_001".
+        private static string WorldName(string name)
+        {
+            name = System.Text.RegularExpressions.Regex.Replace(name, "_[0-9a-f]{8}-[0-9a-f-]{27}$", string.Empty);
+            return System.Text.RegularExpressions.Regex.Replace(name, "^((Mouche|Bonus|Arme)_[A-Za-z]*_?\\d{3})_\\d+$", "$1");
         }
 
         private static void ShowUi(GameObject go, int depth, StringBuilder sb)

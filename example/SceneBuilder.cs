@@ -97,6 +97,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                 text.AddComponent<LocalizedText>().key = label.Value;
             }
             WireFields();
+            AddInspectorListeners();
 
             EngineHost.EndScene();
         }
@@ -154,9 +155,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         private static void BuildTemplates()
         {
             Type sr = typeof(SpriteRenderer), body = typeof(Rigidbody2D), box = typeof(BoxCollider2D);
-            Template("bullet", "munition", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 1;
-            Template("laser", "munition", typeof(LineRenderer), body, box, typeof(Munition), typeof(LaserMunition)).GetComponent<Munition>().Force = 2;
-            Template("flame", "munition", typeof(ParticleSystem), box, typeof(Munition)).GetComponent<Munition>().Force = 1;
+            Template("bullet", "munition", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 2;
+            Munition laser = Template("laser", "munition", typeof(LineRenderer), body, box, typeof(Munition), typeof(LaserMunition)).GetComponent<Munition>();
+            laser.Force = 10;
+            laser.Traverse = true;
+            Munition flame = Template("flame", "munition", typeof(ParticleSystem), box, typeof(Munition)).GetComponent<Munition>();
+            flame.Force = 1;
+            flame.Traverse = true;
             Template("bulletDeMouche", "bulletDeMouche", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 5;
             Template("fumeeToxique", "fumeeToxique", typeof(ParticleSystem), box);
             Template("bombe", null, sr, body, box, typeof(Bombe));
@@ -177,6 +182,18 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             // The info panel scrolls its text.
             Find("uiInfoPanelScrollbar", true).AddComponent<Scrollbar>();
             Find("uiInfoPanelScrollbar", true).transform.SetParent(Find("uiInfoPanel", true).transform, false);
+        }
+
+        /// <summary>The listeners that the Unity scene sets in the inspector rather than in code.</summary>
+        private static void AddInspectorListeners()
+        {
+            ControlMapper mapper = Find("ControlMapper", false).GetComponent<ControlMapper>();
+            Find("uiBtnRewiredRemapper", true).GetComponent<Button>().onClick.AddListener(mapper.Open);
+            Find("uiBtnRewiredRemapperFromTraining", true).GetComponent<Button>().onClick.AddListener(mapper.Open);
+            GameObject gamepad = Find("uiGamePadPanelGamepadSubPanel", true);
+            GameObject keyboard = Find("uiGamePadPanelKeyboardMouseSubPanel", true);
+            Find("uiBtnToKeyboardMouseLayout", true).GetComponent<Button>().onClick.AddListener(() => { gamepad.SetActive(false); keyboard.SetActive(true); });
+            Find("uiBtnToGamepadLayout", true).GetComponent<Button>().onClick.AddListener(() => { keyboard.SetActive(false); gamepad.SetActive(true); });
         }
 
         #region Wiring
@@ -280,9 +297,15 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             {
                 name = fieldName;
             }
-            GameObject go = Find(name, IsUi(type, name));
+            bool ui = IsUi(type, name);
+            GameObject go = Find(name, ui);
             if (type == typeof(GameObject))
             {
+                // A UI panel has its background image.
+                if (ui && go.GetComponent<Graphic>() == null)
+                {
+                    go.AddComponent<Image>();
+                }
                 return go;
             }
             Component c = go.GetComponent(type);

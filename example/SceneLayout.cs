@@ -203,7 +203,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiGamePadPanelGamepadSubPanel", "uiGamePadPanel" }, { "uiGamePadPanelKeyboardMouseSubPanel", "uiGamePadPanel" },
             { "uiBtnRewiredRemapperFromTraining", "uiGamePadPanelGamepadSubPanel" },
             { "uiBtnToGamepadLayout", "uiGamePadPanelKeyboardMouseSubPanel" },
-            { "uiBtnToKeyboardMouseLayout", "uiGamePadPanel" },
+            { "uiBtnToKeyboardMouseLayout", "uiGamePadPanelGamepadSubPanel" },
 
             // Speech bubble text set then bubble shown (BulleBDManager.cs:78-79).
             { "bulleBDTxt", "bulleBD" },

@@ -518,7 +518,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
                 if (isBoss)
                 {
-                    Singleton<BulleBDManager>.Instance.SaySomething("BULLE_BD_HASTA_LA_VISTA");
+                    Singleton<BulleBDManager>.Instance.StartCoroutine("SaySomething", "BULLE_BD_HASTA_LA_VISTA");
                 }
                 if (!isBoss)
                 {
@@ -581,7 +581,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
                 if (isBoss)
                 {
-                    Singleton<BulleBDManager>.Instance.SaySomething("BULLE_BD_HASTA_LA_VISTA");
+                    Singleton<BulleBDManager>.Instance.StartCoroutine("SaySomething", "BULLE_BD_HASTA_LA_VISTA");
                 }
                 if (!isBoss)
                 {

@@ -1,10 +1,17 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using FenviTor.ArmedFlyingRobotFrog.Example;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in holds one scene per process: the tests that start the game take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
-    /// <summary>Starts the game as a player does (the example's program) and feeds it commands.</summary>
+    /// <summary>Starts the game as the example's program does and drives it.</summary>
     internal static class GameRunner
     {
         internal static string NewDataFolder()
@@ -14,7 +21,52 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return folder;
         }
 
-        internal static string Play(string commands, string data = null, string culture = "en")
+        /// <summary>A new start of the game in this process, waited until the main menu shows.</summary>
+        internal static Game Start(string data = null, string culture = "en")
+        {
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo(culture);
+            var game = new Game(data ?? NewDataFolder(), TextWriter.Null);
+            game.Wait(3f);
+            return game;
+        }
+
+        /// <summary>Runs commands, "; " between them, and gives what the last one printed.</summary>
+        internal static string Play(this Game game, string commands)
+        {
+            var output = new StringWriter();
+            game.Output = output;
+            foreach (string command in commands.Split("; "))
+            {
+                game.Run(command);
+            }
+            game.Output = TextWriter.Null;
+            return output.ToString();
+        }
+
+        /// <summary>Plays the running level to its end: steers under the lowest fly, fires, and jumps over bombs when asked.</summary>
+        internal static void PlayLevel(this Game game, bool aim = true, bool jump = true)
+        {
+            Rewired.ReInput.HostSetButton("Fire", aim);
+            for (int frame = 0; !Deroulement.Instance.niveauTermine && frame < 60 * 120; frame++)
+            {
+                Vector3 frog = RobotFrog.Instance.transform.position;
+                Mouche target = UnityEngine.Object.FindObjectsOfType<Mouche>()
+                    .Where(m => !m.isEaten && !m.isLost && m.transform.position.y > frog.y + 1f && m.transform.position.y < 5f)
+                    .OrderBy(m => m.transform.position.y).FirstOrDefault();
+                float dx = target == null ? 0f : target.transform.position.x - frog.x;
+                Rewired.ReInput.HostSetAxis("Move Horizontal", !aim || Math.Abs(dx) < 0.1f ? 0f : Math.Clamp(dx * 2f, -1f, 1f));
+                bool bomb = UnityEngine.Object.FindObjectsOfType<Bombe>().Any(b => b.transform.position.y > frog.y);
+                Rewired.ReInput.HostSetButton("Jump", jump && bomb && frame % 2 == 0);
+                game.Frame();
+            }
+            Rewired.ReInput.HostSetButton("Fire", false);
+            Rewired.ReInput.HostSetButton("Jump", false);
+            Rewired.ReInput.HostSetAxis("Move Horizontal", 0f);
+            game.Wait(8f);
+        }
+
+        /// <summary>Starts the game in its own process, as a player does, and feeds it commands.</summary>
+        internal static string PlayInProcess(string commands, string data = null)
         {
             var start = new ProcessStartInfo("dotnet")
             {
@@ -26,11 +78,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(data ?? NewDataFolder());
-            start.ArgumentList.Add("--culture");
-            start.ArgumentList.Add(culture);
             using (Process process = Process.Start(start))
             {
-                process.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+                process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
                 process.StandardInput.Close();
                 process.ErrorDataReceived += (s, e) => { };
                 process.BeginErrorReadLine();

@@ -8,10 +8,10 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void StartReachesMainMenu()
         {
-            string screen = GameRunner.Play("frames 1; show; wait 5; show");
-            string[] screens = screen.Split("--- frame");
-            Assert.Contains("loadingSlider [slider", screens[1]);
-            string menu = screens[2];
+            string screens = GameRunner.PlayInProcess("frames 1; show; wait 3; show; quit");
+            string[] screen = screens.Split("--- frame");
+            Assert.Contains("loadingSlider [slider", screen[1]);
+            string menu = screen[2];
             Assert.DoesNotContain("loadingSlider", menu);
             Assert.Contains("uiTxtVersion \"v1.0.0\"", menu);
             Assert.Contains("uiTxtNbTotalEtoiles \"0\"", menu);
@@ -28,7 +28,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void FrenchCultureGivesFrenchTexts()
         {
-            string menu = GameRunner.Play("wait 5; show", culture: "fr-FR");
+            var game = GameRunner.Start(culture: "fr-FR");
+            string menu = game.Play("show");
+            Assert.Equal(LanguagesEnum.fr, LocalizationManager.Instance.currentLanguage);
             Assert.Contains("\"Nouvelle partie\"", menu);
             Assert.Contains("\"Quitter\"", menu);
             Assert.DoesNotContain("\"New game\"", menu);

@@ -289,6 +289,27 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Forgets the whole scene and starts the clock again, as a new start of the player.</summary>
+        public static void Reset()
+        {
+            foreach (Object o in s_Objects)
+            {
+                o.m_Destroyed = true;
+            }
+            s_Objects.Clear();
+            s_Behaviours.Clear();
+            s_Coroutines.Clear();
+            s_PendingDestroy.Clear();
+            s_EnabledSent.Clear();
+            s_DeferDepth = 0;
+            s_FixedAccumulator = 0f;
+            Time.frameCount = 0;
+            Time.time = Time.unscaledTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
+            Time.timeScale = 1f;
+            AudioListener.volume = 1f;
+            Physics2D.Reset();
+        }
+
         #endregion
 
         #region Coroutines

@@ -157,6 +157,11 @@ namespace UnityEngine
 
         private static readonly HashSet<Tuple<Collider2D, Collider2D>> s_Touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
+        internal static void Reset()
+        {
+            s_Touching.Clear();
+        }
+
         /// <summary>A point test: the first enabled collider on an active object that holds the origin.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
