@@ -65,7 +65,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             Directory.CreateDirectory(dataFolder);
             Application.persistentDataPath = Path.GetFullPath(dataFolder);
             Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-            EngineHost.OpenURLHandler = url => output.WriteLine("open url: " + url);
+            EngineHost.OpenURLHandler = url => Output.WriteLine("open url: " + url);
             EngineHost.QuitHandler = Quit;
             EngineHost.Reset();
             UnityEngine.Input.HostReset();
@@ -112,7 +112,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             {
                 HasQuit = true;
                 EngineHost.SendApplicationQuit();
-                output.WriteLine("quit");
+                Output.WriteLine("quit");
             }
         }
 
@@ -222,7 +222,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         public string Show()
         {
             var sb = new StringBuilder();
-            sb.AppendFormat(CultureInfo.InvariantCulture, "--- frame {0}, time {1:0.00}s ---\n", Time.frameCount, Time.time);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "--- frame {0}, time {1:0.00}s, time scale {2:0.##} ---\n", Time.frameCount, Time.time, Time.timeScale);
             GameObject canvas = EngineHost.GameObjects().FirstOrDefault(g => g.name == "Canvas");
             if (canvas != null)
             {

@@ -41,6 +41,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "bouche_dessusSR", "dessusBouche" },
             { "bouchedessus", "dessusBouche" },
             { "ventre_maskSR", "ventremask" },
+            { "uiBtnEndLevelArsenalPanel", "uiBtnEndLevelArsenal" },
         };
 
         // The static labels of the menus: a Text under the button, with the LocalizedText key the scene gives it.
@@ -80,7 +81,6 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
 
             Find("Canvas", true).AddComponent<CanvasGroup>();
             Find("EventSystem", false).AddComponent<EventSystem>();
-            Find("ControlMapper", false).AddComponent<ControlMapper>();
 
             foreach (Type manager in Managers)
             {
@@ -89,6 +89,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
 
             BuildFrog();
             BuildTemplates();
+            // After the managers, so that the press that closes it reaches none of them.
+            Find("ControlMapper", false).AddComponent<ControlMapper>();
             foreach (var label in Labels)
             {
                 GameObject text = Find(label.Key + "Label", true);
@@ -98,6 +100,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             }
             WireFields();
             AddInspectorListeners();
+            // Vibration is allowed until the player says otherwise.
+            Find("uiBtnToggleVibration", true).GetComponent<Toggle>().isOn = true;
 
             EngineHost.EndScene();
         }
