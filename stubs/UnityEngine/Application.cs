@@ -168,6 +168,7 @@ namespace UnityEngine
         private static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions
         {
             IncludeFields = true,
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
             IgnoreReadOnlyProperties = true,
             Converters = { new NullAsEmptyString() },
             TypeInfoResolver = new System.Text.Json.Serialization.Metadata.DefaultJsonTypeInfoResolver
