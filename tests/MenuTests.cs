@@ -58,9 +58,15 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Contains("soundIcon [image soundon]", screen);
             Assert.Equal(1f, AudioListener.volume);
 
-            bool vibration = Deroulement.Instance.isVibrationAllowed;
+            Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+            player.StopVibration();
+            RobotFrog.Instance.VibrateMedium(1f);
+            Assert.Equal(0.5f, player.GetVibration(0));
+            player.StopVibration();
             game.Play("click uiBtnToggleVibration");
-            Assert.NotEqual(vibration, Deroulement.Instance.isVibrationAllowed);
+            Assert.False(Deroulement.Instance.isVibrationAllowed);
+            RobotFrog.Instance.VibrateMedium(1f);
+            Assert.Equal(0f, player.GetVibration(0));
 
             ControlMapper mapper = Object.FindObjectOfType<ControlMapper>();
             game.Play("click uiBtnRewiredRemapper; frames 1");
