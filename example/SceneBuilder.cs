@@ -112,14 +112,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             frog.tag = "Player";
             frog.AddComponent<SpriteRenderer>();
             frog.AddComponent<Rigidbody2D>().isKinematic = true;
-            frog.AddComponent<BoxCollider2D>().isTrigger = true;
+            frog.AddComponent<BoxCollider2D>();
             frog.AddComponent<RobotFrog>();
             frog.AddComponent<DetecteurBombe>();
             foreach (string part in FrogParts)
             {
                 Find(part, false).transform.SetParent(frog.transform, false);
             }
-            Find("roueDentee", false).AddComponent<SpriteRenderer>();
             // Mouche recognises the gear wheel by this name.
             Find("roueDentee", false).name = "rouedentee";
             for (int i = 1; i <= 2; i++)
@@ -159,13 +158,17 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         private static void BuildTemplates()
         {
             Type sr = typeof(SpriteRenderer), body = typeof(Rigidbody2D), box = typeof(BoxCollider2D);
-            Template("bullet", "munition", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 2;
+            // Damage a hit deals: a bullet kills a small fly, the laser goes through, the flame and the gear wheel hit every third frame.
+            Template("bullet", "munition", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 10;
             Munition laser = Template("laser", "munition", typeof(LineRenderer), body, box, typeof(Munition), typeof(LaserMunition)).GetComponent<Munition>();
-            laser.Force = 10;
+            laser.Force = 50;
             laser.Traverse = true;
             Munition flame = Template("flame", "munition", typeof(ParticleSystem), box, typeof(Munition)).GetComponent<Munition>();
-            flame.Force = 1;
+            flame.Force = 2;
             flame.Traverse = true;
+            Munition gearWheel = Template("roueDentee", null, sr, box, typeof(Munition)).GetComponent<Munition>();
+            gearWheel.Force = 2;
+            gearWheel.Traverse = true;
             Template("bulletDeMouche", "bulletDeMouche", sr, body, box, typeof(Munition)).GetComponent<Munition>().Force = 5;
             Template("fumeeToxique", "fumeeToxique", typeof(ParticleSystem), box);
             Template("bombe", null, sr, body, box, typeof(Bombe));

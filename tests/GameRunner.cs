@@ -21,6 +21,16 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return folder;
         }
 
+        /// <summary>A data folder whose saved game stands at the given level (with the areas and bosses given as SavedGameManager writes them).</summary>
+        internal static string SavedAt(int level, int stars = 0, string unlockedLevels = "10000000", string beatenBosses = "00000000")
+        {
+            string data = NewDataFolder();
+            string json = "{\"isVibrationAllowed\":true,\"isMute\":false,\"currentLevel\":" + level + ",\"bonuses\":\"\",\"munitions\":\"\",\"nbStars\":" + stars
+                + ",\"unlockedLevels\":\"" + unlockedLevels + "\",\"beatenBosses\":\"" + beatenBosses + "\",\"equipment\":\"\",\"equipmentColors\":\"\",\"unlockedPiecesOfStuff\":\"\"}";
+            File.WriteAllText(Path.Combine(data, "SavedGame.dat"), Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(json)));
+            return data;
+        }
+
         /// <summary>A new start of the game in this process, waited until the main menu shows.</summary>
         internal static Game Start(string data = null, string culture = "en")
         {
@@ -51,10 +61,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             {
                 Vector3 frog = RobotFrog.Instance.transform.position;
                 Mouche target = UnityEngine.Object.FindObjectsOfType<Mouche>()
-                    .Where(m => !m.isEaten && !m.isLost && m.transform.position.y > frog.y + 1f && m.transform.position.y < 5f)
+                    .Where(m => !m.isEaten && !m.isLost && m.ResistanceActuelle > 0 && m.transform.position.y < 5f)
                     .OrderBy(m => m.transform.position.y).FirstOrDefault();
                 float dx = target == null ? 0f : target.transform.position.x - frog.x;
+                float dy = target == null ? 0f : target.transform.position.y - 2.5f - frog.y;
                 Rewired.ReInput.HostSetAxis("Move Horizontal", !aim || Math.Abs(dx) < 0.1f ? 0f : Math.Clamp(dx * 2f, -1f, 1f));
+                Rewired.ReInput.HostSetAxis("Move Vertical", !aim || Math.Abs(dy) < 0.2f ? 0f : Math.Clamp(dy, -1f, 1f));
                 bool bomb = UnityEngine.Object.FindObjectsOfType<Bombe>().Any(b => b.transform.position.y > frog.y);
                 Rewired.ReInput.HostSetButton("Jump", jump && bomb && frame % 2 == 0);
                 game.Frame();
@@ -62,6 +74,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Rewired.ReInput.HostSetButton("Fire", false);
             Rewired.ReInput.HostSetButton("Jump", false);
             Rewired.ReInput.HostSetAxis("Move Horizontal", 0f);
+            Rewired.ReInput.HostSetAxis("Move Vertical", 0f);
             game.Wait(8f);
         }
 

@@ -189,7 +189,9 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if ((a.attachedRigidbody == null && b.attachedRigidbody == null) || !boxes[a].Overlaps(boxes[b]))
+                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    // At least one body, and not two colliders of the same body.
+                    if ((bodyA == null && bodyB == null) || bodyA == bodyB || !boxes[a].Overlaps(boxes[b]))
                     {
                         continue;
                     }
