@@ -186,6 +186,20 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             {
                 Template(effect, null, sr);
             }
+            // The backgrounds fill the screen's width, scroll down and repeat; the upper layer moves faster.
+            foreach (string layer in new[] { "background_inf", "background_sup" })
+            {
+                foreach (string suffix in new[] { "_SR", "_repeat_SR" })
+                {
+                    GameObject background = Find(layer + suffix, false);
+                    // The first area's pictures, as the scene holds them.
+                    background.AddComponent<SpriteRenderer>().sprite = Placeholder(layer + "_001");
+                    background.AddComponent<Rigidbody2D>().isKinematic = true;
+                    background.AddComponent<FullwidthSprite>();
+                    background.AddComponent<ScrollingObject>().yvel = layer == "background_inf" ? -0.5f : -1f;
+                    background.AddComponent<RepeatingBackground>().isRepeater = suffix == "_repeat_SR";
+                }
+            }
             // The info panel scrolls its text.
             Find("uiInfoPanelScrollbar", true).AddComponent<Scrollbar>();
             Find("uiInfoPanelScrollbar", true).transform.SetParent(Find("uiInfoPanel", true).transform, false);
@@ -204,6 +218,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         }
 
         #region Wiring
+
+        /// <summary>A blank picture that the scene names.</summary>
+        private static Sprite Placeholder(string name)
+        {
+            return Sprite.Create(new Texture2D(100, 100) { name = name }, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
+        }
 
         /// <summary>The object of that name, made when missing (a UI object lives under the Canvas).</summary>
         public static GameObject Find(string name, bool ui)
@@ -284,7 +304,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         {
             if (type == typeof(Sprite))
             {
-                return Sprite.Create(new Texture2D(100, 100) { name = fieldName }, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
+                return Placeholder(fieldName);
             }
             if (type == typeof(Camera))
             {

@@ -157,5 +157,39 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.False(Deroulement.Instance.gagne);
             Assert.Contains("uiTxtMessage \"You lose!\"", game.Play("show"));
         }
+    
+        // Job 19: every ten levels the backgrounds and the music change with their fades; the backgrounds scroll and repeat.
+        [Fact]
+        public void AreasChangeBackgroundsAndMusic()
+        {
+            var game = StartLevelOne();
+            game.Play("wait 2");
+            Assert.Equal("background_inf_001", SceneManager.Instance.background_inf_SR.sprite.name);
+            Assert.Equal("background_sup_001", SceneManager.Instance.background_sup_repeat_SR.sprite.name);
+            Assert.Equal("01", SceneManager.Instance.musicAudioSource.clip.name);
+            Assert.True(SceneManager.Instance.musicAudioSource.isPlaying);
+
+            // The two tiles of a layer stand one above the other and move down, and the lower one jumps back on top.
+            Transform tile = SceneManager.Instance.background_inf_SR.transform;
+            Transform repeat = SceneManager.Instance.background_inf_repeat_SR.transform;
+            float height = repeat.position.y - tile.position.y;
+            Assert.True(height > 0f);
+            float y = tile.position.y;
+            game.Play("wait 1");
+            Assert.True(tile.position.y < y);
+            game.Play("wait " + (height / 0.5f + 1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+            Assert.True(tile.position.y > repeat.position.y);
+
+            game = GameRunner.Start(GameRunner.SavedAt(11));
+            game.Play("click uiBtnReprendre; frames 20");
+            // Fading out.
+            Assert.True(SceneManager.Instance.background_inf_SR.color.a < 1f);
+            game.Play("wait 4");
+            Assert.Equal("background_inf_002", SceneManager.Instance.background_inf_SR.sprite.name);
+            Assert.Equal("background_sup_002", SceneManager.Instance.background_sup_SR.sprite.name);
+            Assert.Equal("02", SceneManager.Instance.musicAudioSource.clip.name);
+            Assert.Equal(1f, SceneManager.Instance.background_inf_SR.color.a);
+            Assert.Equal(0.75f, SceneManager.Instance.musicAudioSource.volume);
+        }
     }
 }
