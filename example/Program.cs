@@ -241,6 +241,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             return sb.ToString();
         }
 
+        private static string ColorHex(Color c)
+        {
+            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", (int)Math.Round(Mathf.Clamp01(c.r) * 255), (int)Math.Round(Mathf.Clamp01(c.g) * 255), (int)Math.Round(Mathf.Clamp01(c.b) * 255), (int)Math.Round(Mathf.Clamp01(c.a) * 255));
+        }
+
         // Flies and pickups carry an index and a unique id in their names: "Mouche_001_018_<id>" counts as "Mouche_001".
         private static string WorldName(string name)
         {
@@ -277,9 +282,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                 {
                     parts.AppendFormat(CultureInfo.InvariantCulture, " [fill {0:0.##}]", image.fillAmount);
                 }
-                if (image.sprite != null)
+                if (image.sprite != null && image.sprite.name.Length > 0)
                 {
                     parts.Append(" [image " + image.sprite.name + "]");
+                }
+                if (image.color != Color.white)
+                {
+                    parts.Append(" [color #" + ColorHex(image.color) + "]");
                 }
             }
             if (go.GetComponent<Text>() is Text text && !string.IsNullOrEmpty(text.text))

@@ -42,6 +42,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "bouchedessus", "dessusBouche" },
             { "ventre_maskSR", "ventremask" },
             { "uiBtnEndLevelArsenalPanel", "uiBtnEndLevelArsenal" },
+            { "rt", "bossStarsX3" },
+            { "img", "bossStarsX3" },
         };
 
         // The static labels of the menus: a Text under the button, with the LocalizedText key the scene gives it.
@@ -98,6 +100,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                 text.AddComponent<Text>();
                 text.AddComponent<LocalizedText>().key = label.Value;
             }
+            PlaceSceneComponents();
             WireFields();
             AddInspectorListeners();
             // Vibration is allowed until the player says otherwise.
@@ -203,6 +206,38 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             // The info panel scrolls its text.
             Find("uiInfoPanelScrollbar", true).AddComponent<Scrollbar>();
             Find("uiInfoPanelScrollbar", true).transform.SetParent(Find("uiInfoPanel", true).transform, false);
+        }
+
+        /// <summary>The components that sit in the scene and that no code adds or calls.</summary>
+        private static void PlaceSceneComponents()
+        {
+            for (int i = 1; i <= 7; i++)
+            {
+                Find("uiScoreEtoile" + i, true).AddComponent<TwinklingStar>();
+            }
+            Find("bossStarsX3", true).AddComponent<BossStarsX3>();
+            // The bomb warning's sign blinks.
+            Find("doitClignoter", false).AddComponent<SpriteRenderer>();
+            Find("doitClignoter", false).transform.SetParent(Find("warningDeBombe", false).transform, false);
+            Find("warningDeBombe", false).AddComponent<FaitClignoter>();
+            // The tutorial's message panel opens tall or short with its caret button.
+            GameObject sizeButton = Find("uiBtnTrainingMessageSize", true);
+            sizeButton.transform.SetParent(Find("uiBtnTrainingMessagePanel", true).transform, false);
+            sizeButton.AddComponent<Image>();
+            sizeButton.AddComponent<Button>();
+            Find("uiImgTrainingMessageSizeCaret", true).transform.SetParent(sizeButton.transform, false);
+            Find("uiImgTrainingMessageSizeCaret", true).AddComponent<Image>();
+            Find("uiTxtTrainingMessage", true).transform.SetParent(Find("uiBtnTrainingMessagePanel", true).transform, false);
+            Find("uiTxtTrainingMessage", true).AddComponent<Text>();
+            TwoSizedPanel panel = Find("uiBtnTrainingMessagePanel", true).AddComponent<TwoSizedPanel>();
+            panel.heightMin = 60;
+            panel.heightMax = 120;
+            panel.dynamicHeightMax = true;
+            // The colour slider of the equipment runs over its 370 colours.
+            Slider slider = Find("slider", true).AddComponent<Slider>();
+            slider.maxValue = 369;
+            slider.wholeNumbers = true;
+            Find("slider", true).AddComponent<ColorSlider>();
         }
 
         /// <summary>The listeners that the Unity scene sets in the inspector rather than in code.</summary>
