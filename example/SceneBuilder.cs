@@ -182,9 +182,15 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             {
                 Template("explosion" + i, null, sr).transform.SetParent(Find("expl", false).transform, false);
             }
-            GameObject bomb005 = Template("bombArme005", null, sr, body, box);
+            // The frog's own bombs have no collider: its bomb detector would take them for falling bombs.
+            GameObject bomb005 = Template("bombArme005", null, sr);
             Template("bombArme005Explosion", null, sr, typeof(Explosion)).transform.SetParent(bomb005.transform, false);
-            Template("bombePackante", null, sr, body, box);
+            // The sticky bomb pulls the flies around it in and holds them.
+            Template("bombePackante", null, sr, typeof(PointEffector2D));
+            PointEffector2D glue = Find("bombePackante", false).GetComponent<PointEffector2D>();
+            glue.forceMagnitude = -5f;
+            glue.drag = 10f;
+            Find("bombePackante", false).AddComponent<CircleCollider2D>().radius = Constantes.BOMB_RANGE_RADIUS_IN_WORLD_SIZE;
             foreach (string effect in new[] { "fumeeMoucheAbattue", "impactDeBalle", "impactDeFlammes", "impactDeLaser", "impactDeSlash", "mortDeBoss", "impactDeBalleDoNotUse", "crosshairs", "slashTrail", "fingerTouch", "glassShield" })
             {
                 Template(effect, null, sr);

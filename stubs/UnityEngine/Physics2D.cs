@@ -135,9 +135,32 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Pushes nothing here; the game only finds and removes them.</summary>
+    /// <summary>Pushes the dynamic bodies that its collider overlaps away from its centre (a negative force pulls them in) and slows them by its drag.</summary>
     public sealed class PointEffector2D : Behaviour
     {
+        public float forceMagnitude;
+        public float drag;
+
+        internal void Apply(float dt)
+        {
+            Collider2D own = GetComponent<Collider2D>();
+            if (own == null || !own.enabled)
+            {
+                return;
+            }
+            Rect area = own.WorldBox;
+            foreach (Rigidbody2D body in EngineHost.Live<Rigidbody2D>())
+            {
+                Collider2D c = body.GetComponent<Collider2D>();
+                if (body.isKinematic || c == null || body.gameObject == gameObject || !c.WorldBox.Overlaps(area))
+                {
+                    continue;
+                }
+                Vector2 away = (Vector2)(body.transform.position - transform.position);
+                body.velocity += away.normalized * forceMagnitude / body.mass * dt;
+                body.velocity *= 1f / (1f + drag * dt);
+            }
+        }
     }
 
     public struct RaycastHit2D
@@ -171,6 +194,13 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
+            foreach (PointEffector2D effector in EngineHost.Live<PointEffector2D>())
+            {
+                if (effector.enabled)
+                {
+                    effector.Apply(dt);
+                }
+            }
             foreach (Rigidbody2D body in EngineHost.Live<Rigidbody2D>())
             {
                 body.Integrate(dt);
