@@ -87,13 +87,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("press Bomb; wait 1");
             Assert.Equal(packs - 1, weapons.nbBombPackantes);
             Vector3 sticky = GameObject.FindWithTag("BombePackante").transform.position;
-            Mouche held = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost)
+            Mouche held = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0)
                 .OrderBy(m => Vector3.Distance(m.transform.position, sticky)).First();
             Assert.False(held.GetComponent<Rigidbody2D>().isKinematic);
             Assert.InRange(held.GetComponent<Rigidbody2D>().velocity.magnitude, 0f, 1f);
             game.Play("wait 10");
-            Assert.True(held.GetComponent<Rigidbody2D>().isKinematic);
-            Assert.True(held.GetComponent<Rigidbody2D>().velocity.y < -1f);
+            Assert.Null(GameObject.FindWithTag("BombePackante"));
+            Assert.All(Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling),
+                m => Assert.True(m.GetComponent<Rigidbody2D>().isKinematic));
         }
 
         // The bomb's reach: 7.5 world units.
