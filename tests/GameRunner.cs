@@ -53,6 +53,21 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return output.ToString();
         }
 
+        /// <summary>Runs frames until a fly is out and flying, and gives it.</summary>
+        internal static Mouche FlyingFly(this Game game)
+        {
+            for (int frame = 0; frame < 60 * 20; frame++)
+            {
+                Mouche fly = Deroulement.Instance.Opponents.FirstOrDefault(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f);
+                if (fly != null)
+                {
+                    return fly;
+                }
+                game.Frame();
+            }
+            throw new InvalidOperationException("no fly came");
+        }
+
         /// <summary>Plays the running level to its end: steers under the lowest fly, fires, and jumps over bombs when asked.</summary>
         internal static void PlayLevel(this Game game, bool aim = true, bool jump = true)
         {
@@ -67,7 +82,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
                 float dy = target == null ? 0f : target.transform.position.y - 2.5f - frog.y;
                 Rewired.ReInput.HostSetAxis("Move Horizontal", !aim || Math.Abs(dx) < 0.1f ? 0f : Math.Clamp(dx * 2f, -1f, 1f));
                 Rewired.ReInput.HostSetAxis("Move Vertical", !aim || Math.Abs(dy) < 0.2f ? 0f : Math.Clamp(dy, -1f, 1f));
-                bool bomb = UnityEngine.Object.FindObjectsOfType<Bombe>().Any(b => b.transform.position.y > frog.y);
+                // Jump when a bomb is close above, so that the jump covers its way past the frog.
+                bool bomb = UnityEngine.Object.FindObjectsOfType<Bombe>().Any(b => b.transform.position.y > frog.y - 1.5f && b.transform.position.y < frog.y + 2f);
                 Rewired.ReInput.HostSetButton("Jump", jump && bomb && frame % 2 == 0);
                 game.Frame();
             }

@@ -13,11 +13,6 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return game;
         }
 
-        private static Mouche ActiveFly()
-        {
-            return Deroulement.Instance.Opponents.First(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && m.ResistanceActuelle > 0);
-        }
-
         // Job 8: the weapons change by action and button, use their ammunition and fall back to weapon 1 when it is gone.
         [Fact]
         public void WeaponsUseTheirAmmunition()
@@ -72,7 +67,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Equal(BombesEnum.EXPLOSIVE, weapons.chosenBombType);
 
             Vector3 target = Helpers.ScreenToWorldPosition2D(new Vector3(RobotFrog.Instance.currentXScreenPosition, RobotFrog.Instance.currentYScreenPosition + Screen.safeArea.height / 3, 0));
-            Mouche near = ActiveFly();
+            Mouche near = game.FlyingFly();
             near.transform.position = target + new Vector3(3f, 0f, 0f);
             near.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             float resistance = near.ResistanceActuelle;
@@ -104,7 +99,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         public void BombReach(float distance, bool hurt)
         {
             var game = StartLevel();
-            Mouche fly = ActiveFly();
+            Mouche fly = game.FlyingFly();
             float resistance = fly.ResistanceActuelle;
             fly.StartCoroutine("ToucheeParUneBombe", fly.transform.position + new Vector3(distance, 0f, 0f));
             Assert.Equal(hurt ? resistance - Constantes.DEGATS_DE_BOMBE : resistance, fly.ResistanceActuelle);

@@ -354,7 +354,7 @@ namespace UnityEngine
             }
             if (w is WaitForEndOfFrame)
             {
-                return !s_InEndOfFrame && Time.frameCount <= co.m_WaitFrame;
+                return !(s_InEndOfFrame && Time.frameCount >= co.m_WaitFrame);
             }
             if (w is WaitForSeconds)
             {
@@ -422,13 +422,9 @@ namespace UnityEngine
                 }
                 else if (y is WaitForEndOfFrame)
                 {
+                    // Already at the end of this frame: the end of the next one.
                     co.m_Waiting = y;
-                    co.m_WaitFrame = s_InEndOfFrame ? Time.frameCount : Time.frameCount;
-                    if (s_InEndOfFrame)
-                    {
-                        // Already at the end of this frame: the next end of frame.
-                        co.m_Waiting = s_NextFrame;
-                    }
+                    co.m_WaitFrame = s_InEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
                 }
                 else
                 {

@@ -246,7 +246,9 @@ namespace UnityEngine
                     bool engineType = t.Assembly == typeof(Object).Assembly;
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
+#pragma warning disable SYSLIB0050 // [NonSerialized] marks the engine's own bookkeeping.
                         if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly)
+#pragma warning restore SYSLIB0050
                         {
                             continue;
                         }
