@@ -79,7 +79,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
                     .Where(m => !m.isEaten && !m.isLost && m.ResistanceActuelle > 0 && m.transform.position.y < 5f)
                     .OrderBy(m => m.transform.position.y).FirstOrDefault();
                 float dx = target == null ? 0f : target.transform.position.x - frog.x;
-                float dy = target == null ? 0f : target.transform.position.y - 2.5f - frog.y;
+                // Under the fly, but low enough to see the bombs coming.
+                float dy = target == null ? 0f : Math.Min(target.transform.position.y - 2.5f, -1f) - frog.y;
                 Rewired.ReInput.HostSetAxis("Move Horizontal", !aim || Math.Abs(dx) < 0.1f ? 0f : Math.Clamp(dx * 2f, -1f, 1f));
                 Rewired.ReInput.HostSetAxis("Move Vertical", !aim || Math.Abs(dy) < 0.2f ? 0f : Math.Clamp(dy, -1f, 1f));
                 // Jump when a bomb is close above, so that the jump covers its way past the frog.
