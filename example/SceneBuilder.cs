@@ -239,7 +239,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             panel.heightMin = 60;
             panel.heightMax = 120;
             panel.dynamicHeightMax = true;
-            // The colour slider of the equipment runs over its 370 colours.
+            // The colour slider of the arsenal's lab runs over its 370 colours.
             Slider slider = Find("slider", true).AddComponent<Slider>();
             slider.maxValue = 369;
             slider.wholeNumbers = true;

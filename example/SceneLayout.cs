@@ -23,7 +23,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiMessagePanel", "Canvas" }, { "uiMessagePanelRectTransform", "Canvas" }, { "bossStarsX3", "Canvas" },
             { "uiSelectLevelPanel", "Canvas" }, { "uiShoppingCartPanel", "Canvas" }, { "uiArsenalPanel", "Canvas" }, { "uiTxtStarsLeft", "uiArsenalPanel" },
             { "uiStuffCategoriesPanel", "Canvas" }, { "uiStuffListPanel", "Canvas" }, { "uiConfirmEquipStuffPanel", "Canvas" },
-            { "slider", "Canvas" }, { "uiImgStuffToEquipVisual", "Canvas" },
+            { "slider", "uiArsenalLaboPanel" }, { "uiImgStuffToEquipVisual", "uiArsenalLaboPanel" },
             { "uiGamePadPanel", "Canvas" }, { "bulleBD", "Canvas" }, { "canvasMenu", "Canvas" },
 
             // Main menu buttons: Deroulement.cs:78 (uiMenuPanel "gérer l'affichage des boutons"); AfficherMenu focuses Reprendre/CurrentWorldTour (UIManager.cs:348-360);

@@ -32,11 +32,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Equal(panel.isMax ? tall : panel.heightMin, rt.sizeDelta.y);
             Assert.Equal(panel.isMax ? "caret-top" : "caret-bottom", caret.sprite.name);
 
-            // The colour slider gives the handle and the preview the colour under it.
+            // The colour slider of the arsenal's lab gives the handle and the preview the colour under it.
+            game.Play("click uiBtnStopTraining; click uiBtnArsenalPanel; click uiBtnArsenalLabo");
             string screen = game.Play("slide slider 125; show");
             Assert.Contains("sliderHandle [color #00FF00FF]", screen);
             Assert.Contains("uiImgStuffToEquipVisual [color #00FF00FF]", screen);
 
+            game.Play("click uiBtnCloseArsenalPanel");
             // The bomb warning's sign blinks every seven frames.
             Deroulement.Instance.warningDeBombe.SetActive(true);
             GameObject sign = Deroulement.Instance.warningDeBombe.transform.GetChild(0).gameObject;
@@ -85,7 +87,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         public void ColourFromSliderValue(float value, float r, float g, float b)
         {
             GameRunner.Start();
-            Color color = Object.FindObjectOfType<ColorSlider>().GetColorFromSliderValue(value);
+            Color color = Resources.FindObjectsOfTypeAll<ColorSlider>().Single().GetColorFromSliderValue(value);
             Assert.Equal(new Color(r, g, b), color);
         }
     }

@@ -6,10 +6,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class WeaponsTests
     {
+        // Level 2: no ammunition pickups fall, so the counts change only by the weapons.
         private static Example.Game StartLevel()
         {
-            var game = GameRunner.Start();
-            game.Play("click uiBtnCurrentWorldTour; click uiBtnSelectLevel01; wait 3");
+            var game = GameRunner.Start(GameRunner.SavedAt(2));
+            game.Play("click uiBtnReprendre; wait 3");
             return game;
         }
 
@@ -63,6 +64,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         {
             var game = StartLevel();
             MunitionsManager weapons = MunitionsManager.Instance;
+            weapons.nbMunitions005 = weapons.nbBombPackantes = 2;
             game.Play("hold Aim 0.2; press Weapon1; wait 0.2");
             Assert.Equal(BombesEnum.EXPLOSIVE, weapons.chosenBombType);
 

@@ -24,6 +24,7 @@ namespace UnityEngine
         private static int s_DeferDepth;
         private static float s_FixedAccumulator;
         private static bool s_InEndOfFrame;
+        private static bool s_InCoroutinePhase;
 
         /// <summary>Called by Application.OpenURL with the address.</summary>
         public static Action<string> OpenURLHandler;
@@ -315,6 +316,7 @@ namespace UnityEngine
         #region Coroutines
 
         private static readonly object s_NextFrame = new object();
+        private static readonly object s_CoroutinePhase = new object();
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -351,6 +353,10 @@ namespace UnityEngine
             if (w == s_NextFrame)
             {
                 return Time.frameCount <= co.m_WaitFrame;
+            }
+            if (w == s_CoroutinePhase)
+            {
+                return !(s_InCoroutinePhase && Time.frameCount >= co.m_WaitFrame);
             }
             if (w is WaitForEndOfFrame)
             {
@@ -407,7 +413,15 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested)
+                if (y is CustomYieldInstruction && !s_InCoroutinePhase)
+                {
+                    // As in Unity, a WaitUntil yielded from Update or a message is first tested
+                    // after Update, with the other coroutines.
+                    co.m_Routines.Add((IEnumerator)y);
+                    co.m_Waiting = s_CoroutinePhase;
+                    co.m_WaitFrame = s_InEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
+                }
+                else if (y is IEnumerator nested)
                 {
                     co.m_Routines.Add(nested);
                 }
@@ -490,7 +504,9 @@ namespace UnityEngine
             RunPendingStarts();
             Physics2D.ParticleCollisions();
             SendToStarted("Update");
+            s_InCoroutinePhase = true;
             StepCoroutines(false);
+            s_InCoroutinePhase = false;
             SendToStarted("LateUpdate");
             Renderer.UpdateVisibility();
             s_InEndOfFrame = true;
