@@ -1,5 +1,4 @@
 // Stand-in for the Rewired input plug-in: a plain input source fed by the host program, written for this project.
-using System;
 using UnityEngine;
 
 namespace Rewired.UI.ControlMapper
@@ -13,9 +12,6 @@ namespace Rewired.UI.ControlMapper
         private const string CancelAction = "UICancel";
         private bool open;
 
-        public event Action ScreenOpenedEvent;
-        public event Action ScreenClosedEvent;
-
         public bool isOpen => open;
         public ControlsLanguageData language { get; set; }
 
@@ -23,14 +19,12 @@ namespace Rewired.UI.ControlMapper
         {
             if (open) return;
             open = true;
-            ScreenOpenedEvent?.Invoke();
         }
 
         public void Close(bool save)
         {
             if (!open) return;
             open = false;
-            ScreenClosedEvent?.Invoke();
         }
 
         private void Update()

@@ -12,21 +12,10 @@ namespace Rewired
     {
         private const int MotorCount = 2;
         private readonly float[] levels = new float[MotorCount], endTimes = new float[MotorCount];
-        private readonly float[] lastLevels = new float[MotorCount], lastDurations = new float[MotorCount];
-
-        internal Player(int id)
-        {
-            this.id = id;
-            name = "Player" + id;
-        }
-
-        public int id { get; }
-        public string name { get; }
 
         public bool GetButton(string actionName) => ReInput.State(actionName)?.held ?? false;
         public bool GetButtonDown(string actionName) => ReInput.State(actionName)?.down ?? false;
         public bool GetButtonUp(string actionName) => ReInput.State(actionName)?.up ?? false;
-        public float GetAxisRaw(string actionName) => GetAxis(actionName);
 
         public float GetAxis(string actionName)
         {
@@ -46,8 +35,6 @@ namespace Rewired
             return levels[motorIndex];
         }
 
-        public void SetVibration(int motorIndex, float motorLevel) => SetVibration(motorIndex, motorLevel, 0f);
-
         /// <summary>Sets a motor level (clamped to 0..1) for duration seconds; 0 or less means until stopped.</summary>
         public void SetVibration(int motorIndex, float motorLevel, float duration)
         {
@@ -55,8 +42,6 @@ namespace Rewired
             float level = motorLevel < 0f ? 0f : (motorLevel > 1f ? 1f : motorLevel);
             levels[motorIndex] = level;
             endTimes[motorIndex] = duration > 0f ? UnityEngine.Time.unscaledTime + duration : 0f;
-            lastLevels[motorIndex] = level;
-            lastDurations[motorIndex] = duration;
         }
 
         public void StopVibration()
@@ -67,11 +52,5 @@ namespace Rewired
                 endTimes[i] = 0f;
             }
         }
-
-        /// <summary>Level passed to the last SetVibration on this motor, even if since stopped or expired.</summary>
-        public float HostLastVibrationLevel(int motorIndex) => motorIndex >= 0 && motorIndex < MotorCount ? lastLevels[motorIndex] : 0f;
-
-        /// <summary>Duration passed to the last SetVibration on this motor.</summary>
-        public float HostLastVibrationDuration(int motorIndex) => motorIndex >= 0 && motorIndex < MotorCount ? lastDurations[motorIndex] : 0f;
     }
 }

@@ -23,7 +23,6 @@ namespace Rewired
         private static readonly Dictionary<string, ActionState> actions = new Dictionary<string, ActionState>();
         private static readonly PlayerHelper playerHelper = new PlayerHelper();
 
-        public static bool isReady => true;
         public static PlayerHelper players => playerHelper;
 
         /// <summary>Sets whether the button action is pressed (seen from the next HostNextFrame).</summary>
@@ -79,7 +78,7 @@ namespace Rewired
             public Player GetPlayer(int playerId)
             {
                 if (playerId < 0) return null;
-                if (!byId.TryGetValue(playerId, out Player p)) byId[playerId] = p = new Player(playerId);
+                if (!byId.TryGetValue(playerId, out Player p)) byId[playerId] = p = new Player();
                 return p;
             }
 

@@ -28,16 +28,10 @@ namespace UnityEngine
 
         public static Vector3 mousePosition => frameMousePosition;
         public static int touchCount => frameTouches.Length;
-        public static Touch[] touches => (Touch[])frameTouches.Clone();
-        public static bool anyKey => AnyHeld(keys.Values) || AnyHeld(mouseButtons.Values);
-        public static bool anyKeyDown => AnyDown(keys.Values) || AnyDown(mouseButtons.Values);
 
-        public static bool GetKey(KeyCode key) => keys.TryGetValue(key, out ButtonState s) && s.held;
         public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out ButtonState s) && s.down;
-        public static bool GetKeyUp(KeyCode key) => keys.TryGetValue(key, out ButtonState s) && s.up;
         public static bool GetMouseButton(int button) => mouseButtons.TryGetValue(button, out ButtonState s) && s.held;
         public static bool GetMouseButtonDown(int button) => mouseButtons.TryGetValue(button, out ButtonState s) && s.down;
-        public static bool GetMouseButtonUp(int button) => mouseButtons.TryGetValue(button, out ButtonState s) && s.up;
         public static Touch GetTouch(int index) => frameTouches[index];
 
         public static float GetAxis(string axisName)
@@ -48,27 +42,9 @@ namespace UnityEngine
             return 0f;
         }
 
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-
         public static void HostSetKey(KeyCode key, bool pressed) => Feed(keys, key, pressed);
         public static void HostSetMouseButton(int button, bool pressed) => Feed(mouseButtons, button, pressed);
         public static void HostSetMousePosition(Vector3 position) => fedMousePosition = position;
-
-        /// <summary>Sets an axis read by GetAxis; it keeps its value until changed.</summary>
-        public static void HostSetAxis(string axisName, float value) => fedAxes[axisName] = value;
-
-        /// <summary>Stops overriding an axis (for "Mouse X"/"Mouse Y": back to the mouse movement).</summary>
-        public static void HostClearAxis(string axisName) => fedAxes.Remove(axisName);
-
-        /// <summary>Adds a touch (or replaces the one with the same fingerId); it stays until removed.</summary>
-        public static void HostAddTouch(int fingerId, Vector2 position, TouchPhase phase = TouchPhase.Began)
-        {
-            HostRemoveTouch(fingerId);
-            fedTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1 });
-        }
-
-        public static void HostRemoveTouch(int fingerId) => fedTouches.RemoveAll(t => t.fingerId == fingerId);
-        public static void HostClearTouches() => fedTouches.Clear();
 
         /// <summary>Starts a new frame: publishes the fed state and the presses/releases since the last frame.</summary>
         public static void HostNextFrame()
@@ -111,18 +87,6 @@ namespace UnityEngine
                 s.up = s.pendingUp;
                 s.pendingDown = s.pendingUp = false;
             }
-        }
-
-        private static bool AnyHeld(IEnumerable<ButtonState> states)
-        {
-            foreach (ButtonState s in states) if (s.held) return true;
-            return false;
-        }
-
-        private static bool AnyDown(IEnumerable<ButtonState> states)
-        {
-            foreach (ButtonState s in states) if (s.down) return true;
-            return false;
         }
     }
 
