@@ -6,18 +6,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class BonusAndFuryTests
     {
-        private static Example.Game StartLevel(string data = null)
-        {
-            var game = GameRunner.Start(data);
-            game.Play("click uiBtnCurrentWorldTour; click uiBtnSelectLevel01; wait 3");
-            return game;
-        }
-
         // Job 9: the four bonuses, by action and button, with their counts and timers; a pickup adds one.
         [Fact]
         public void BonusesActForTheirTime()
         {
-            var game = StartLevel();
+            var game = GameRunner.StartLevelOne();
+            game.Play("wait 3");
             Deroulement d = Deroulement.Instance;
             // A bonus with a count of 0 does nothing.
             game.Play("press Bonus1");
@@ -137,7 +131,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void FuryRun()
         {
-            var game = StartLevel();
+            var game = GameRunner.StartLevelOne();
+            game.Play("wait 3");
             RobotFrog frog = RobotFrog.Instance;
             Assert.False(frog.uiBtnBarreFureur.interactable);
             frog.fureurArme2Counter = frog.fureurArme3Counter = frog.fureurArme4Counter = 33f;
@@ -163,7 +158,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void AimDodgeAndSlash()
         {
-            var game = StartLevel();
+            var game = GameRunner.StartLevelOne();
+            game.Play("wait 3");
             RobotFrog frog = RobotFrog.Instance;
             game.Play("hold Aim 0.5; axis Move_Vertical 1 0.5; wait 0.5");
             Assert.True(frog.crosshairs.transform.position.y > frog.transform.position.y + 1f);

@@ -40,6 +40,27 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return game;
         }
 
+        /// <summary>A new start, then the first area's first level from the world tour.</summary>
+        internal static Game StartLevelOne(string data = null)
+        {
+            var game = Start(data);
+            game.Play("click uiBtnCurrentWorldTour; click uiBtnSelectLevel01");
+            return game;
+        }
+
+        /// <summary>The name of the object the EventSystem has selected.</summary>
+        internal static string Selected()
+        {
+            GameObject selected = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+            return selected == null ? null : selected.name;
+        }
+
+        /// <summary>The saved game's JSON, decoded from the file's Base64.</summary>
+        internal static string SavedJson(string data)
+        {
+            return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(data, "SavedGame.dat"))));
+        }
+
         /// <summary>Runs commands, "; " between them, and gives what the last one printed.</summary>
         internal static string Play(this Game game, string commands)
         {

@@ -10,19 +10,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class LevelTests
     {
-        private static Example.Game StartLevelOne(string data = null)
-        {
-            var game = GameRunner.Start(data);
-            game.Play("click uiBtnCurrentWorldTour; click uiBtnSelectLevel01");
-            return game;
-        }
-
         // Job 7: a won level: GET READY, flies, score, the win message, stars and their notes; Next goes on to level 2 and saves it.
         [Fact]
         public void WonLevelEarnsStarsAndGoesOn()
         {
             string data = GameRunner.NewDataFolder();
-            var game = StartLevelOne(data);
+            var game = GameRunner.StartLevelOne(data);
             string screen = game.Play("frames 5; show");
             Assert.Contains("uiTxtMessage \"GET READY\"", screen);
             Assert.Contains("uiTextNiveau \"Level 1\"", screen);
@@ -41,14 +34,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 
             screen = game.Play("click uiBtnNextOrReload; wait 1; show");
             Assert.Contains("uiTextNiveau \"Level 2\"", screen);
-            Assert.Contains("\"currentLevel\":2", Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(data, "SavedGame.dat")))));
+            Assert.Contains("\"currentLevel\":2", GameRunner.SavedJson(data));
         }
 
         // Job 7: a lost level shows the red message and Retry; Retry plays the same level again.
         [Fact]
         public void LostLevelRetries()
         {
-            var game = StartLevelOne();
+            var game = GameRunner.StartLevelOne();
             game.PlayLevel(aim: false);
             string screen = game.Play("show");
             Assert.False(Deroulement.Instance.gagne);
@@ -70,7 +63,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [InlineData(-1, false, 0)]
         public void HalfTheResistanceWins(int offset, bool won, int stars)
         {
-            var game = StartLevelOne();
+            var game = GameRunner.StartLevelOne();
             game.Play("frames 2");
             List<Mouche> flies = Deroulement.Instance.Opponents;
             int total = flies.Where(m => !m.toxic).Sum(m => (int)m.ResistanceInitiale);
@@ -135,7 +128,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Equal("Hasta la vista, fly!", BulleBDManager.Instance.bulleBDTxt.text);
             Assert.True(Deroulement.Instance.gagne);
             Assert.StartsWith("1", LevelSelector.Instance.GetBeatenBossessAsString());
-            Assert.Contains("\"beatenBosses\":\"1", Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(data, "SavedGame.dat")))));
+            Assert.Contains("\"beatenBosses\":\"1", GameRunner.SavedJson(data));
             Assert.True(UIManager.Instance.bossStarsX3.activeSelf);
             // All the resistance eaten: 5 stars, 1 more for the first ten levels, three times over for a boss.
             Assert.Equal(18, StarsManager.Instance.GetNbStars());
@@ -162,7 +155,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void AreasChangeBackgroundsAndMusic()
         {
-            var game = StartLevelOne();
+            var game = GameRunner.StartLevelOne();
             game.Play("wait 2");
             Assert.Equal("background_inf_001", SceneManager.Instance.background_inf_SR.sprite.name);
             Assert.Equal("background_sup_001", SceneManager.Instance.background_sup_repeat_SR.sprite.name);

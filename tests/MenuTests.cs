@@ -8,12 +8,6 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class MenuTests
     {
-        private static string Selected()
-        {
-            GameObject selected = EventSystem.current.currentSelectedGameObject;
-            return selected == null ? null : selected.name;
-        }
-
         // Job 3: Escape, the "Pause" action and the pause button freeze the level; Resume goes on.
         [Fact]
         public void PauseAndResume()
@@ -25,7 +19,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("key Escape");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Deroulement.Instance.jeuEnPause);
-            Assert.Equal("uiBtnReprendre", Selected());
+            Assert.Equal("uiBtnReprendre", GameRunner.Selected());
             float pausedAt = Time.time;
             game.Play("wait 1");
             Assert.Equal(pausedAt, Time.time);
@@ -49,7 +43,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         {
             var game = GameRunner.Start();
             game.Play("click uiBtnOptions");
-            Assert.Equal("uiBtnSound", Selected());
+            Assert.Equal("uiBtnSound", GameRunner.Selected());
 
             string screen = game.Play("click uiBtnSound; show");
             Assert.Contains("soundIcon [image soundoff]", screen);
@@ -78,7 +72,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 
             game.Play("key Escape");
             Assert.False(Deroulement.Instance.uiOptionsPanel.activeSelf);
-            Assert.Equal("uiBtnOptions", Selected());
+            Assert.Equal("uiBtnOptions", GameRunner.Selected());
         }
 
         // Job 4: in training, the controls button of the bar shows and hides the gamepad panel, whose layout buttons switch pages.
@@ -106,11 +100,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         {
             var game = GameRunner.Start();
             game.Play("click uiBtnInfo");
-            Assert.Equal("uiInfoPanelScrollbar", Selected());
+            Assert.Equal("uiInfoPanelScrollbar", GameRunner.Selected());
             Assert.Contains("open url: https://www.fenvitor.com/games/terminafrog-hell-o-world/manual", game.Play("click uiBtnReadManual"));
             game.Play("key Escape");
             Assert.False(Deroulement.Instance.uiInfoPanel.activeSelf);
-            Assert.Equal("uiBtnInfo", Selected());
+            Assert.Equal("uiBtnInfo", GameRunner.Selected());
             game.Play("click uiBtnInfo; click uiBtnCloseInfoPanel");
             Assert.False(Deroulement.Instance.uiInfoPanel.activeSelf);
             Assert.Contains("open url: https://www.fenvitor.com/", game.Play("click uiBtnFenviTor"));

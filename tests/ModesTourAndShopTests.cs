@@ -10,17 +10,6 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class ModesTourAndShopTests
     {
-        private static string Selected()
-        {
-            GameObject selected = EventSystem.current.currentSelectedGameObject;
-            return selected == null ? null : selected.name;
-        }
-
-        private static string SavedJson(string data)
-        {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(data, "SavedGame.dat"))));
-        }
-
         // Job 14: training runs endless waves with free bonuses and every weapon at 999; Pause leaves it and frees the flies.
         [Fact]
         public void TrainingIsEndless()
@@ -83,7 +72,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         {
             var game = GameRunner.Start(GameRunner.SavedAt(5, stars: 50));
             game.Play("click uiBtnCurrentWorldTour");
-            Assert.Equal("uiBtnSelectLevel01", Selected());
+            Assert.Equal("uiBtnSelectLevel01", GameRunner.Selected());
             string screen = game.Play("click uiBtnLevel02Cost; show");
             Assert.DoesNotContain("uiBtnSelectLevel02Unlock", screen);
             Assert.Contains("uiTxtBtnSelectLevel02Cancel \"Beat the boss of area 1 first\\nEarn 50 more stars\"", screen);
@@ -99,7 +88,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("click uiBtnSelectLevel02Unlock; frames 2");
             Assert.True(LevelSelector.Instance.IsUnlocked(LevelEnum.Level02));
             Assert.Equal(50, StarsManager.Instance.GetNbStars());
-            Assert.Contains("\"unlockedLevels\":\"11000000\"", SavedJson(data));
+            Assert.Contains("\"unlockedLevels\":\"11000000\"", GameRunner.SavedJson(data));
             screen = game.Play("click uiBtnSelectLevel02; wait 1; show");
             Assert.Equal(11, Deroulement.Instance.level);
             Assert.Contains("uiTextNiveau \"Level 11\"", screen);
@@ -140,7 +129,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("click uiBtnBuyObject002; click uiBtnOKBuyObject002; frames 2");
             Assert.Equal(600, MunitionsManager.Instance.nbMunitions002);
             Assert.Equal(52, StarsManager.Instance.GetNbStars());
-            Assert.Contains("\"nbStars\":52", SavedJson(data));
+            Assert.Contains("\"nbStars\":52", GameRunner.SavedJson(data));
         }
 
         // Bonuses go one by one, up to 99 held and what the stars pay for; Buy is off when the stars are too few.

@@ -8,11 +8,6 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class SaveTests
     {
-        private static string SavedJson(string data)
-        {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Path.Combine(data, "SavedGame.dat"))));
-        }
-
         private static void Save(Example.Game game)
         {
             SavedGameManager.Instance.StartCoroutine("SaveAvancement");
@@ -92,7 +87,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             LevelSelector.Instance.SetBossIsBeaten(LevelEnum.Level01);
             Save(game);
 
-            string json = SavedJson(data);
+            string json = GameRunner.SavedJson(data);
             Assert.Contains("\"bonuses\":\"03120007\"", json);
             Assert.Contains("\"munitions\":\"005010000000002\"", json);
 
@@ -124,7 +119,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(LevelSelector.Instance.IsUnlocked(LevelEnum.Level02));
             Assert.Equal(string.Empty, PlayerPrefs.GetString("currentlevel"));
             Assert.Equal(0, PlayerPrefs.GetInt("nbStars"));
-            string json = SavedJson(data);
+            string json = GameRunner.SavedJson(data);
             Assert.Contains("\"currentLevel\":5", json);
             Assert.Contains("\"bonuses\":\"0102\"", json);
 
