@@ -42,6 +42,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "bouchedessus", "dessusBouche" },
             { "ventre_maskSR", "ventremask" },
             { "uiBtnEndLevelArsenalPanel", "uiBtnEndLevelArsenal" },
+            { "uiWeaponsPanel", "uiArsenalAmmoPanel" },
+            { "uiBonusesPanel", "uiArsenalBonusesPanel" },
             { "rt", "bossStarsX3" },
             { "img", "bossStarsX3" },
         };

@@ -1,5 +1,5 @@
-// The scene's layout as the Unity scene would hold it: which object sits under which, which
-// start hidden, and the static labels. Read by SceneBuilder.
+// The scene's layout as the Unity scene would hold it: which object sits under which, and which
+// start hidden. Read by SceneBuilder.
 using System.Collections.Generic;
 
 namespace FenviTor.ArmedFlyingRobotFrog.Example
@@ -172,29 +172,28 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiBtnArsenalAmmo", "uiArsenalPanel" }, { "uiBtnArsenalBonuses", "uiArsenalPanel" }, { "uiBtnArsenalLabo", "uiArsenalPanel" },
             { "uiArsenalAmmoPanel", "uiArsenalPanel" }, { "uiArsenalBonusesPanel", "uiArsenalPanel" }, { "uiArsenalLaboPanel", "uiArsenalPanel" },
             // Tab content: the first Button found under the ammo/bonuses tab must be a row button (ArsenalToggleButtonsGroup.cs:99; StarsManager.cs:2131, 2222).
-            { "uiWeaponsPanel", "uiArsenalAmmoPanel" }, { "uiBonusesPanel", "uiArsenalBonusesPanel" },
-            // Weapon rows (Less, More, Buy per row; StarsManager.cs:2150-2310) and their scrollbar.
-            { "uiBtnLessObject002", "uiWeaponsPanel" }, { "uiBtnMoreObject002", "uiWeaponsPanel" }, { "uiBtnBuyObject002", "uiWeaponsPanel" },
-            { "uiTxtNbObject002ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject002ToBuy", "uiWeaponsPanel" },
-            { "uiBtnLessObject003", "uiWeaponsPanel" }, { "uiBtnMoreObject003", "uiWeaponsPanel" }, { "uiBtnBuyObject003", "uiWeaponsPanel" },
-            { "uiTxtNbObject003ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject003ToBuy", "uiWeaponsPanel" },
-            { "uiBtnLessObject004", "uiWeaponsPanel" }, { "uiBtnMoreObject004", "uiWeaponsPanel" }, { "uiBtnBuyObject004", "uiWeaponsPanel" },
-            { "uiTxtNbObject004ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject004ToBuy", "uiWeaponsPanel" },
-            { "uiBtnLessObject005", "uiWeaponsPanel" }, { "uiBtnMoreObject005", "uiWeaponsPanel" }, { "uiBtnBuyObject005", "uiWeaponsPanel" },
-            { "uiTxtNbObject005ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject005ToBuy", "uiWeaponsPanel" },
-            { "uiBtnLessObject006", "uiWeaponsPanel" }, { "uiBtnMoreObject006", "uiWeaponsPanel" }, { "uiBtnBuyObject006", "uiWeaponsPanel" },
-            { "uiTxtNbObject006ToBuy", "uiWeaponsPanel" }, { "uiTxtPriceObject006ToBuy", "uiWeaponsPanel" },
-            { "scrbarWeaponsPanel", "uiWeaponsPanel" },
+                        // Weapon rows (Less, More, Buy per row; StarsManager.cs:2150-2310) and their scrollbar.
+            { "uiBtnLessObject002", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject002", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject002", "uiArsenalAmmoPanel" },
+            { "uiTxtNbObject002ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject002ToBuy", "uiArsenalAmmoPanel" },
+            { "uiBtnLessObject003", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject003", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject003", "uiArsenalAmmoPanel" },
+            { "uiTxtNbObject003ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject003ToBuy", "uiArsenalAmmoPanel" },
+            { "uiBtnLessObject004", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject004", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject004", "uiArsenalAmmoPanel" },
+            { "uiTxtNbObject004ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject004ToBuy", "uiArsenalAmmoPanel" },
+            { "uiBtnLessObject005", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject005", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject005", "uiArsenalAmmoPanel" },
+            { "uiTxtNbObject005ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject005ToBuy", "uiArsenalAmmoPanel" },
+            { "uiBtnLessObject006", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject006", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject006", "uiArsenalAmmoPanel" },
+            { "uiTxtNbObject006ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject006ToBuy", "uiArsenalAmmoPanel" },
+            { "scrbarWeaponsPanel", "uiArsenalAmmoPanel" },
             // Bonus rows and their scrollbar (StarsManager.cs:2150-2220).
-            { "uiBtnLessBonus001", "uiBonusesPanel" }, { "uiBtnMoreBonus001", "uiBonusesPanel" }, { "uiBtnBuyBonus001", "uiBonusesPanel" },
-            { "uiTxtNbBonus001ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus001ToBuy", "uiBonusesPanel" },
-            { "uiBtnLessBonus002", "uiBonusesPanel" }, { "uiBtnMoreBonus002", "uiBonusesPanel" }, { "uiBtnBuyBonus002", "uiBonusesPanel" },
-            { "uiTxtNbBonus002ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus002ToBuy", "uiBonusesPanel" },
-            { "uiBtnLessBonus003", "uiBonusesPanel" }, { "uiBtnMoreBonus003", "uiBonusesPanel" }, { "uiBtnBuyBonus003", "uiBonusesPanel" },
-            { "uiTxtNbBonus003ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus003ToBuy", "uiBonusesPanel" },
-            { "uiBtnLessBonus004", "uiBonusesPanel" }, { "uiBtnMoreBonus004", "uiBonusesPanel" }, { "uiBtnBuyBonus004", "uiBonusesPanel" },
-            { "uiTxtNbBonus004ToBuy", "uiBonusesPanel" }, { "uiTxtPriceBonus004ToBuy", "uiBonusesPanel" },
-            { "scrbarBonusesPanel", "uiBonusesPanel" },
+            { "uiBtnLessBonus001", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus001", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus001", "uiArsenalBonusesPanel" },
+            { "uiTxtNbBonus001ToBuy", "uiArsenalBonusesPanel" }, { "uiTxtPriceBonus001ToBuy", "uiArsenalBonusesPanel" },
+            { "uiBtnLessBonus002", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus002", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus002", "uiArsenalBonusesPanel" },
+            { "uiTxtNbBonus002ToBuy", "uiArsenalBonusesPanel" }, { "uiTxtPriceBonus002ToBuy", "uiArsenalBonusesPanel" },
+            { "uiBtnLessBonus003", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus003", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus003", "uiArsenalBonusesPanel" },
+            { "uiTxtNbBonus003ToBuy", "uiArsenalBonusesPanel" }, { "uiTxtPriceBonus003ToBuy", "uiArsenalBonusesPanel" },
+            { "uiBtnLessBonus004", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus004", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus004", "uiArsenalBonusesPanel" },
+            { "uiTxtNbBonus004ToBuy", "uiArsenalBonusesPanel" }, { "uiTxtPriceBonus004ToBuy", "uiArsenalBonusesPanel" },
+            { "scrbarBonusesPanel", "uiArsenalBonusesPanel" },
 
             // Colour slider parts: handle and background of the slider (ColorSlider.cs:24, 34).
             { "sliderHandle", "slider" }, { "sliderBg", "slider" },
@@ -291,89 +290,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             "uiShoppingCartPanel", "BuyLevelButtonsLayout",
             "Object002ButtonsLayout", "Object003ButtonsLayout", "Object004ButtonsLayout", "Object005ButtonsLayout", "Object006ButtonsLayout",
             "Bonus001ButtonsLayout", "Bonus002ButtonsLayout", "Bonus003ButtonsLayout", "Bonus004ButtonsLayout",
-            "uiArsenalAmmoPanel", "uiArsenalBonusesPanel", "uiArsenalLaboPanel", "uiWeaponsPanel", "uiBonusesPanel",
+            "uiArsenalAmmoPanel", "uiArsenalBonusesPanel", "uiArsenalLaboPanel",
             // Speech bubble: its RectTransform is positioned in screen space (BulleBDManager.cs:36-45).
             "bulleBD",
         };
     }
 }
-
-/*
-NOTES FOR SceneBuilder (facts read from the code; not data).
-
-(1) Objects that must be a CHILD of a specific object for the code to work
-  - uiInfoPanel must contain a Scrollbar: uiInfoPanel.GetComponentInChildren<Scrollbar>() then scrollbar.gameObject
-    (Deroulement.cs:848-851). No Scrollbar field belongs to it (scrbar / scrbarWeaponsPanel / scrbarBonusesPanel are
-    elsewhere), so an unnamed Scrollbar must be added under uiInfoPanel, or clicking uiBtnInfo throws.
-  - uiBtnWipeSettings and uiBtnWipeSavedGame under uiWipeDataPanelLayout, uiBtnWipeSettings first: the first Button found
-    gets focus (SavedGameManager.cs:123, 164; 164-166 throw if none). uiBtnCloseWipeDataPanel must NOT be in the layout.
-  - Arsenal tabs: panelContent.GetComponentInChildren<Button>(false) focuses the first active Button of uiArsenalAmmoPanel /
-    uiArsenalBonusesPanel / uiArsenalLaboPanel (ArsenalToggleButtonsGroup.cs:99): uiBtnLessObject002 / uiBtnLessBonus001
-    (weapon and bonus rows live under uiWeaponsPanel / uiBonusesPanel, children of the tabs). Labo has no field button: null is handled.
-  - TwoSizedPanel (no field names its host): its object needs a Button descendant whose GetChild(0) holds an Image, and a
-    Text descendant (TwoSizedPanel.cs: GetComponentInChildren<Button>(), .transform.GetChild(0).GetComponent<Image>(),
-    GetComponentInChildren<Text>()). Not placed in Parents; if the builder attaches it, it must create those children.
-  - bombArme005 must carry an Explosion on itself or a descendant: Instantiate(bombArme005).GetComponentInChildren<Explosion>(true)
-    then expl.mustExplode (MunitionsManager.cs:549-586). No field names it ("expl" is DetecteurBombe's); the builder must add one.
-  - explosion1..3 under the Explosion object ("expl"): Explosion only toggles them (Explosion.cs:91-93, 104-107).
-  - camera under camTransform (or the same object): CameraShake moves camTransform.localPosition (CameraShake.cs:7, 50-58).
-  - Frog parts must be children of the RobotFrog object (no field names it): the code moves only the frog's transform and
-    never positions flyingfrogSR, bouche, dessusBouche, bouchedessus, ventremask, glassShield, roueDentee, slashTrail, expl;
-    DetecteurBombe places bouche/ventremask/bouchedessus relative to flyingfrogSR (DetecteurBombe.cs:138-140, 318-320, 363-365).
-    NOT children: flame ("parented elsewhere", moved by hand, RobotFrog.cs:748-749), crosshairs (world-positioned),
-    warningDeBombe and bombe (positioned in Deroulement.cs:602-605), miniFrog1/2 (InitializePosition, RobotFrog.cs:652-657).
-  - Renderers faded while only their object is toggled: glassShieldSR in glassShield, roueDenteeSR in roueDentee,
-    miniFrog{1,2}SR / miniFrogBouche{1,2}SR / miniFrogBoucheDessus{1,2}SR in miniFrog{1,2} (Deroulement.cs:995-1060, 1318-1334).
-  - Score label anchored to the slider's top-left and its outline stretched over the label (Deroulement.cs:3023-3047):
-    uiTextHardcoreScoreBehindSlider(_RT) in uiScoreSlider, _surligne(_RT) in the label.
-  - handleImg in loadingSlider (LoadingScreen.cs:11, 86); sliderHandle/sliderBg in slider (ColorSlider.cs:24, 34);
-    bulleBDTxt in bulleBD (BulleBDManager.cs:78-79); rt/img in bossStarsX3 (BossStarsX3 resets on OnEnable).
-  - Components (not children) the code reads: uiBtnOKBuyLevel needs a DataTag (LevelSelector.cs:623); nuageGlidyFrog needs
-    a SpriteRenderer (UIManager.cs:265-266); bullet/laser/flame need Munition (Mouche FrappeMouche); bombe needs Rigidbody2D (Bombe.cs).
-  - Same object in the editor, separate objects under name-based wiring (each side only sees its own name):
-    uiMessagePanel/uiMessagePanelRectTransform, uiTextHardcoreScoreBehindSlider(_surligne)/_RT, uiConfirmWipeDataPanel/
-    uiConfirmWipeDataPanelDatatag, uiTxtNbTotalEtoiles/uiTxtNbTotalEtoilesFitter, bossStarsX3/rt/img, uiBtnEndLevelArsenal
-    (UIManager)/uiBtnEndLevelArsenalPanel (Deroulement, StarsManager), uiBonusBarPanel/bonusBarPanel, nuageGlidy/nuageGlidyFrog,
-    camera/camTransform, detecteur/detecteurBombe, dessusBouche/bouchedessus, bouche/boucheSR, ventremask/ventre_maskSR,
-    controlMapper/controlmapper, uiArsenalAmmoPanel/uiWeaponsPanel and uiArsenalBonusesPanel/uiBonusesPanel (StarsManager.Update
-    tests uiBonusesPanel.activeSelf first, StarsManager.cs:2131; while both stay activeSelf the weapons scroll branch never runs).
-
-(2) Deroulement / UIManager Start: what throws if missing (null) or inactive
-  - Deroulement.Awake: ReInput.players (Rewired) must exist. Start waits (hangs, no throw) on SavedGameManager,
-    LocalizationManager, AssetsLoadingHelper, SpriteFactory, SceneManager, LevelSelector, LoadingScreen .isInitialized.
-  - Deroulement.Start, NullReferenceException if null: uiBtnReprendre (375); soundIcon, uiBtnReprendreIcone, uiBarModeIconImage
-    (UIManager SetCorrect*), uiBarNiveauPanel AND its RectTransform (GetComponent<RectTransform>().anchoredPosition,
-    UIManager.cs:744-765: must be UI); listeners on uiBtnPause, uiBtnReprendre, uiBtnCurrentWorldTour, uiBtnNouvellePartie,
-    uiBtnQuitter, uiBtnNextOrReload, uiBtnBonus1-4, uiBtnTraining, uiBtnTutorial, uiBtnReloadTraining, uiBtnStopTraining,
-    uiBtnCloseTutorialSelectionPanel, uiBtnCommonBasicsTutorial, uiBtnBonusesTutorial, uiBtnCloseGameModesPanel,
-    uiBtnCloseInfoPanel, uiBtnFenviTor, uiBtnReadManual, uiBtnInfo, uiBtnSound, uiBtnEndStageSelectLevel, uiBtnOptions,
-    uiBtnCloseOptionsPanel, uiBtnControlMapMentionInUIBar, uiBtnToggleVibration (Toggle); the "sounds" bundle;
-    warningDeBombe, bombe (602-605); uiFenviTorLoadingPanel (613); AfficherMenu: uiMenuPanel, titleLayout, uiBarPanel,
-    uiBonusBarPanel, uiArmesBarPanel, uiProgressionSlider, uiNbTotalEtoilesPanel, uiBtnFenviTor, uiBtnTrainingMessagePanel,
-    barreDeFureurContainer, barreDeVieContainer, uiGamePadPanel, then CacherMessageEtBouton: uiMessagePanel, uiBtnNextOrReload,
-    uiBtnEndStageSelectLevel, uiBtnEndLevelArsenal, uiScoreStarsPanel, uiAdditionalStarsPanel, bossStarsX3; EventSystem.current
-    must exist (SetSelectedGameObject); MajBonusesButtons: uiTextBtnBonus1-4, uiBtnBonus1-4.
-  - Inactive: nothing above throws when the target is inactive (SetActive/GetComponent/AddListener work on inactive objects);
-    only Deroulement's own object must be active (StartCoroutine). uiBtnCurrentWorldTour (and uiMenuPanel) should be active so
-    focus lands on a visible button at level 0 (UIManager.cs:348-360). First Update: controlmapper must be non-null
-    (Deroulement.cs:1393), plus uiInfoPanel, uiOptionsPanel, uiWipeDataPanel, uiConfirmWipeDataPanel, uiGamePadPanel and its subpanels.
-  - UIManager.Start (waits AssetsLoadingHelper + LoadingScreen; "ui" bundle must be non-null): CacherMenuPanels throws if any of
-    uiGameModesPanel, uiInfoPanel, uiBtnTrainingMessagePanel, uiTutorialSelectionPanel, uiArsenalPanel, uiSelectLevelPanel,
-    uiStuffCategoriesPanel, uiStuffListPanel, uiConfirmEquipStuffPanel, uiOptionsPanel, uiConfirmWipeDataPanel, uiWipeDataPanel
-    is null; SetUiLimitsForSprites throws without Camera.main (camera tagged MainCamera), without a SpriteRenderer on
-    nuageGlidyFrog (sr.bounds, UIManager.cs:265-266), without a RectTransform on uiBarPanel / uiArmesBarPanel (276-290);
-    ProgressOnLoad needs loadingSlider.
-
-(3) Tags (and name checks) the code relies on
-  - "MainCamera": camera (Camera.main in Helpers.cs:66-151, RobotFrog.cs:197, Bonus.cs:34, FullwidthSprite.cs:21, UIManager Start).
-  - "munition": bullet, laser, flame templates (Mouche.cs:410 triggers from bullet/laser, 463 particle hits from flame);
-    their names must start with "bullet" / "laser" / "flame" (Mouche.cs:414, 420, 466; clones keep the prefix).
-  - "Player": the RobotFrog object itself (slash hit box = Munition added to the frog, RobotFrog.cs:219; Mouche.cs:410, 425).
-    No field names it.
-  - "bulletDeMouche": bulletDeMouche template (RobotFrog.cs:966); the per-fly copies and their clones inherit it.
-  - "fumeeToxique": fumeeToxique template (particle collision, RobotFrog.cs:902).
-  - "BombePackante": set at runtime on the bombePackante clone after it lands (MunitionsManager.cs:664) and searched with
-    FindGameObjectsWithTag by Mouche.cs:152-237; the template must stay untagged; the tag must exist.
-  - Name checks: the roueDentee object must be NAMED "rouedentee" (Mouche.cs:446, differs from the field name's case);
-    bomb objects must be named starting with "bomb" (DetecteurBombe.cs:50: bombe, and also bombArme005/bombePackante match).
-*/

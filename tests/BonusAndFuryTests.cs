@@ -10,10 +10,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         [Fact]
         public void BonusesActForTheirTime()
         {
-            var game = GameRunner.StartLevelOne();
-            game.Play("wait 3");
+            // With 20 of each, no bonus pickup falls in the level.
+            var game = GameRunner.Start(GameRunner.SavedAt(2, bonuses: "20202020"));
+            game.Play("click uiBtnReprendre; wait 3");
             Deroulement d = Deroulement.Instance;
             // A bonus with a count of 0 does nothing.
+            d.nbBonus1 = 0;
             game.Play("press Bonus1");
             Assert.Equal(1f, Time.timeScale);
 
@@ -42,7 +44,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Bonus pickup = SpriteFactory.Instance.GetBonus(BonusEnum.Bonus_001);
             pickup.gameObject.SetActive(true);
             RobotFrog.Instance.transform.position = pickup.transform.position;
-            game.Play("frames 2");
+            // Slow motion is on: a physics step comes every few frames.
+            game.Play("frames 6");
             Assert.Equal(2, d.nbBonus1);
 
             // Each lasts its thirty seconds.
