@@ -164,6 +164,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                     UnityEngine.Input.HostSetKey(key, false);
                     Frame();
                     break;
+                case "tap":
+                    // Presses and releases the mouse button at a screen point.
+                    UnityEngine.Input.HostSetMousePosition(new Vector3(float.Parse(words[1], inv), float.Parse(words[2], inv), 0f));
+                    UnityEngine.Input.HostSetMouseButton(0, true);
+                    Frame();
+                    UnityEngine.Input.HostSetMouseButton(0, false);
+                    Frame();
+                    break;
                 case "mouse":
                     UnityEngine.Input.HostSetMousePosition(new Vector3(float.Parse(words[1], inv), float.Parse(words[2], inv), 0f));
                     Frame();

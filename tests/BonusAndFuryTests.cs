@@ -98,6 +98,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("wait 1.5");
             Assert.False(detector.isJumping);
             Assert.Equal(1f, RobotFrog.Instance.transform.localScale.x);
+            // Two taps on the frog within half a second jump too.
+            string frog = RobotFrog.Instance.currentXScreenPosition.ToString(System.Globalization.CultureInfo.InvariantCulture) + " "
+                + RobotFrog.Instance.currentYScreenPosition.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            game.Play("tap " + frog);
+            Assert.False(detector.isJumping);
+            game.Play("tap " + frog);
+            Assert.True(detector.isJumping);
+            game.Play("wait 1.5");
 
             Vector3 camera = Camera.main.transform.position;
             bool exploded = false, shook = false;
