@@ -43,7 +43,7 @@ namespace UnityEngine
             get { return gameObject.GetComponentInParent<Rigidbody2D>(); }
         }
 
-        /// <summary>The collider's size in its object's space before scaling; the sprite's size by default.</summary>
+        /// <summary>The collider's size in its object's space before scaling: its sprite's size.</summary>
         internal virtual Vector2 LocalSize
         {
             get
@@ -79,18 +79,6 @@ namespace UnityEngine
 
     public sealed class BoxCollider2D : Collider2D
     {
-        private Vector2 m_Size;
-
-        public Vector2 size
-        {
-            get { return LocalSize; }
-            set { m_Size = value; }
-        }
-
-        internal override Vector2 LocalSize
-        {
-            get { return m_Size != Vector2.zero ? m_Size : base.LocalSize; }
-        }
     }
 
     public sealed class CircleCollider2D : Collider2D
@@ -111,18 +99,6 @@ namespace UnityEngine
 
     public sealed class CapsuleCollider2D : Collider2D
     {
-        private Vector2 m_Size;
-
-        public Vector2 size
-        {
-            get { return LocalSize; }
-            set { m_Size = value; }
-        }
-
-        internal override Vector2 LocalSize
-        {
-            get { return m_Size != Vector2.zero ? m_Size : base.LocalSize; }
-        }
     }
 
     /// <summary>A 3D character controller in Unity; here only a component that the game requires.</summary>
