@@ -31,11 +31,6 @@ namespace UnityEngine.Events
         {
             return m_Calls.ToArray();
         }
-
-        public void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
     }
 
     public class UnityEvent : UnityEventBase

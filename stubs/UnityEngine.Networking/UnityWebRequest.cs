@@ -16,8 +16,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isHttpError => false;
         public string error { get; private set; }
-        public long responseCode => 0;
-
         /// <summary>Fails the request immediately; the returned operation is already done.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
         {

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         private float m_Alpha = 1f;
         private bool m_Interactable = true;
-        private bool m_BlocksRaycasts = true;
         private bool m_IgnoreParentGroups;
 
         public CanvasGroup()
@@ -16,7 +15,6 @@ namespace UnityEngine
 
         public float alpha { get { return m_Alpha; } set { m_Alpha = value; } }
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
         public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
     }
 }

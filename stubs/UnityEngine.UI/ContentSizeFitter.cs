@@ -5,22 +5,9 @@ namespace UnityEngine.UI
 {
     public class ContentSizeFitter : UIBehaviour
     {
-        public enum FitMode
-        {
-            Unconstrained,
-            MinSize,
-            PreferredSize
-        }
-
-        private FitMode m_HorizontalFit = FitMode.Unconstrained;
-        private FitMode m_VerticalFit = FitMode.Unconstrained;
-
         protected ContentSizeFitter()
         {
         }
-
-        public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
-        public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
 
         public virtual void SetLayoutHorizontal()
         {

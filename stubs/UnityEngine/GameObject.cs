@@ -225,11 +225,6 @@ namespace UnityEngine
             return FindGameObjectsWithTag(tag).FirstOrDefault();
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineHost.AllObjects().OfType<GameObject>().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();

@@ -22,8 +22,8 @@ namespace UnityEngine
         private static readonly Dictionary<int, ButtonState> mouseButtons = new Dictionary<int, ButtonState>();
         private static readonly Dictionary<string, float> fedAxes = new Dictionary<string, float>();
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        private static readonly List<Touch> fedTouches = new List<Touch>();
-        private static Touch[] frameTouches = new Touch[0];
+        // The host feeds no touches.
+        private static readonly Touch[] frameTouches = new Touch[0];
         private static Vector3 fedMousePosition, frameMousePosition, previousMousePosition;
 
         public static Vector3 mousePosition => frameMousePosition;
@@ -55,7 +55,6 @@ namespace UnityEngine
             frameMousePosition = fedMousePosition;
             axes.Clear();
             foreach (KeyValuePair<string, float> a in fedAxes) axes[a.Key] = a.Value;
-            frameTouches = fedTouches.ToArray();
         }
 
         /// <summary>Forgets everything fed so far.</summary>
@@ -65,8 +64,6 @@ namespace UnityEngine
             mouseButtons.Clear();
             fedAxes.Clear();
             axes.Clear();
-            fedTouches.Clear();
-            frameTouches = new Touch[0];
             fedMousePosition = frameMousePosition = previousMousePosition = Vector3.zero;
         }
 
@@ -93,18 +90,5 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
-    }
-
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
     }
 }

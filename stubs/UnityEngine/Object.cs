@@ -29,11 +29,6 @@ namespace UnityEngine
             set { m_Name = value ?? string.Empty; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -82,14 +77,6 @@ namespace UnityEngine
             if (obj)
             {
                 EngineHost.ScheduleDestroy(obj, t);
-            }
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj)
-            {
-                EngineHost.DestroyNow(obj);
             }
         }
 

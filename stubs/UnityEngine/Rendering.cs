@@ -36,11 +36,6 @@ namespace UnityEngine
             m_Pixels = (Color[])colors.Clone();
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return m_Pixels == null ? Color.clear : m_Pixels[y * width + x];
-        }
-
         public void Apply()
         {
         }
@@ -157,7 +152,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public bool flipY;
         public SpriteMaskInteraction maskInteraction;
 
         public override Bounds bounds
@@ -179,12 +173,6 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         private Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 1f, 0f) };
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { Array.Resize(ref m_Positions, value); }
-        }
 
         public Vector3 GetPosition(int index)
         {

@@ -114,29 +114,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Add(this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Insert(0, this);
-            }
-        }
-
         public bool IsChildOf(Transform p)
         {
             for (Transform t = this; t != null; t = t.m_Parent)
@@ -246,22 +223,12 @@ namespace UnityEngine
             Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
 
-        public void Translate(Vector3 translation)
-        {
-            position = position + translation;
-        }
 
         #endregion
     }
 
     public class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
-
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition = Vector2.zero;
@@ -345,19 +312,6 @@ namespace UnityEngine
             for (int i = 0; i < 4; i++)
             {
                 fourCornersArray[i] = cam == null ? screen[i] : cam.ScreenToWorldPoint(screen[i]);
-            }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Vector2 ps = ParentSize;
-            if (axis == Axis.Horizontal)
-            {
-                sizeDelta = new Vector2(size - ps.x * (anchorMax.x - anchorMin.x), sizeDelta.y);
-            }
-            else
-            {
-                sizeDelta = new Vector2(sizeDelta.x, size - ps.y * (anchorMax.y - anchorMin.y));
             }
         }
     }
