@@ -31,6 +31,10 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(gearWheel.activeInHierarchy);
             Assert.True(d.bonus4ActiveMiniFrogs);
             Assert.True(d.miniFrog1.gameObject.activeInHierarchy && d.miniFrog2.gameObject.activeInHierarchy);
+            // The frog holds its fire; the mini frogs shoot from where they stand.
+            game.Play("wait 1");
+            float[] miniFrogs = { d.miniFrog1.transform.position.x, d.miniFrog2.transform.position.x };
+            Assert.Contains(Object.FindObjectsOfType<Munition>(), m => m.name.StartsWith("bullet") && miniFrogs.Any(x => System.Math.Abs(m.transform.position.x - x) < 0.5f));
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { d.nbBonus1, d.nbBonus2, d.nbBonus3, d.nbBonus4 });
 
             // The gear wheel hurts the fly it touches.
