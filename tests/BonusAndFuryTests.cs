@@ -40,8 +40,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             // The gear wheel hurts the fly it touches.
             Mouche fly = game.FlyingFly();
             float resistance = fly.ResistanceActuelle;
-            fly.transform.position = gearWheel.transform.position;
-            game.Play("frames 12");
+            for (int i = 0; i < 12; i++)
+            {
+                // Held there: a fly in a line would go back to its path.
+                fly.transform.position = gearWheel.transform.position;
+                game.Frame();
+            }
             Assert.True(fly.ResistanceActuelle < resistance);
 
             // A bonus pickup adds one.

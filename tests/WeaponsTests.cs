@@ -70,11 +70,15 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 
             Vector3 target = Helpers.ScreenToWorldPosition2D(new Vector3(RobotFrog.Instance.currentXScreenPosition, RobotFrog.Instance.currentYScreenPosition + Screen.safeArea.height / 3, 0));
             Mouche near = game.FlyingFly();
-            near.transform.position = target + new Vector3(3f, 0f, 0f);
-            near.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             float resistance = near.ResistanceActuelle;
             int bombs = weapons.nbMunitions005;
-            game.Play("press Bomb; frames 40");
+            game.Play("press Bomb");
+            for (int i = 0; i < 40; i++)
+            {
+                // Held in the bomb's reach: a fly in a line would go back to its path.
+                near.transform.position = target + new Vector3(3f, 0f, 0f);
+                game.Frame();
+            }
             Assert.Equal(bombs - 1, weapons.nbMunitions005);
             Assert.True(near.ResistanceActuelle <= resistance - Constantes.DEGATS_DE_BOMBE);
 
