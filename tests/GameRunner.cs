@@ -21,11 +21,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return folder;
         }
 
-        /// <summary>A data folder whose saved game stands at the given level (with the areas and bosses given as SavedGameManager writes them).</summary>
-        internal static string SavedAt(int level, int stars = 0, string unlockedLevels = "10000000", string beatenBosses = "00000000", string bonuses = "")
+        /// <summary>A data folder whose saved game stands at the given level (with the areas, bosses, bonuses and ammunition given as SavedGameManager writes them).</summary>
+        internal static string SavedAt(int level, int stars = 0, string unlockedLevels = "10000000", string beatenBosses = "00000000", string bonuses = "", string munitions = "")
         {
             string data = NewDataFolder();
-            string json = "{\"isVibrationAllowed\":true,\"isMute\":false,\"currentLevel\":" + level + ",\"bonuses\":\"" + bonuses + "\",\"munitions\":\"\",\"nbStars\":" + stars
+            string json = "{\"isVibrationAllowed\":true,\"isMute\":false,\"currentLevel\":" + level + ",\"bonuses\":\"" + bonuses + "\",\"munitions\":\"" + munitions + "\",\"nbStars\":" + stars
                 + ",\"unlockedLevels\":\"" + unlockedLevels + "\",\"beatenBosses\":\"" + beatenBosses + "\",\"equipment\":\"\",\"equipmentColors\":\"\",\"unlockedPiecesOfStuff\":\"\"}";
             File.WriteAllText(Path.Combine(data, "SavedGame.dat"), Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(json)));
             return data;

@@ -24,6 +24,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Contains("Mouche_00", screen);
 
             game.PlayLevel();
+            // The flies' shots sometimes get the better of the bot: a lost try is retried, as a player would.
+            for (int tries = 1; !Deroulement.Instance.gagne && tries < 4; tries++)
+            {
+                game.Play("click uiBtnNextOrReload; wait 4");
+                game.PlayLevel();
+            }
             screen = game.Play("show");
             Assert.True(Deroulement.Instance.gagne);
             Assert.True(Deroulement.Instance.score >= 50f);

@@ -6,10 +6,10 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
 {
     public class WeaponsTests
     {
-        // Level 2: no ammunition pickups fall, so the counts change only by the weapons.
+        // Level 2 with this much ammunition: no ammunition pickup falls, so the counts change only by the weapons.
         private static Example.Game StartLevel()
         {
-            var game = GameRunner.Start(GameRunner.SavedAt(2));
+            var game = GameRunner.Start(GameRunner.SavedAt(2, munitions: "400250050010010"));
             game.Play("click uiBtnReprendre; wait 3");
             return game;
         }
