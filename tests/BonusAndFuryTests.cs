@@ -40,7 +40,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             // The gear wheel hurts the fly it touches.
             Mouche fly = game.FlyingFly();
             float resistance = fly.ResistanceActuelle;
-            for (int i = 0; i < 12; i++)
+            // Slow motion: a physics step every few frames, and the wheel hurts on every third frame.
+            for (int i = 0; i < 30; i++)
             {
                 // Held there: a fly in a line would go back to its path.
                 fly.transform.position = gearWheel.transform.position;

@@ -79,7 +79,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         {
             for (int frame = 0; frame < 60 * 20; frame++)
             {
-                Mouche fly = Deroulement.Instance.Opponents.FirstOrDefault(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f);
+                // The highest fly on the screen: the one furthest from leaving it.
+                Mouche fly = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f)
+                    .OrderByDescending(m => m.transform.position.y).FirstOrDefault();
                 if (fly != null)
                 {
                     return fly;

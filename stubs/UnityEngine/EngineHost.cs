@@ -118,11 +118,11 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every behaviour of a GameObject, as SendMessage does.</summary>
-        internal static void SendToObject(GameObject go, string message, object argument = null)
+        internal static void SendToObject(GameObject go, string message, object argument = null, bool toDisabled = false)
         {
             foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
             {
-                if (b.isActiveAndEnabled)
+                if (b.isActiveAndEnabled || (toDisabled && go.activeInHierarchy))
                 {
                     Send(b, message, argument);
                 }

@@ -204,16 +204,17 @@ namespace UnityEngine
                     touching.Add(Tuple.Create(a, b));
                 }
             }
+            // As in Unity, trigger messages reach disabled behaviours too.
             foreach (var pair in touching)
             {
                 string message = s_Touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
                 if (pair.Item1 && pair.Item2 && pair.Item1.gameObject.activeInHierarchy && pair.Item2.gameObject.activeInHierarchy)
                 {
-                    EngineHost.SendToObject(pair.Item1.gameObject, message, pair.Item2);
+                    EngineHost.SendToObject(pair.Item1.gameObject, message, pair.Item2, true);
                 }
                 if (pair.Item1 && pair.Item2 && pair.Item1.gameObject.activeInHierarchy && pair.Item2.gameObject.activeInHierarchy)
                 {
-                    EngineHost.SendToObject(pair.Item2.gameObject, message, pair.Item1);
+                    EngineHost.SendToObject(pair.Item2.gameObject, message, pair.Item1, true);
                 }
             }
             s_Touching.Clear();
