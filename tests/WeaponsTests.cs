@@ -88,7 +88,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("press Bomb; wait 1");
             Assert.Equal(packs - 1, weapons.nbBombPackantes);
             Vector3 sticky = GameObject.FindWithTag("BombePackante").transform.position;
-            Mouche held = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0)
+            // The nearest fly on the screen (one let in at the top in this very frame has not moved yet).
+            Mouche held = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f)
                 .OrderBy(m => Vector3.Distance(m.transform.position, sticky)).First();
             Assert.False(held.GetComponent<Rigidbody2D>().isKinematic);
             Assert.InRange(held.GetComponent<Rigidbody2D>().velocity.magnitude, 0f, 1f);
