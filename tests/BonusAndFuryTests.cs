@@ -41,12 +41,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Mouche fly = game.FlyingFly();
             float resistance = fly.ResistanceActuelle;
             // Slow motion: a physics step every few frames, and the wheel hurts on every third frame.
-            for (int i = 0; i < 30; i++)
-            {
-                // Held there: a fly in a line would go back to its path.
-                fly.transform.position = gearWheel.transform.position;
-                game.Frame();
-            }
+            game.HoldFly(fly, gearWheel.transform.position, 30);
             Assert.True(fly.ResistanceActuelle < resistance);
 
             // A bonus pickup adds one.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -74,14 +75,19 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             return output.ToString();
         }
 
+        /// <summary>The flies out, alive and flying on the screen (one let in at the top has not come down yet).</summary>
+        internal static IEnumerable<Mouche> FliesOnScreen()
+        {
+            return Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f);
+        }
+
         /// <summary>Runs frames until a fly is out and flying, and gives it.</summary>
         internal static Mouche FlyingFly(this Game game)
         {
             for (int frame = 0; frame < 60 * 20; frame++)
             {
                 // The highest fly on the screen: the one furthest from leaving it.
-                Mouche fly = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f)
-                    .OrderByDescending(m => m.transform.position.y).FirstOrDefault();
+                Mouche fly = FliesOnScreen().OrderByDescending(m => m.transform.position.y).FirstOrDefault();
                 if (fly != null)
                 {
                     return fly;
@@ -89,6 +95,16 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
                 game.Frame();
             }
             throw new InvalidOperationException("no fly came");
+        }
+
+        /// <summary>Runs frames with the fly held at a place: a fly in a line would go back to its path.</summary>
+        internal static void HoldFly(this Game game, Mouche fly, Vector3 place, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                fly.transform.position = place;
+                game.Frame();
+            }
         }
 
         /// <summary>Plays the running level to its end: steers under the lowest fly, fires, and jumps over bombs when asked.</summary>

@@ -73,12 +73,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             float resistance = near.ResistanceActuelle;
             int bombs = weapons.nbMunitions005;
             game.Play("press Bomb");
-            for (int i = 0; i < 40; i++)
-            {
-                // Held in the bomb's reach: a fly in a line would go back to its path.
-                near.transform.position = target + new Vector3(3f, 0f, 0f);
-                game.Frame();
-            }
+            game.HoldFly(near, target + new Vector3(3f, 0f, 0f), 40);
             Assert.Equal(bombs - 1, weapons.nbMunitions005);
             Assert.True(near.ResistanceActuelle <= resistance - Constantes.DEGATS_DE_BOMBE);
 
@@ -88,9 +83,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("press Bomb; wait 1");
             Assert.Equal(packs - 1, weapons.nbBombPackantes);
             Vector3 sticky = GameObject.FindWithTag("BombePackante").transform.position;
-            // The nearest fly on the screen (one let in at the top in this very frame has not moved yet).
-            Mouche held = Deroulement.Instance.Opponents.Where(m => m.gameObject.activeSelf && m.isActivated && !m.isEaten && !m.isLost && !m.isFalling && m.ResistanceActuelle > 0 && m.transform.position.y < 4f)
-                .OrderBy(m => Vector3.Distance(m.transform.position, sticky)).First();
+            Mouche held = GameRunner.FliesOnScreen().OrderBy(m => Vector3.Distance(m.transform.position, sticky)).First();
             Assert.False(held.GetComponent<Rigidbody2D>().isKinematic);
             Assert.InRange(held.GetComponent<Rigidbody2D>().velocity.magnitude, 0f, 1f);
             game.Play("wait 10");
