@@ -176,6 +176,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
                     UnityEngine.Input.HostSetMousePosition(new Vector3(float.Parse(words[1], inv), float.Parse(words[2], inv), 0f));
                     Frame();
                     break;
+                case "suspend":
+                    // The game goes to the background and comes back.
+                    EngineHost.SendApplicationPause(true);
+                    Frame();
+                    EngineHost.SendApplicationPause(false);
+                    Frame();
+                    break;
                 case "show":
                     output.Write(Show());
                     break;

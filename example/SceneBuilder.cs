@@ -104,6 +104,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             }
             PlaceSceneComponents();
             WireFields();
+            // The life and fury bars and the bonus timers are filled as far as the code sets them.
+            foreach (string bar in new[] { "BarreDeVie", "BarreDeFureur", "timerBtnBonus1", "timerBtnBonus2", "timerBtnBonus3", "timerBtnBonus4" })
+            {
+                Find(bar, true).GetComponent<Image>().type = Image.Type.Filled;
+            }
             AddInspectorListeners();
             // Vibration is allowed until the player says otherwise.
             Find("uiBtnToggleVibration", true).GetComponent<Toggle>().isOn = true;

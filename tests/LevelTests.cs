@@ -154,7 +154,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(RobotFrog.Instance.vieCounter <= 0f);
             Assert.Equal(0f, RobotFrog.Instance.BarreDeVie.fillAmount);
             Assert.False(Deroulement.Instance.gagne);
-            Assert.Contains("uiTxtMessage \"You lose!\"", game.Play("show"));
+            string screen = game.Play("show");
+            Assert.Contains("uiTxtMessage \"You lose!\"", screen);
+            Assert.Contains("BarreDeVie [fill 0]", screen);
         }
     
         // Job 19: every ten levels the backgrounds and the music change with their fades; the backgrounds scroll and repeat.

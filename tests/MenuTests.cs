@@ -13,6 +13,10 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
         public void PauseAndResume()
         {
             var game = GameRunner.Start();
+            // Sent to the background at the main menu: nothing changes.
+            string menu = game.Play("show");
+            Assert.Equal(menu.Substring(menu.IndexOf('\n')), game.Play("suspend; show").Substring(menu.IndexOf('\n')));
+            Assert.False(Deroulement.Instance.jeuEnPause);
             game.Play("click uiBtnCurrentWorldTour; click uiBtnSelectLevel01; wait 4");
             Assert.Equal(1f, Time.timeScale);
 
@@ -35,6 +39,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Equal(1f, Time.timeScale);
             game.Play("click uiBtnPause");
             Assert.Equal(0f, Time.timeScale);
+
+            // Sent to the background during play, the level pauses with its menu.
+            screen = game.Play("click uiBtnReprendre; suspend; show");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Contains("uiBtnReprendre [button]", screen);
         }
 
         // Job 4: the options panel, sound, vibration, the controls panels and the ControlMapper.

@@ -290,6 +290,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Sends OnApplicationPause to every behaviour, as Unity does when the application goes to the background or comes back.</summary>
+        public static void SendApplicationPause(bool pause)
+        {
+            foreach (MonoBehaviour b in s_Behaviours.ToList())
+            {
+                if (!b.m_Destroyed && b.m_GameObject != null)
+                {
+                    Send(b, "OnApplicationPause", pause);
+                }
+            }
+        }
+
         /// <summary>Forgets the whole scene and starts the clock again, as a new start of the player.</summary>
         public static void Reset()
         {
