@@ -281,23 +281,22 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every behaviour, as Unity does before it stops.</summary>
         public static void SendApplicationQuit()
         {
-            foreach (MonoBehaviour b in s_Behaviours.ToList())
-            {
-                if (!b.m_Destroyed && b.m_GameObject != null)
-                {
-                    Send(b, "OnApplicationQuit");
-                }
-            }
+            SendToAll("OnApplicationQuit");
         }
 
         /// <summary>Sends OnApplicationPause to every behaviour, as Unity does when the application goes to the background or comes back.</summary>
         public static void SendApplicationPause(bool pause)
         {
+            SendToAll("OnApplicationPause", pause);
+        }
+
+        private static void SendToAll(string message, object argument = null)
+        {
             foreach (MonoBehaviour b in s_Behaviours.ToList())
             {
                 if (!b.m_Destroyed && b.m_GameObject != null)
                 {
-                    Send(b, "OnApplicationPause", pause);
+                    Send(b, message, argument);
                 }
             }
         }
