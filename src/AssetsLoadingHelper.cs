@@ -26,9 +26,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal int GetInitialLoadingEventsNumber()
         {
             // Total progress units, matching the ProgressOnLoad steps: backgrounds 4 + music 4 +
-            // ui 2 + five other bundles at 1 each = 15, one more than this count if the enum has
-            // exactly those eight values.
-            int nb = 14;
+            // ui 2 + five other bundles at 1 each = 15, if the enum has exactly those eight values.
+            int nb = 15;
             return nb;
         }
 

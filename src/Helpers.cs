@@ -78,9 +78,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
             camera.targetTexture = null;
             RenderTexture.active = null;
             byte[] bytes = screenShot.EncodeToPNG();
-            // Only the render texture is destroyed here. The Texture2D created above is not
-            // destroyed.
+            // Both textures are destroyed once the bytes are read.
             UnityEngine.Object.Destroy(renderTexture);
+            UnityEngine.Object.Destroy(screenShot);
             return bytes;
         }
 
@@ -194,8 +194,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             Dictionary<ScrollViewElementsEnum, System.Object> scrollviewDictionnary = new Dictionary<ScrollViewElementsEnum, object>();
 
-            // The name parameter is not used; the object is always called "Scroll View".
-            GameObject scrollview = CreateUIPanel("Scroll View", "Background", 1.0f);
+            GameObject scrollview = CreateUIPanel(name, "Background", 1.0f);
             // The viewport is made with its Content object as its last child, and the content
             // assignment below relies on that.
             GameObject viewport = CreateUIScrollviewViewport(scrollViewMode, 300.0f);
@@ -571,6 +570,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     Scrollbar scrollbarComponent = scrollbar.AddComponent<Scrollbar>();
                     scrollbarComponent.targetGraphic = handle.GetComponent<Image>();
                     scrollbarComponent.handleRect = handle.GetComponent<RectTransform>();
+                    scrollbarComponent.direction = Scrollbar.Direction.BottomToTop;
                     scrollbarComponent.value = value;
                     scrollbarComponent.interactable = interactable;
                     // The rects are set again after parenting so the offsets apply relative to the

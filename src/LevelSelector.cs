@@ -455,10 +455,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal int GetInitialLoadingEventsNumber()
         {
             // This is the number of ProgressOnLoad(1) calls this selector makes while loading: one
-            // per LevelEnum value for the level sprites, plus a fixed eleven. With eight levels
-            // that is 8 + 11 = 19. Keep it in step with the number of ProgressOnLoad calls in
-            // Start and Initialize, or the loading bar will not reach its end.
-            return Enum.GetValues(typeof(LevelEnum)).Length + 11;
+            // per LevelEnum value for the level sprites in Start, plus the two of Initialize. With
+            // eight levels that is 8 + 2 = 10. Keep it in step with the number of ProgressOnLoad
+            // calls in Start and Initialize, or the loading bar will not reach its end.
+            return Enum.GetValues(typeof(LevelEnum)).Length + 2;
         }
 
         // Use this for initialization

@@ -43,8 +43,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
 			loadingSlider.maxValue += Singleton<LevelSelector>.Instance.GetInitialLoadingEventsNumber();
 			loadingSlider.maxValue += Singleton<UIManager>.Instance.GetInitialLoadingEventsNumber();
 			loadingSlider.maxValue += Singleton<Deroulement>.Instance.GetInitialLoadingEventsNumber();
-			// Importing the sprites of the animating handle
-			loadingSlider.maxValue += 6;
+			// The bomb detector's five loads: the jumping and flying frog sprites of the animating
+			// handle, and three bomb sounds
+			loadingSlider.maxValue += 5;
 
 			// The sprite bundle can only be read once AssetsLoadingHelper has cached it; asking
 			// earlier would return no bundle.

@@ -117,10 +117,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 if (this.isReady)
                 {
-                    string result = missingTextString;
-                    // TryGetValue writes null into result when the key is absent, overwriting the
-                    // default, so a missing key yields null rather than missingTextString.
-                    localizedText.TryGetValue(key, out result);
+                    string result;
+                    // TryGetValue writes null into result when the key is absent, so the default
+                    // is set after it.
+                    if (!localizedText.TryGetValue(key, out result))
+                    {
+                        result = missingTextString;
+                    }
 
                     return result;
                 }

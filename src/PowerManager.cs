@@ -167,7 +167,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 	{
 		// Number of loading-screen progress steps this class reports. Any change to the
 		// ProgressOnLoad calls in Start or Initialize has to be matched here.
-		return Enum.GetValues(typeof(LevelEnum)).Length + 11;
+		return Enum.GetValues(typeof(LevelEnum)).Length + 2;
 	}
 
 	IEnumerator Start ()

@@ -73,8 +73,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // updates.
             savedGameFullPath = Path.Combine(Application.persistentDataPath, SAVEDGAME_FILE_NAME);
 
-            // Must run before RestoreAvancement: the move fills the cache that the restore then
-            // uses.
+            // Must run before RestoreAvancement: the move writes the file that the restore then
+            // reads.
             MoveFromPlayerPrefsToFile();
 
             RestoreAvancement();
@@ -244,8 +244,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             } catch(Exception) {
             }
 
-            // Both caches are dropped so the next RestoreAvancement reads the file again and the
-            // next save is not skipped as unchanged.
+            // Both caches are dropped so the wiped progress is not handed out again and the next
+            // save is not skipped as unchanged.
             lastRestoredSavedGame = null;
             lastWrittenEncodedSavedGame = null;
 
@@ -320,8 +320,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     beatenBosses = beatenBosses,
                     equipmentColors = equipmentColors
                 };
-                // Cached so the RestoreAvancement call that follows in Start returns at once and
-                // does not read the file back.
+                // Cached so the managers that read the last restored game get the moved progress;
+                // the RestoreAvancement call that follows in Start still reads the file back.
                 lastRestoredSavedGame = asg;
                 string json = JsonUtility.ToJson(asg);
                 string encodedSavedGame = EncodeTo64(json);
@@ -331,24 +331,24 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     try {
                         File.WriteAllText(savedGameFullPath, encodedSavedGame);
                         lastWrittenEncodedSavedGame = encodedSavedGame;
+
+                        //delete PlayerPrefs, once the file holds them
+                        PlayerPrefs.DeleteKey("currentlevel");
+                        PlayerPrefs.DeleteKey("isMute");
+                        PlayerPrefs.DeleteKey("isVibrationAllowed");
+                        PlayerPrefs.DeleteKey("bonuses");
+                        PlayerPrefs.DeleteKey("munitions");
+                        PlayerPrefs.DeleteKey("hardcoreBestScore");
+                        PlayerPrefs.DeleteKey("nbStars");
+                        PlayerPrefs.DeleteKey("unlockedLevels");
+                        PlayerPrefs.DeleteKey("beatenBosses");
+                        PlayerPrefs.DeleteKey("unlockedPiecesOfStuff");
+                        PlayerPrefs.DeleteKey("equipment");
+                        PlayerPrefs.DeleteKey("equipmentColors");
                     }
                     catch(Exception) {
                         Debug.LogError("FenviTor.ArmedFlyingRobotFrog Error moving saved game to file");
                     }
-
-                    //delete PlayerPrefs
-                    PlayerPrefs.DeleteKey("currentlevel");
-                    PlayerPrefs.DeleteKey("isMute");
-                    PlayerPrefs.DeleteKey("isVibrationAllowed");
-                    PlayerPrefs.DeleteKey("bonuses");
-                    PlayerPrefs.DeleteKey("munitions");
-                    PlayerPrefs.DeleteKey("hardcoreBestScore");
-                    PlayerPrefs.DeleteKey("nbStars");
-                    PlayerPrefs.DeleteKey("unlockedLevels");
-                    PlayerPrefs.DeleteKey("beatenBosses");
-                    PlayerPrefs.DeleteKey("unlockedPiecesOfStuff");
-                    PlayerPrefs.DeleteKey("equipment");
-                    PlayerPrefs.DeleteKey("equipmentColors");
                 }
             }
             isSaving = false;
@@ -430,9 +430,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 return false;
             }
 
-            // Once a game has been restored or saved in this session, the cached copy is treated
-            // as current and the file is not read again.
-            if(lastRestoredSavedGame != null)
+            // Once a game has been restored in this session, the file is not read again.
+            if(avancementRestored)
             {
                 return true;
             }

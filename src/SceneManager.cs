@@ -285,6 +285,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				Helpers.ScreenToWorldPosition2D(new Vector3(Screen.safeArea.xMax*1/16, Screen.safeArea.yMax*-4/9)),	// A
 			};
 
+			Singleton<LoadingScreen>.Instance.ProgressOnLoad();
 			isInitialized = true;
 
 			#endregion

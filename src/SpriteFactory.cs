@@ -79,15 +79,15 @@ namespace FenviTor.ArmedFlyingRobotFrog
         }
 
         /// <summary>
-        /// Counts one progress step per MouchesEnum value, one per BonusEnum value, and 3 for the
-        /// three audio clips loaded at the start of Initialize. Adding or removing a ProgressOnLoad
-        /// call in Initialize changes how many steps are actually reported, while this total stays
-        /// the same.
+        /// Counts one progress step per MouchesEnum value, one per BonusEnum value, 3 for the
+        /// three audio clips loaded at the start of Initialize and 6 for the six weapon templates
+        /// loaded at its end. Adding or removing a ProgressOnLoad call in Initialize changes how
+        /// many steps are actually reported, while this total stays the same.
         /// </summary>
         internal int GetInitialLoadingEventsNumber()
         {
             return Enum.GetValues(typeof(MouchesEnum)).Length +
-                Enum.GetValues(typeof(BonusEnum)).Length + 3;
+                Enum.GetValues(typeof(BonusEnum)).Length + 3 + 6;
         }
 
         /// <summary>

@@ -51,6 +51,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             rt = GetComponent<RectTransform>();
             uiToMinOrMaxButton = GetComponentInChildren<Button>();
             toMinOrToMaxImage = uiToMinOrMaxButton.transform.GetChild(0).GetComponent<Image>();
+            // A resize before this point has already added the listener in SetCorrectImage.
+            uiToMinOrMaxButton.onClick.RemoveListener(uiToMinOrMaxButton_onClick);
             uiToMinOrMaxButton.onClick.AddListener(uiToMinOrMaxButton_onClick);
             text = GetComponentInChildren<Text>();
             isInitialized = true;

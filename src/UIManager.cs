@@ -288,10 +288,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
             RectTransform armesPanelRT = uiArmesBarPanel.gameObject.GetComponent<RectTransform>();
             Vector3[] v2 = new Vector3[4];
             armesPanelRT.GetWorldCorners(v2);
-            // v2[0].y is a world coordinate, even though it is stored in a ScreenPoint field. The
-            // line after treats it as a screen y when it converts it to world space.
-            uiArmesBarScreenPointMinY = v2[0].y;
-            uiArmesBarWorldPointMinY = Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.center.x, v2[0].y)).y;
+            // v2[0].y is a world coordinate, turned into a screen y as for the bar above.
+            uiArmesBarWorldPointMinY = v2[0].y;
+            uiArmesBarScreenPointMinY = Helpers.WorldToScreenPosition2D(new Vector2(0, uiArmesBarWorldPointMinY)).y;
         }
 
         /// <summary>
@@ -479,16 +478,14 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             uiTxtBtnNextOrReload.text = buttonText;
 
-            // Same rule as in AfficherMessageEtBouton, except the training and tutorial check is
-            // absent. Every tenth won level still hides the button in those modes.
-            bool nextLevelButtonVisible = (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
+            // Same rule as in AfficherMessageEtBouton: training and tutorial always keep the button.
+            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
             uiBtnNextOrReload.gameObject.SetActive(nextLevelButtonVisible);
             uiBtnEndStageSelectLevel.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
             uiBtnEndLevelArsenal.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
 
             // Focus is set only when it is not already on the target, so calling this repeatedly
-            // does not re-trigger selection. When Next is hidden, focus goes to select-level, even
-            // though that button is inactive in training or tutorial.
+            // does not re-trigger selection. When Next is hidden, focus goes to select-level.
             if (uiBtnNextOrReload.gameObject.activeSelf)
             {
                 if (EventSystem.current.currentSelectedGameObject != uiBtnNextOrReload.gameObject)
@@ -536,7 +533,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // appear at the next frame.
             yield return new WaitForSeconds(retardement * Time.timeScale);
 
-            bool nextLevelButtonVisible = (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
+            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
             uiBtnNextOrReload.gameObject.SetActive(nextLevelButtonVisible);
             uiBtnEndStageSelectLevel.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
             uiBtnEndLevelArsenal.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);

@@ -115,6 +115,8 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"),
                 "{\"currentlevel\":\"5\",\"isMute\":1,\"nbStars\":42,\"bonuses\":\"0102\",\"munitions\":\"007\",\"unlockedLevels\":\"11000000\",\"beatenBosses\":\"10000000\"}");
             GameRunner.Start(data);
+            Assert.Equal(5, Deroulement.Instance.level);
+            Assert.Equal(7, MunitionsManager.Instance.nbMunitions002);
             Assert.Equal(42, StarsManager.Instance.GetNbStars());
             Assert.True(LevelSelector.Instance.IsUnlocked(LevelEnum.Level02));
             Assert.Equal(string.Empty, PlayerPrefs.GetString("currentlevel"));
@@ -129,6 +131,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(Deroulement.Instance.isMute);
             Assert.Equal(new[] { 1, 2, 0, 0 }, new[] { Deroulement.Instance.nbBonus1, Deroulement.Instance.nbBonus2, Deroulement.Instance.nbBonus3, Deroulement.Instance.nbBonus4 });
             Assert.Equal(7, MunitionsManager.Instance.nbMunitions002);
+
+            // When the file can't be written, the old keys stay for the next start.
+            data = GameRunner.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"currentlevel\":\"5\",\"nbStars\":42}");
+            Directory.CreateDirectory(Path.Combine(data, "SavedGame.dat"));
+            GameRunner.Start(data);
+            Assert.Equal("5", PlayerPrefs.GetString("currentlevel"));
+            Assert.Equal(42, PlayerPrefs.GetInt("nbStars"));
         }
 
         // A save file that is not Base64 leaves the progress as it was.

@@ -22,6 +22,13 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Contains("\"New game\"", menu);
             Assert.DoesNotContain("uiBtnReprendre", menu);
             Assert.Contains("selected: uiBtnCurrentWorldTour", menu);
+            // Every loading step that was announced came, so the bar ended full.
+            GameRunner.Start();
+            Assert.Equal(LoadingScreen.Instance.loadingSlider.maxValue, LoadingScreen.Instance.loadingSlider.value);
+            // The arsenal bar's lower limit is its lower edge in the world.
+            var corners = new UnityEngine.Vector3[4];
+            UIManager.Instance.uiArmesBarPanel.GetComponent<UnityEngine.RectTransform>().GetWorldCorners(corners);
+            Assert.Equal(corners[0].y, UIManager.Instance.uiArmesBarWorldPointMinY, 3);
         }
 
         // Job 2: a French system gets the French texts.

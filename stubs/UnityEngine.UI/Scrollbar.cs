@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI Scrollbar: a plain control written for this project; it draws nothing.
-// value and size are kept within 0..1, and onValueChanged fires when value changes.
+// value and size are kept within 0..1, direction is only kept, and onValueChanged fires when value changes.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -10,7 +10,16 @@ namespace UnityEngine.UI
         {
         }
 
+        public enum Direction
+        {
+            LeftToRight,
+            RightToLeft,
+            BottomToTop,
+            TopToBottom
+        }
+
         private RectTransform m_HandleRect;
+        private Direction m_Direction;
         private float m_Value;
         private float m_Size = 0.2f;
         private ScrollEvent m_OnValueChanged = new ScrollEvent();
@@ -23,6 +32,12 @@ namespace UnityEngine.UI
         {
             get { return m_HandleRect; }
             set { m_HandleRect = value; }
+        }
+
+        public Direction direction
+        {
+            get { return m_Direction; }
+            set { m_Direction = value; }
         }
 
         public float value
