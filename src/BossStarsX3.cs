@@ -60,9 +60,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     anchorminy = 0.5f;
                     anchormaxx = 0.5f;
                     anchormaxy = 0.5f;
-                    // An all-zero quaternion is assigned here; with counter at INIT this runs on
-                    // the first frame after enable and on each 100-frame restart.
-                    rt.localRotation = new Quaternion(0, 0, 0, 0);
+                    // The rotation is reset here; with counter at INIT this runs on the first frame
+                    // after enable and on each 100-frame restart.
+                    rt.localRotation = Quaternion.identity;
                     img.color = Color.white;
                     isRed = false;
                 }

@@ -13,6 +13,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         RectTransform rt;
         internal bool isDisplayed;
+        private int nbLinesSaid;
 
         public GameObject nuageGlidy;
 
@@ -68,12 +69,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         /// <summary>
         /// Shows the localized line for two real-time seconds, so pausing the game with timeScale
-        /// does not extend it; overlapping calls are not guarded, so an earlier call can hide a
-        /// newer line early.
+        /// does not extend it; only the latest line hides the bubble, so a newer line keeps its
+        /// two seconds.
         /// </summary>
         public IEnumerator SaySomething(string localizedTextKey)
         {
             WaitForSecondsRealtime WFS = new WaitForSecondsRealtime(2f);
+            int lineNumber = ++nbLinesSaid;
 
             bulleBDTxt.text = Singleton<LocalizationManager>.Instance.GetLocalizedValue(localizedTextKey);
             bulleBD.SetActive(true);
@@ -81,8 +83,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             yield return WFS;
 
-            bulleBD.SetActive(false);
-            isDisplayed = false;
+            if (lineNumber == nbLinesSaid)
+            {
+                bulleBD.SetActive(false);
+                isDisplayed = false;
+            }
 
         }
     }

@@ -35,11 +35,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 if (camTransform == null)
                 {
                     camTransform = gameObject.GetComponent(typeof(Transform)) as Transform;
-                    // originalPos is only captured when camTransform was not assigned; with an
-                    // assigned transform it stays at zero and the camera is pulled to the local
-                    // origin.
-                    originalPos = camTransform.localPosition;
                 }
+                // Captured whether camTransform was assigned or found here.
+                originalPos = camTransform.localPosition;
             } // lock (syncLock) { // Initialisation protected from multi thread
         }
 

@@ -1232,6 +1232,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 yield return waituntilNonJeuEnPause;
                 yield return wait1sec;
             }
+            // A pause in the last second keeps its time scale until the game resumes.
+            yield return waituntilNonJeuEnPause;
             StopBonus(BonusEnum.Bonus_001);
         }
 
@@ -3096,9 +3098,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             uiScoreSlider.maxValue = 100;
             // The slider shows at most 100 whatever the score; a score of 112 still takes 113
-            // frames.
-            for (float i = 0; i <= score; i++)
+            // frames. Counting down from the score makes the last step the score itself, so a
+            // star at 62.5 or 87.5 shows.
+            for (int n = (int)score; n >= 0; n--)
             {
+                float i = score - n;
                 uiScoreSlider.gameObject.SetActive(true);
 
                 uiScoreStarsPanel.gameObject.SetActive(true);

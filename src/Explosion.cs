@@ -30,11 +30,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // at each yield.
             lock (synclock)
             {
+                // Taken before the wait, since a bomb may set mustExplode meanwhile.
+                sr = gameObject.GetComponent<SpriteRenderer>();
+
                 // start is interrupted to wait for an event
 
                 yield return new WaitUntil(() => { return Singleton<AssetsLoadingHelper>.Instance.isInitialized; });
 
-                sr = gameObject.GetComponent<SpriteRenderer>();
                 sr.enabled = false;
                 AssetBundle sounds = Singleton<AssetsLoadingHelper>.Instance.GetLoadedAssetBundle(AssetsBundlesEnum.sounds);
                 audiosrc = this.gameObject.AddComponent<AudioSource>();

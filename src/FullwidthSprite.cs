@@ -51,9 +51,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 var worldScreenWidth = camera.orthographicSize * 2f * camera.aspect + 1f;
 
                 float scalewitdth = worldScreenWidth / size.x;
-                // The scale is multiplied, not assigned, so it builds on the current scale. The
-                // fullwidthed flag keeps this from running twice.
-                transform.localScale *= scalewitdth; //Need to divide by width of sprite
+                // The scale is multiplied so its proportions stay, and divided by the current x
+                // scale so the width fills the screen. The fullwidthed flag keeps this from
+                // running twice.
+                transform.localScale *= scalewitdth / transform.localScale.x; //Need to divide by width of sprite
 
                 fullwidthed = true;
             }

@@ -49,6 +49,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		{
 			lock(syncLock)
 			{
+				// Initialize the velocity of the projectile, before the sounds are awaited
+				munitionVelocity = new Vector2(0f, Constantes.munitionSpeed);
+
 				// Add the audio sources
 	                    munitionDingAudioSource = gameObject.AddComponent<AudioSource>();
                         munitionBisDingAudioSource = gameObject.AddComponent<AudioSource>();
@@ -92,9 +95,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 				// On s'assure que les balles des modes tourelles perdurent bien d'une partie Ã  l'autre
 				DontDestroyOnLoad(bullet);
-
-				// Initialize the velocity of the projectile
-				munitionVelocity = new Vector2(0f, Constantes.munitionSpeed);
 			}
 		}
 

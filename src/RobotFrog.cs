@@ -645,6 +645,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         gameObject.transform.position = crosshairs.transform.position;
                         dodge = false;
+                        currentXWorldPosition = gameObject.transform.position.x;
+                        currentXScreenPosition = Helpers.WorldToScreenPosition2D(gameObject.transform.position).x;
+                        currentYWorldPosition = gameObject.transform.position.y;
+                        currentYScreenPosition = Helpers.WorldToScreenPosition2D(gameObject.transform.position).y;
+                        flame.transform.position = this.transform.position;
                         // When mini frogs are active, they are anchored as turrets where the frog
                         // lands, so they stop following it.
                         if (Singleton<Deroulement>.Instance.bonus4ActiveMiniFrogs)
@@ -695,6 +700,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         gameObject.transform.position = crosshairs.transform.position;
                         dodge = false;
+                        currentXWorldPosition = gameObject.transform.position.x;
+                        currentXScreenPosition = Helpers.WorldToScreenPosition2D(gameObject.transform.position).x;
+                        currentYWorldPosition = gameObject.transform.position.y;
+                        currentYScreenPosition = Helpers.WorldToScreenPosition2D(gameObject.transform.position).y;
+                        flame.transform.position = this.transform.position;
                         if (Singleton<Deroulement>.Instance.bonus4ActiveMiniFrogs)
                         {
                             Singleton<Deroulement>.Instance.miniFrog1.isTourelle = true;
@@ -1252,6 +1262,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 if (!Singleton<Deroulement>.Instance.tutorialMode)
                 {
                     StopAllCoroutines();
+                    // A slash stopped halfway is undone as at its end; Update hides the trail.
+                    isSlashing = false;
+                    collider.isTrigger = false;
+                    slashSaber.enabled = false;
                 }
                 malade = false;
                 bouche.SetActive(false);

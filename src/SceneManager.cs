@@ -691,7 +691,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 			while (popCounter < .5f)
 			{
-				background_sr.color = Color.Lerp(startColor, endColor, Mathf.Clamp01(popCounter));
+				background_sr.color = Color.Lerp(startColor, endColor, Mathf.Clamp01(popCounter / .5f));
 				yield return waitEndOfFrame;
 				popCounter += Time.deltaTime;
 			}
@@ -711,7 +711,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 			while (popCounter < .5f)
 			{
-				background_sr.color = Color.Lerp(startColor, endColor, Mathf.Clamp01(popCounter));
+				background_sr.color = Color.Lerp(startColor, endColor, Mathf.Clamp01(popCounter / .5f));
 				yield return waitEndOfFrame;
 				popCounter += Time.deltaTime;
 			}

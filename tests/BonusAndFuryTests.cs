@@ -52,8 +52,14 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             game.Play("frames 6");
             Assert.Equal(2, d.nbBonus1);
 
-            // Each lasts its thirty seconds.
-            game.Play("wait 31");
+            // Each lasts its thirty seconds; a pause in the last second keeps the game frozen until it resumes.
+            for (int i = 0; i < 60 * 40 && d.timerBtnBonus1.fillAmount > 0.02f; i++)
+            {
+                game.Frame();
+            }
+            game.Play("press Pause; wait 2");
+            Assert.Equal(0f, Time.timeScale);
+            game.Play("click uiBtnReprendre; wait 2");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(d.bonus2Activebouclierantibombe);
             Assert.False(d.bonus3Activerouedentee);
@@ -204,6 +210,18 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(farthest > 1f);
             Assert.Equal(start, frog.transform.position);
             Assert.True(fly.ResistanceActuelle < resistance);
+
+            // A dodge to the crosshair takes the frog's known position and its flame along.
+            game.Play("hold Aim 0.3; axis Move_Vertical 1 0.2; wait 0.2; press Dodge");
+            Assert.True(frog.transform.position.y > start.y + 1f);
+            Assert.Equal(frog.transform.position.y, frog.currentYWorldPosition);
+            Assert.Equal(frog.transform.position, frog.flame.transform.position);
+
+            // Leaving training in the middle of a slash ends the slash.
+            game = GameRunner.Start();
+            game.Play("click uiBtnNouvellePartie; click uiBtnTraining; wait 3; hold Aim 1; axis Move_Vertical 1 0.6; wait 0.6; press Fire; press Pause");
+            Assert.False(Deroulement.Instance.trainingMode);
+            Assert.False(RobotFrog.Instance.isSlashing);
         }
     }
 }

@@ -57,6 +57,9 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             burst.SetActive(true);
             game.Play("frames 40");
             Assert.Equal(1f, burst.GetComponent<RectTransform>().anchorMax.x, 3);
+            // It turns from a true rotation.
+            Quaternion turn = burst.GetComponent<RectTransform>().localRotation;
+            Assert.Equal(1f, Quaternion.Dot(turn, turn), 3);
             Assert.Contains(Color.red, Enumerable.Range(0, 10).Select(i => { game.Frame(); return burst.GetComponent<Image>().color; }).ToList());
         }
 
