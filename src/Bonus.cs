@@ -137,7 +137,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             if (rigidbody != null)
             {
-                rigidbody.velocity = new Vector2(x, y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                rigidbody.velocity = new Vector2(x, y) * Vitesse * Time.fixedDeltaTime * speedMultiplicator;
             }
         }
 
