@@ -349,7 +349,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// listed here. The extra mouse buttons store "" as well, so for them the result is the
         /// same as for a missing entry. Each key must be unique, or the class fails on first use.
         /// </summary>
-        public static readonly Dictionary<ControllerMapperKeyboardOrMouseElementsIdentifiersEnum, string> dictKeybordOrMouseElementIdentifiers
+        public static readonly Dictionary<ControllerMapperKeyboardOrMouseElementsIdentifiersEnum, string> dictKeyboardOrMouseElementIdentifiers
             = new Dictionary<ControllerMapperKeyboardOrMouseElementsIdentifiersEnum, string>()
                 { 
                     { ControllerMapperKeyboardOrMouseElementsIdentifiersEnum.MOUSE_MOVE,                                     "Keyboard_White_Mouse_Move" }, 
@@ -432,7 +432,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// KeyNotFoundException. Example: "K001" gives KEY_A, and its icon name is
         /// "Keyboard_White_A".
         /// </summary>
-        public static readonly Dictionary<string, ControllerMapperKeyboardOrMouseElementsIdentifiersEnum> dictMapRewiredIdentifiersWithKeybordOrMouseElementCustom
+        public static readonly Dictionary<string, ControllerMapperKeyboardOrMouseElementsIdentifiersEnum> dictMapRewiredIdentifiersWithKeyboardOrMouseElementCustom
             = new Dictionary<string, ControllerMapperKeyboardOrMouseElementsIdentifiersEnum>()
                 { 
                     { "M000", ControllerMapperKeyboardOrMouseElementsIdentifiersEnum.MOUSE_MOVE_HORIZONTAL }, 
@@ -554,7 +554,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         /// <summary>
         /// Returns the icon name for a keyboard or mouse identifier. It returns "" when the
-        /// identifier is not in dictKeybordOrMouseElementIdentifiers, and also when its stored name
+        /// identifier is not in dictKeyboardOrMouseElementIdentifiers, and also when its stored name
         /// is "".
         /// </summary>
         public static string GetAssetNameFromKeyboardOrMouseButtonIdentifier(ControllerMapperKeyboardOrMouseElementsIdentifiersEnum key)
@@ -563,9 +563,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             // This guard avoids the KeyNotFoundException the indexer would throw for an unlisted
             // identifier.
-            if(dictKeybordOrMouseElementIdentifiers.ContainsKey(key))
+            if(dictKeyboardOrMouseElementIdentifiers.ContainsKey(key))
             {
-                assetName = dictKeybordOrMouseElementIdentifiers[key];   
+                assetName = dictKeyboardOrMouseElementIdentifiers[key];   
             }
 
             return assetName;

@@ -50,11 +50,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // For example, a size of 5 at 16:9 gives about 17.78 + 1 = 18.78 units.
                 var worldScreenWidth = camera.orthographicSize * 2f * camera.aspect + 1f;
 
-                float scalewitdth = worldScreenWidth / size.x;
+                float scaleWidth = worldScreenWidth / size.x;
                 // The scale is multiplied so its proportions stay, and divided by the current x
                 // scale so the width fills the screen. The fullwidthed flag keeps this from
                 // running twice.
-                transform.localScale *= scalewitdth / transform.localScale.x; //Need to divide by width of sprite
+                transform.localScale *= scaleWidth / transform.localScale.x; //Need to divide by width of sprite
 
                 fullwidthed = true;
             }

@@ -198,8 +198,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // The viewport is made with its Content object as its last child, and the content
             // assignment below relies on that.
             GameObject viewport = CreateUIScrollviewViewport(scrollViewMode, 300.0f);
-            GameObject horizontalScrollbar = CreateUISCrollbar(UnityEngine.UIElements.ScrollViewMode.Horizontal);
-            GameObject verticalScrollbar = CreateUISCrollbar(UnityEngine.UIElements.ScrollViewMode.Vertical);
+            GameObject horizontalScrollbar = CreateUIScrollbar(UnityEngine.UIElements.ScrollViewMode.Horizontal);
+            GameObject verticalScrollbar = CreateUIScrollbar(UnityEngine.UIElements.ScrollViewMode.Vertical);
 
             // The parent is set before the ScrollRect is wired, so scrollbars and viewport sit
             // under the scroll view's transform.
@@ -292,8 +292,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             // Adding RectTransform after CanvasRenderer turns the plain Transform into a
             // RectTransform, so sizeDelta applies.
-            RectTransform buttonRextTransform = buttongameObject.AddComponent<RectTransform>();
-            buttonRextTransform.sizeDelta = new Vector2(width, height);
+            RectTransform buttonRectTransform = buttongameObject.AddComponent<RectTransform>();
+            buttonRectTransform.sizeDelta = new Vector2(width, height);
 
             Image buttonImage = buttongameObject.AddComponent<Image>();
             buttonImage.sprite = GetDefaultUnityUISpriteByName("UISprite");
@@ -332,7 +332,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 textRectTransform.position = Vector3.zero;
                 textRectTransform.sizeDelta = Vector2.zero;
             }
-            buttonRextTransform.localScale = Vector3.one;
+            buttonRectTransform.localScale = Vector3.one;
             return button;
 
         }
@@ -540,7 +540,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// Returns null for VerticalAndHorizontal. The value 1.0 starts the bar at its top or right
         /// end.
         /// </summary>
-        public static GameObject CreateUISCrollbar(UnityEngine.UIElements.ScrollViewMode scrollViewMode, bool interactable = true, float value= 1.0f)
+        public static GameObject CreateUIScrollbar(UnityEngine.UIElements.ScrollViewMode scrollViewMode, bool interactable = true, float value= 1.0f)
         {
 
             GameObject scrollbar = null;

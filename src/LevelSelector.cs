@@ -1719,7 +1719,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// This uses the same positional format as the unlocked levels string and is read back by
         /// RestoreBeatenBossesFromSavedGame.
         /// </summary>
-        internal string GetBeatenBossessAsString()
+        internal string GetBeatenBossesAsString()
         {
             string result = string.Empty;
             for (int i = 0; i < dictBeatenBosses.Count; i++)
@@ -1732,7 +1732,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// <summary>
         /// Méthode utilisée pour le débloque intégral dans les options du menu
         /// </summary>
-        internal int GetHOwManyUnlockedLevels()
+        internal int GetHowManyUnlockedLevels()
         {
             // This counts the unlocked entries. After initialization Level01 is always included,
             // so the result is at least 1.

@@ -1359,7 +1359,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		return levels;
 	}
 
-	internal string GetBeatenBossessAsString()
+	internal string GetBeatenBossesAsString()
 	{
 		string levels = string.Empty;
 		
@@ -1371,7 +1371,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		return levels;
 	}
 	
-	internal int GetHOwManyUnlockedLevels()
+	internal int GetHowManyUnlockedLevels()
 	{
 		return unlockedLevels.Count(x => x.Value == true);
 	}

@@ -623,9 +623,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 // The right stick moves the crosshair in screen pixels. The new position is
                 // clamped to the safe bounds and then converted back to world space.
-                float horizontaxAxis = player.GetAxis("Aim Horizontal") * aimSpeed * Time.unscaledDeltaTime;
+                float horizontalAxis = player.GetAxis("Aim Horizontal") * aimSpeed * Time.unscaledDeltaTime;
                 float verticalAxis = player.GetAxis("Aim Vertical") * aimSpeed * Time.unscaledDeltaTime;
-                if (horizontaxAxis != 0 || verticalAxis != 0)
+                if (horizontalAxis != 0 || verticalAxis != 0)
                 {
                     // The crosshair first appears on the frog, so aiming always starts from the
                     // frog's own position.
@@ -635,7 +635,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         crosshairs.SetActive(true);
                     }
                     Vector3 convertedPos = Helpers.WorldToScreenPosition2D(crosshairs.transform.position);
-                    float newPosX = Mathf.Clamp(convertedPos.x + horizontaxAxis, minX, maxX);
+                    float newPosX = Mathf.Clamp(convertedPos.x + horizontalAxis, minX, maxX);
                     float newPosY = Mathf.Clamp(convertedPos.y + verticalAxis, minY, maxY);
 
                     crosshairs.transform.position = Helpers.ScreenToWorldPosition2D(new Vector2(newPosX, newPosY));
@@ -678,9 +678,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // the frog stays still.
                 if (player.GetButton("Aim"))
                 {
-                    float horizontaxAxis2 = player.GetAxis("Move Horizontal") * aimSpeed * Time.unscaledDeltaTime;
+                    float horizontalAxis2 = player.GetAxis("Move Horizontal") * aimSpeed * Time.unscaledDeltaTime;
                     float verticalAxis2 = player.GetAxis("Move Vertical") * aimSpeed * Time.unscaledDeltaTime;
-                    if (horizontaxAxis2 != 0 || verticalAxis2 != 0)
+                    if (horizontalAxis2 != 0 || verticalAxis2 != 0)
                     {
                         if (!crosshairs.activeSelf)
                         {
@@ -688,7 +688,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             crosshairs.SetActive(true);
                         }
                         Vector3 convertedPos = Helpers.WorldToScreenPosition2D(crosshairs.transform.position);
-                        float newPosX = Mathf.Clamp(convertedPos.x + horizontaxAxis2, minX, maxX);
+                        float newPosX = Mathf.Clamp(convertedPos.x + horizontalAxis2, minX, maxX);
                         float newPosY = Mathf.Clamp(convertedPos.y + verticalAxis2, minY, maxY);
 
                         crosshairs.transform.position = Helpers.ScreenToWorldPosition2D(new Vector2(newPosX, newPosY));
@@ -731,9 +731,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     
                     // Without Aim, the left stick moves the frog in screen pixels. Nothing moves
                     // while a slash is animating the position.
-                    float horizontaxMoveAxis = player.GetAxis("Move Horizontal") * robotSpeed * Time.unscaledDeltaTime;
+                    float horizontalMoveAxis = player.GetAxis("Move Horizontal") * robotSpeed * Time.unscaledDeltaTime;
                     float verticalMoveAxis = player.GetAxis("Move Vertical") * robotSpeed * Time.unscaledDeltaTime;
-                    if (horizontaxMoveAxis != 0 || verticalMoveAxis != 0)
+                    if (horizontalMoveAxis != 0 || verticalMoveAxis != 0)
                     {
                         if (!isSlashing)
                         {
@@ -741,11 +741,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             // horizontal input counts as rightward. For example, x 500 with a
                             // small right push becomes 716 before clamping. The flag is cleared
                             // here even when the dodge is 0.
-                            float dodgeX = dodge ? (horizontaxMoveAxis < 0 ? -DODGE_X_MOVE : DODGE_X_MOVE) : 0;
+                            float dodgeX = dodge ? (horizontalMoveAxis < 0 ? -DODGE_X_MOVE : DODGE_X_MOVE) : 0;
                             dodge = false;
 
                             Vector3 convertedPos = Helpers.WorldToScreenPosition2D(gameObject.transform.position);
-                            float newPosX = Mathf.Clamp(convertedPos.x + horizontaxMoveAxis + dodgeX, minX, maxX);
+                            float newPosX = Mathf.Clamp(convertedPos.x + horizontalMoveAxis + dodgeX, minX, maxX);
                             float newPosY = Mathf.Clamp(convertedPos.y + verticalMoveAxis, minY, maxY);
 
                             gameObject.transform.position = Helpers.ScreenToWorldPosition2D(new Vector2(newPosX, newPosY));

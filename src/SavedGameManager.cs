@@ -540,7 +540,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             savedGame.munitions = string.Format("{0:000}{1:000}{2:000}{3:000}{4:000}", Singleton<MunitionsManager>.Instance.nbMunitions002, Singleton<MunitionsManager>.Instance.nbMunitions003, Singleton<MunitionsManager>.Instance.nbMunitions004, Singleton<MunitionsManager>.Instance.nbMunitions005, Singleton<MunitionsManager>.Instance.nbBombPackantes);
             savedGame.nbStars = Singleton<StarsManager>.Instance.GetNbStars();
             savedGame.unlockedLevels = Singleton<LevelSelector>.Instance.GetUnlockedLevelsAsString();
-            savedGame.beatenBosses = Singleton<LevelSelector>.Instance.GetBeatenBossessAsString();
+            savedGame.beatenBosses = Singleton<LevelSelector>.Instance.GetBeatenBossesAsString();
             savedGame.unlockedPiecesOfStuff = Singleton<StuffManager>.Instance.GetJsonUnlockedPieces();
             savedGame.equipment = Singleton<StuffManager>.Instance.GetJsonEquipment();
             savedGame.equipmentColors = Singleton<StuffManager>.Instance.GetJsonColors();

@@ -133,7 +133,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.True(boss.isEaten);
             Assert.Equal("Hasta la vista, fly!", BulleBDManager.Instance.bulleBDTxt.text);
             Assert.True(Deroulement.Instance.gagne);
-            Assert.StartsWith("1", LevelSelector.Instance.GetBeatenBossessAsString());
+            Assert.StartsWith("1", LevelSelector.Instance.GetBeatenBossesAsString());
             Assert.Contains("\"beatenBosses\":\"1", GameRunner.SavedJson(data));
             Assert.True(UIManager.Instance.bossStarsX3.activeSelf);
             // All the resistance eaten: 5 stars, 1 more for the first ten levels, three times over for a boss.

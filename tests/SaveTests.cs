@@ -99,7 +99,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Tests
             Assert.Equal(new[] { 5, 10, 0, 0, 2 }, new[] { MunitionsManager.Instance.nbMunitions002, MunitionsManager.Instance.nbMunitions003, MunitionsManager.Instance.nbMunitions004, MunitionsManager.Instance.nbMunitions005, MunitionsManager.Instance.nbBombPackantes });
             Assert.Equal(160, StarsManager.Instance.GetNbStars());
             Assert.True(LevelSelector.Instance.IsUnlocked(LevelEnum.Level02));
-            Assert.StartsWith("1", LevelSelector.Instance.GetBeatenBossessAsString());
+            Assert.StartsWith("1", LevelSelector.Instance.GetBeatenBossesAsString());
 
             string screen = game.Play("show");
             Assert.Contains("uiBtnReprendre [button]", screen);
