@@ -339,8 +339,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
         }
 
         /// <summary>
-        /// Must match the number of ProgressOnLoad calls in Start: 3 before the sound loading, then
-        /// 12 during it, 15 in all. Changing one without the other leaves the loading bar short or
+        /// Must match the number of ProgressOnLoad calls in Start: 4 before the sound loading, then
+        /// 11 during it, 15 in all. Changing one without the other leaves the loading bar short or
         /// over-full.
         /// </summary>
         internal int GetInitialLoadingEventsNumber()
@@ -508,10 +508,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 {
                     getreadyAudioSource.priority = 1;
                     getreadyAudioSource.volume = 1f;
-                    AssetBundleRequest getreadyDing_clipRQ = soundsBundle.LoadAssetAsync(GETREADY_AUDIO_FILE, typeof(AudioClip));
+                    AssetBundleRequest getready_clipRQ = soundsBundle.LoadAssetAsync(GETREADY_AUDIO_FILE, typeof(AudioClip));
 
-                    yield return new WaitUntil(() => getreadyDing_clipRQ.isDone);
-                    getready_clip = getreadyDing_clipRQ.asset as AudioClip;
+                    yield return new WaitUntil(() => getready_clipRQ.isDone);
+                    getready_clip = getready_clipRQ.asset as AudioClip;
                     if (getready_clip != null)
                     {
                         getreadyAudioSource.clip = getready_clip;
@@ -1106,8 +1106,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 StartCoroutine("AnimateBonus4MiniFrogsPoping");
                 if (!trainingMode && !tutorialMode)
                 {
-                    // Pre-decrement and clamp together keep the count within 0..99.
-                    nbBonus4 = Mathf.Clamp(--nbBonus4, 0, 99);
+                    // The clamp keeps the count within 0..99.
+                    nbBonus4 = Mathf.Clamp(nbBonus4 - 1, 0, 99);
                 }
                 iconBtnBonus4.transform.localScale = new Vector3(1f, 1f, 1f);
                 // Any running timer is restarted from full, so the bonus lasts a full 30 seconds
@@ -1146,7 +1146,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 Singleton<MunitionsManager>.Instance.PlayStopRoueDenteeSound(true);
                 if (!trainingMode && !tutorialMode)
                 {
-                    nbBonus3 = Mathf.Clamp(--nbBonus3, 0, 99);
+                    nbBonus3 = Mathf.Clamp(nbBonus3 - 1, 0, 99);
                 }
                 iconBtnBonus3.transform.localScale = new Vector3(1f, 1f, 1f);
                 StopCoroutine("AnimateTimer3");
@@ -1174,7 +1174,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 StartCoroutine("AnimateBonus2GlassShieldPoping");
                 if (!trainingMode && !tutorialMode)
                 {
-                    nbBonus2 = Mathf.Clamp(--nbBonus2, 0, 99);
+                    nbBonus2 = Mathf.Clamp(nbBonus2 - 1, 0, 99);
                 }
                 iconBtnBonus2.transform.localScale = new Vector3(1f, 1f, 1f);
                 StopCoroutine("AnimateTimer2");
@@ -1205,7 +1205,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 currentTimeScale = Time.timeScale;
                 if (!trainingMode && !tutorialMode)
                 {
-                    nbBonus1 = Mathf.Clamp(--nbBonus1, 0, 99);
+                    nbBonus1 = Mathf.Clamp(nbBonus1 - 1, 0, 99);
                 }
                 iconBtnBonus1.transform.localScale = new Vector3(1f, 1f, 1f);
                 StopCoroutine("AnimateTimer1");
@@ -2131,22 +2131,22 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 case BonusEnum.Bonus_001:
                     StartCoroutine("AnimateBonusButton", uiBtnBonus1);
 
-                    nbBonus1 = Mathf.Clamp(nbBonus1 += qte, 0, 99);
+                    nbBonus1 = Mathf.Clamp(nbBonus1 + qte, 0, 99);
                     break;
                 case BonusEnum.Bonus_002:
                     StartCoroutine("AnimateBonusButton", uiBtnBonus2);
 
-                    nbBonus2 = Mathf.Clamp(nbBonus2 += qte, 0, 99);
+                    nbBonus2 = Mathf.Clamp(nbBonus2 + qte, 0, 99);
                     break;
                 case BonusEnum.Bonus_003:
                     StartCoroutine("AnimateBonusButton", uiBtnBonus3);
 
-                    nbBonus3 = Mathf.Clamp(nbBonus3 += qte, 0, 99);
+                    nbBonus3 = Mathf.Clamp(nbBonus3 + qte, 0, 99);
                     break;
                 case BonusEnum.Bonus_004:
                     StartCoroutine("AnimateBonusButton", uiBtnBonus4);
 
-                    nbBonus4 = Mathf.Clamp(nbBonus4 += qte, 0, 99);
+                    nbBonus4 = Mathf.Clamp(nbBonus4 + qte, 0, 99);
                     break;
             }
             StartCoroutine("MajBonusesButtons", true);
@@ -2186,7 +2186,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         resistanceMouchesBattues += (int)mouche.ResistanceInitiale;
                     }
                 });
-                score = ((float)resistanceMouchesBattues * 100f) / (float)resistanceTotale;
+                score = resistanceMouchesBattues * 100f / resistanceTotale;
             }
             else if (isBombLevel)
             {
@@ -2201,7 +2201,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         internal IEnumerator DeroulerLeNiveau()
         {
-            WaitForSecondsRealtime wait = new WaitForSecondsRealtime(1f);
             WaitForEndOfFrame waitEndOfFrame = new WaitForEndOfFrame();
             WaitUntil waituntilNonJeuEnPause = new WaitUntil(() => !Singleton<Deroulement>.Instance.jeuEnPause);
 
@@ -2304,7 +2303,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         yield return new WaitForSeconds(delay);
                         Singleton<UIManager>.Instance.ProgressOnRoad();
                         // In waves of 20 or more, a bomb warning comes two opponents before every
-                        // fifteenth: i = 13, 28, 43 and so on. It needs at least 12 more opponents
+                        // fifteenth: i = 13, 28, 43 and so on. It needs at least 11 more opponents
                         // after it, for example Count >= 25 when i is 13.
                         if (i > 0 && Opponents.Count >= 20 && (i%15) == 13 && Opponents.Count >= (i + 10 + 2))
                         {
@@ -2315,7 +2314,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                                 detecteur.PlaySoundApproaching();
                             }
                         }
-                        // The bomb drops at i = 15, 30, 45 and so on, when at least 10 opponents
+                        // The bomb drops at i = 15, 30, 45 and so on, when at least 9 opponents
                         // remain after it. Only one such bomb is on screen at a time, since
                         // newBombe must be gone first.
                         if (i > 0 && Opponents.Count >= 20 && (i % 15) == 0 && Opponents.Count >= (i + 10))
@@ -2390,7 +2389,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             dureeStageCounter += Time.timeScale != 0f ? Time.unscaledDeltaTime : 0f;
                         }
 
-                        // Warnings come every 2.5 s from 0 to 27.5 s, half a second before the
+                        // Warnings come every 2.5 s from 0 to 27.5 s, two seconds before the
                         // main bombs at 2, 4.5, 7 and so on.
                         if (dureeStageCounter > 0f && !bomblevelwarning1launched)
                         {
@@ -2492,21 +2491,21 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         if (dureeStageCounter > 7f && !bomblevelbomb3launched)
                         {
                             newBombe03 = Instantiate(bombe);
-                            Bombe bomblevelbomb03 = newBombe03.GetComponent<Bombe>();
-                            bomblevelbomb03.fixedXPosition = true;
+                            Bombe bomblevelbomb0301 = newBombe03.GetComponent<Bombe>();
+                            bomblevelbomb0301.fixedXPosition = true;
                             // Three bombs at fixed x positions of 1/3, 1/2 and 2/3 of the
                             // safe-area width. For a 1080-wide area that is 360, 540 and 720.
-                            bomblevelbomb03.wantedScreenXPosition = (Screen.safeArea.xMax - Screen.safeArea.xMin) / 3f;
+                            bomblevelbomb0301.wantedScreenXPosition = (Screen.safeArea.xMax - Screen.safeArea.xMin) / 3f;
                             newBombe03.SetActive(true);
                             newBombe04 = Instantiate(bombe);
-                            Bombe bomblevelbomb04 = newBombe04.GetComponent<Bombe>();
-                            bomblevelbomb04.fixedXPosition = true;
-                            bomblevelbomb04.wantedScreenXPosition = (Screen.safeArea.xMax - Screen.safeArea.xMin) / 2f;
+                            Bombe bomblevelbomb0302 = newBombe04.GetComponent<Bombe>();
+                            bomblevelbomb0302.fixedXPosition = true;
+                            bomblevelbomb0302.wantedScreenXPosition = (Screen.safeArea.xMax - Screen.safeArea.xMin) / 2f;
                             newBombe04.SetActive(true);
                             newBombe05 = Instantiate(bombe);
-                            Bombe bomblevelbomb05 = newBombe05.GetComponent<Bombe>();
-                            bomblevelbomb05.fixedXPosition = true;
-                            bomblevelbomb05.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 3f;
+                            Bombe bomblevelbomb0303 = newBombe05.GetComponent<Bombe>();
+                            bomblevelbomb0303.fixedXPosition = true;
+                            bomblevelbomb0303.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 3f;
                             newBombe05.SetActive(true);
                             warningDeBombe.SetActive(false);
                             detecteur.PlaySoundIncoming();
@@ -2557,31 +2556,31 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         if (dureeStageCounter > 17f && !bomblevelbomb7launched)
                         {
                             newBombe01 = Instantiate(bombe);
-                            Bombe bomblevelbomb07 = newBombe01.GetComponent<Bombe>();
-                            bomblevelbomb07.fixedXPosition = true;
+                            Bombe bomblevelbomb0701 = newBombe01.GetComponent<Bombe>();
+                            bomblevelbomb0701.fixedXPosition = true;
                             // Five bombs across the width at 2/8 to 6/8; for 1080 that is 270,
                             // 405, 540, 675 and 810.
-                            bomblevelbomb07.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
+                            bomblevelbomb0701.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
                             newBombe01.SetActive(true);
                             newBombe02 = Instantiate(bombe);
-                            Bombe bomblevelbomb08 = newBombe02.GetComponent<Bombe>();
-                            bomblevelbomb08.fixedXPosition = true;
-                            bomblevelbomb08.wantedScreenXPosition = 3f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
+                            Bombe bomblevelbomb0702 = newBombe02.GetComponent<Bombe>();
+                            bomblevelbomb0702.fixedXPosition = true;
+                            bomblevelbomb0702.wantedScreenXPosition = 3f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
                             newBombe02.SetActive(true);
                             newBombe03 = Instantiate(bombe);
-                            Bombe bomblevelbomb09 = newBombe03.GetComponent<Bombe>();
-                            bomblevelbomb09.fixedXPosition = true;
-                            bomblevelbomb09.wantedScreenXPosition = 4f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
+                            Bombe bomblevelbomb0703 = newBombe03.GetComponent<Bombe>();
+                            bomblevelbomb0703.fixedXPosition = true;
+                            bomblevelbomb0703.wantedScreenXPosition = 4f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
                             newBombe03.SetActive(true);
                             newBombe04 = Instantiate(bombe);
-                            Bombe bomblevelbomb10 = newBombe04.GetComponent<Bombe>();
-                            bomblevelbomb10.fixedXPosition = true;
-                            bomblevelbomb10.wantedScreenXPosition = 5f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
+                            Bombe bomblevelbomb0704 = newBombe04.GetComponent<Bombe>();
+                            bomblevelbomb0704.fixedXPosition = true;
+                            bomblevelbomb0704.wantedScreenXPosition = 5f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
                             newBombe04.SetActive(true);
                             newBombe05 = Instantiate(bombe);
-                            Bombe bomblevelbomb11 = newBombe05.GetComponent<Bombe>();
-                            bomblevelbomb11.fixedXPosition = true;
-                            bomblevelbomb11.wantedScreenXPosition = 6f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
+                            Bombe bomblevelbomb0705 = newBombe05.GetComponent<Bombe>();
+                            bomblevelbomb0705.fixedXPosition = true;
+                            bomblevelbomb0705.wantedScreenXPosition = 6f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 8f;
                             newBombe05.SetActive(true);
                             warningDeBombe.SetActive(false);
                             detecteur.PlaySoundIncoming();
@@ -2688,41 +2687,41 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         if (dureeStageCounter > 27f && !bomblevelbomb11launched)
                         {
                             newBombe09 = Instantiate(bombe);
-                            Bombe bomblevelbomb109 = newBombe09.GetComponent<Bombe>();
-                            bomblevelbomb109.fixedXPosition = true;
+                            Bombe bomblevelbomb1101 = newBombe09.GetComponent<Bombe>();
+                            bomblevelbomb1101.fixedXPosition = true;
                             // Seven bombs at 2/10 to 8/10 of the width; for 1080 that is 216 up to
                             // 864 in steps of 108.
-                            bomblevelbomb109.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            bomblevelbomb1101.wantedScreenXPosition = 2f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe09.SetActive(true);
                             newBombe = Instantiate(bombe);
-                            Bombe bomblevelbomb11010 = newBombe.GetComponent<Bombe>();
-                            bomblevelbomb11010.fixedXPosition = true;
-                            bomblevelbomb11010.wantedScreenXPosition = 3f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1102 = newBombe.GetComponent<Bombe>();
+                            bomblevelbomb1102.fixedXPosition = true;
+                            bomblevelbomb1102.wantedScreenXPosition = 3f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe.SetActive(true);
                             newBombe01 = Instantiate(bombe);
-                            Bombe bomblevelbomb11011 = newBombe01.GetComponent<Bombe>();
-                            bomblevelbomb11011.fixedXPosition = true;
-                            bomblevelbomb11011.wantedScreenXPosition = 4f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1103 = newBombe01.GetComponent<Bombe>();
+                            bomblevelbomb1103.fixedXPosition = true;
+                            bomblevelbomb1103.wantedScreenXPosition = 4f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe01.SetActive(true);
                             newBombe02 = Instantiate(bombe);
-                            Bombe bomblevelbomb11012 = newBombe02.GetComponent<Bombe>();
-                            bomblevelbomb11012.fixedXPosition = true;
-                            bomblevelbomb11012.wantedScreenXPosition = 5f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1104 = newBombe02.GetComponent<Bombe>();
+                            bomblevelbomb1104.fixedXPosition = true;
+                            bomblevelbomb1104.wantedScreenXPosition = 5f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe02.SetActive(true);
                             newBombe03 = Instantiate(bombe);
-                            Bombe bomblevelbomb11013 = newBombe03.GetComponent<Bombe>();
-                            bomblevelbomb11013.fixedXPosition = true;
-                            bomblevelbomb11013.wantedScreenXPosition = 6f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1105 = newBombe03.GetComponent<Bombe>();
+                            bomblevelbomb1105.fixedXPosition = true;
+                            bomblevelbomb1105.wantedScreenXPosition = 6f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe03.SetActive(true);
                             newBombe04 = Instantiate(bombe);
-                            Bombe bomblevelbomb11014 = newBombe04.GetComponent<Bombe>();
-                            bomblevelbomb11014.fixedXPosition = true;
-                            bomblevelbomb11014.wantedScreenXPosition = 7f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1106 = newBombe04.GetComponent<Bombe>();
+                            bomblevelbomb1106.fixedXPosition = true;
+                            bomblevelbomb1106.wantedScreenXPosition = 7f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe04.SetActive(true);
                             newBombe05 = Instantiate(bombe);
-                            Bombe bomblevelbomb11015 = newBombe05.GetComponent<Bombe>();
-                            bomblevelbomb11015.fixedXPosition = true;
-                            bomblevelbomb11015.wantedScreenXPosition = 8f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
+                            Bombe bomblevelbomb1107 = newBombe05.GetComponent<Bombe>();
+                            bomblevelbomb1107.fixedXPosition = true;
+                            bomblevelbomb1107.wantedScreenXPosition = 8f * (Screen.safeArea.xMax - Screen.safeArea.xMin) / 10f;
                             newBombe05.SetActive(true);
                             warningDeBombe.SetActive(false);
                             detecteur.PlaySoundIncoming();
@@ -2823,8 +2822,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (!gagne)
             {
                 // Next(0, 2) returns 0 or 1, so the two defeat lines are equally likely.
-                int setOfPieces = _randomizer.Next(0, 2);
-                switch (setOfPieces)
+                switch (_randomizer.Next(0, 2))
                 {
                     case 0:
                         Singleton<BulleBDManager>.Instance.StartCoroutine("SaySomething", "BULLE_BD_ILL_BE_BACK");
@@ -2847,8 +2845,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
             }
 
-            // A lost level has score 0 and shows no score animation; a won level with score 0,
-            // such as a boss won on resistance, shows none either.
+            // A level lost to death or a bomb has score 0 and shows no score animation, while one lost
+            // on a score under 50 still shows it; a won level with score 0, such as a boss won on
+            // resistance, shows none either.
             if (score > 0)
             {
                 yield return StartCoroutine("AfficherLeScore");
@@ -2926,8 +2925,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         internal IEnumerator DeroulerLeNiveauTraining()
         {
-            WaitForSecondsRealtime wait = new WaitForSecondsRealtime(1f);
-            WaitForEndOfFrame waitEndOfFrame = new WaitForEndOfFrame();
             WaitUntil waituntilNonJeuEnPause = new WaitUntil(() => !Singleton<Deroulement>.Instance.jeuEnPause);
 
             LiberateOpponents();
@@ -2945,10 +2942,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
             Singleton<RobotFrog>.Instance.BarreDeFureur.fillAmount = 1f;
             Singleton<RobotFrog>.Instance.BarreDeVie.fillAmount = 1f;
 
-            int releaseTimeStep = 1;
             // The gap in seconds is 6 minus the speed coefficient; with the coefficient of 5 set
             // on entry, opponents come one second apart.
-            releaseTimeStep = 6 - Singleton<SceneManager>.Instance.currentStepCoef;
+            int releaseTimeStep = 6 - Singleton<SceneManager>.Instance.currentStepCoef;
             WaitForSecondsRealtime releaseTimeStepWait = new WaitForSecondsRealtime(releaseTimeStep);
 
             do
@@ -2994,8 +2990,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 lock (syncLock)
                 {
                     isLevelReady = false;
-                    // Normal opponents are destroyed here, while toxic ones in training go to
-                    // keptOpponents. The new scene is added without clearing, since
+                    // In training every opponent, toxic or not, goes to keptOpponents and is destroyed by
+                    // the next call. The new scene is added without clearing, since
                     // LiberateOpponents already cleared the list.
                     LiberateOpponents();
                     Opponents.AddRange(Singleton<SceneManager>.Instance.InitializeScene(9, trainingMode: true));
@@ -3025,14 +3021,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // Anchors and pivot at the top left with a 5-unit offset, so the label sits at the
             // slider's top-left corner. The overlay text below is stretched over its parent with a
             // 1-unit shift.
-            Vector2 mintmp = new Vector2(0f, 1f);
-            Vector2 maxtmp = new Vector2(0f, 1f);
-            Vector2 pivottmp = new Vector2(0f, 1f);
-            Vector2 posOffset = new Vector2(5f, 5f);
-            uiTextHardcoreScoreBehindSlider_RT.anchorMin = mintmp;
-            uiTextHardcoreScoreBehindSlider_RT.anchorMax = maxtmp;
-            uiTextHardcoreScoreBehindSlider_RT.pivot = pivottmp;
-            uiTextHardcoreScoreBehindSlider_RT.anchoredPosition = posOffset;
+            uiTextHardcoreScoreBehindSlider_RT.anchorMin = new Vector2(0f, 1f);
+            uiTextHardcoreScoreBehindSlider_RT.anchorMax = new Vector2(0f, 1f);
+            uiTextHardcoreScoreBehindSlider_RT.pivot = new Vector2(0f, 1f);
+            uiTextHardcoreScoreBehindSlider_RT.anchoredPosition = new Vector2(5f, 5f);
             uiTextHardcoreScoreBehindSlider.alignment = TextAnchor.UpperLeft;
             uiTextHardcoreScoreBehindSlider.text = Singleton<LocalizationManager>.Instance.GetLocalizedValue("LBL_SCORE_GAIN");
             uiTextHardcoreScoreBehindSlider.gameObject.SetActive(true);
@@ -3102,11 +3094,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // star at 62.5 or 87.5 shows.
             for (int n = (int)score; n >= 0; n--)
             {
-                float i = score - n;
+                float shownScore = score - n;
                 uiScoreSlider.gameObject.SetActive(true);
 
                 uiScoreStarsPanel.gameObject.SetActive(true);
-                if (i >= 50)
+                if (shownScore >= 50)
                 {
                     // The sound plays only the first time a star turns on, not on every later
                     // step.
@@ -3118,7 +3110,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     }
                     uiScoreEtoile1.gameObject.SetActive(true);
                 }
-                if (i >= 62.5f)
+                if (shownScore >= 62.5f)
                 {
                     if (!uiScoreEtoile2.gameObject.activeSelf)
                     {
@@ -3128,7 +3120,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     }
                     uiScoreEtoile2.gameObject.SetActive(true);
                 }
-                if (i >= 75)
+                if (shownScore >= 75)
                 {
                     if (!uiScoreEtoile3.gameObject.activeSelf)
                     {
@@ -3138,7 +3130,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     }
                     uiScoreEtoile3.gameObject.SetActive(true);
                 }
-                if (i >= 87.5f)
+                if (shownScore >= 87.5f)
                 {
                     if (!uiScoreEtoile4.gameObject.activeSelf)
                     {
@@ -3148,7 +3140,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     }
                     uiScoreEtoile4.gameObject.SetActive(true);
                 }
-                if (i >= 100f)
+                if (shownScore >= 100f)
                 {
                     if (!uiScoreEtoile5.gameObject.activeSelf)
                     {
@@ -3162,7 +3154,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     // it changes nothing.
                     AnimateMaxScore();
                 }
-                uiScoreSlider.value = i;
+                uiScoreSlider.value = shownScore;
                 yield return waituntilNonJeuEnPause;
                 yield return waitEndOfFrame;
             }
@@ -3283,8 +3275,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         /// <summary>
         /// Destroys the opponents of the current level. Opponents kept by the previous call are
-        /// always destroyed first. With no index, toxic ones are kept in training unless forceAll,
-        /// a clear-them-all stage or a boss level is in play. With an index, only that one opponent
+        /// always destroyed first. With no index, everything is destroyed when forceAll, a
+        /// clear-them-all stage or a boss level is in play; otherwise toxic ones are kept, and in
+        /// training every one is kept. With an index, only that one opponent
         /// is removed and destroyed.
         /// </summary>
         internal void LiberateOpponents(bool forceAll = false, int? index = null)
