@@ -52,7 +52,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         void Update()
         {
-            lock (syncLock) // Initialisation protected from multi thread
+            lock (syncLock) // Animation protected from multi thread
             {
                 if (counter == INIT)
                 {
@@ -82,7 +82,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 rt.anchorMin = new Vector2(anchorminx, anchorminy);
                 rt.anchorMax = new Vector2(anchormaxx, anchormaxy);
 
-                // The color swaps every fifth frame, giving 20 swaps over the 100-frame cycle.
+                // The color swaps every fifth frame, giving 19 swaps over the 100-frame cycle.
                 if ((counter > INIT) && (counter % 5 == 0))
                 {
                     img.color = (isRed) ? Color.red : Color.white;
@@ -90,7 +90,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
 
                 // Once fully grown the burst spins 30 degrees per frame, so 12 frames make a full
-                // turn; growing and spinning never overlap.
+                // turn; the first spin happens on the same frame as the last growth step.
                 if ((counter > INIT) && (rt.anchorMax.x >= 1) && (!shown))
                 {
                     rt.Rotate(0f, 0f, 30f);

@@ -429,13 +429,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal bool SubstractStars(int nb)
         {
             //si soustraction possible, on soustrait (sinon on touche pas)
-            var newValue = nb <= nbStars;
-            if (newValue)
+            var canSubtract = nb <= nbStars;
+            if (canSubtract)
             {
                 nbStars -= nb;
                 MajStarsTxt();
             }
-            return newValue;
+            return canSubtract;
         }
 
         internal int GetNbStars()
@@ -447,9 +447,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         private void MajStarsTxt()
         {
             // The "0" format prints the whole number with no group separators.
-            var txt = string.Format("{0}", GetNbStars().ToString("0"));
-
-            uiTxtNbTotalEtoiles.text = txt;
+            uiTxtNbTotalEtoiles.text = string.Format("{0}", GetNbStars().ToString("0"));
             // The highlight copy reads from the main label so the two always match.
             uiTxtNbTotalEtoiles_surligne.text = uiTxtNbTotalEtoiles.text;
             // The fitter's layout is forced now so the label width fits the new digit count right
@@ -500,24 +498,24 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal void ResetAllObjectsToBuyValues()
         {
             //obj002 reset
-            uiTxtNbObject002ToBuy.text = ((short) 200).ToString();
+            uiTxtNbObject002ToBuy.text = Constantes.ARME002_LOAD_QTY.ToString();
             uiTxtPriceObject002ToBuy.text = OBJECT002_UNIT_PRICE.ToString();
             uiBtnBuyObject002.interactable = nbStars >= OBJECT002_UNIT_PRICE;
             //obj003 reset
-            uiTxtNbObject003ToBuy.text = ((short)100).ToString();
+            uiTxtNbObject003ToBuy.text = Constantes.ARME003_LOAD_QTY.ToString();
             uiTxtPriceObject003ToBuy.text = OBJECT003_UNIT_PRICE.ToString();
             uiBtnBuyObject003.interactable = nbStars >= OBJECT003_UNIT_PRICE;
             //obj004 reset
-            uiTxtNbObject004ToBuy.text = ((short)20).ToString();
+            uiTxtNbObject004ToBuy.text = Constantes.ARME004_LOAD_QTY.ToString();
             uiTxtPriceObject004ToBuy.text = OBJECT004_UNIT_PRICE.ToString();
             uiBtnBuyObject004.interactable = nbStars >= OBJECT004_UNIT_PRICE;
             //obj005 reset
-            uiTxtNbObject005ToBuy.text = ((short)5).ToString();
+            uiTxtNbObject005ToBuy.text = Constantes.ARME005_LOAD_QTY.ToString();
             uiTxtPriceObject005ToBuy.text = OBJECT005_UNIT_PRICE.ToString();
             uiBtnBuyObject005.interactable = nbStars >= OBJECT005_UNIT_PRICE;
             //obj006 reset
-            uiTxtNbObject006ToBuy.text = ((short)5).ToString();
-            uiTxtPriceObject006ToBuy.text = OBJECT005_UNIT_PRICE.ToString();
+            uiTxtNbObject006ToBuy.text = Constantes.ARMEBOMBPACKANTE_LOAD_QTY.ToString();
+            uiTxtPriceObject006ToBuy.text = OBJECT006_UNIT_PRICE.ToString();
             uiBtnBuyObject006.interactable = nbStars >= OBJECT006_UNIT_PRICE;
 
             //bonus001
@@ -651,8 +649,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // any text that is not a multiple of 200 is rounded down first.
                 xMultToBuy = xToBuy / 200;
                 // One pack is added and the result is clamped to whole packs under the cap. With
-                // the cap of 699 above, 699 / 200 = 3, so the quantity never goes past 600 units.
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit / 200);
+                // nothing held the cap is at most 999, and 999 / 200 = 4, so the quantity never goes past 800 units.
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit / 200);
             }
             
             // The label is rewritten from the clamped pack count, so it always shows a multiple of
@@ -688,7 +686,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // This mirrors MoreObject002ToBuy but removes one pack. The clamp's lower bound of
                 // 0 stops the count going negative, and the upper bound still pulls it down if the
                 // stars or stock changed since the last press.
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit / 200);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit / 200);
             }
 
             uiTxtNbObject002ToBuy.text = (xMultToBuy * 200).ToString();
@@ -849,7 +847,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 // Integer division turns the label back into whole packs of 100.
                 xMultToBuy = xToBuy / 100;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit / 100);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit / 100);
             }
             uiTxtNbObject003ToBuy.text = (xMultToBuy * 100).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT003_UNIT_PRICE;
@@ -877,7 +875,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 xMultToBuy = xToBuy / 100;
                 // The count steps down one pack and is kept between 0 and the affordable, in-stock
                 // cap.
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit/100);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit/100);
             }
             uiTxtNbObject003ToBuy.text = (xMultToBuy*100).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT003_UNIT_PRICE;
@@ -1011,7 +1009,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 // Integer division turns the label back into whole packs of 20.
                 xMultToBuy = xToBuy / 20;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit / 20);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit / 20);
             }
             uiTxtNbObject004ToBuy.text = (xMultToBuy*20).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT004_UNIT_PRICE;
@@ -1037,7 +1035,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 xMultToBuy = xToBuy / 20;
                 // The count steps down one pack, kept between 0 and the cap.
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit / 20);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit / 20);
             }
             uiTxtNbObject004ToBuy.text = (xMultToBuy*20).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT004_UNIT_PRICE;
@@ -1172,7 +1170,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 // Integer division turns the label back into whole packs of 5.
                 xMultToBuy = xToBuy / 5;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit/5);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit/5);
             }
             uiTxtNbObject005ToBuy.text = (xMultToBuy*5).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT005_UNIT_PRICE;
@@ -1197,7 +1195,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbObject005ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy / 5;
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit/5);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit/5);
             }
             uiTxtNbObject005ToBuy.text = (xMultToBuy*5).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT005_UNIT_PRICE;
@@ -1331,7 +1329,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 // Integer division turns the label back into whole packs of 5.
                 xMultToBuy = xToBuy / 5;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit/5);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit/5);
             }
             uiTxtNbObject006ToBuy.text = (xMultToBuy * 5).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT006_UNIT_PRICE;
@@ -1356,7 +1354,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbObject006ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy / 5;
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit/5);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit/5);
             }
             uiTxtNbObject006ToBuy.text = (xMultToBuy*5).ToString();
             var xCurrentTotal = (xMultToBuy) * OBJECT006_UNIT_PRICE;
@@ -1494,7 +1492,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 xMultToBuy = xToBuy;
                 // One is added, kept between 0 and the cap, so the label is the count itself.
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit);
             }
             uiTxtNbBonus001ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS001_UNIT_PRICE;
@@ -1521,7 +1519,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 xMultToBuy = xToBuy;
                 // One is removed, kept between 0 and the cap.
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit);
             }
             uiTxtNbBonus001ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS001_UNIT_PRICE;
@@ -1656,7 +1654,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus002ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit);
             }
             uiTxtNbBonus002ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS002_UNIT_PRICE;
@@ -1682,7 +1680,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus002ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit);
             }
             uiTxtNbBonus002ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS002_UNIT_PRICE;
@@ -1812,7 +1810,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus003ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit);
             }
             uiTxtNbBonus003ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS003_UNIT_PRICE;
@@ -1838,7 +1836,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus003ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit);
             }
             uiTxtNbBonus003ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS003_UNIT_PRICE;
@@ -1969,7 +1967,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus004ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy += 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy + 1, 0, xUsableLimit);
             }
             uiTxtNbBonus004ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS004_UNIT_PRICE;
@@ -1995,7 +1993,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (int.TryParse(uiTxtNbBonus004ToBuy.text, out xToBuy))
             {
                 xMultToBuy = xToBuy;
-                xMultToBuy = Mathf.Clamp(xMultToBuy -= 1, 0, xUsableLimit);
+                xMultToBuy = Mathf.Clamp(xMultToBuy - 1, 0, xUsableLimit);
             }
             uiTxtNbBonus004ToBuy.text = (xMultToBuy).ToString();
             var xCurrentTotal = (xMultToBuy) * BONUS004_UNIT_PRICE;
@@ -2153,7 +2151,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // keeps the scroll where it is.
                 if (EventSystem.current != null && selectedButtonBonusesPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonBonusesPanel.gameObject)
                 {
-                    if ((selectedButtonBonusesPanel == uiBtnLessBonus001 || selectedButtonBonusesPanel == uiBtnMoreBonus001 || selectedButtonBonusesPanel == uiBtnBuyBonus001))
+                    if (selectedButtonBonusesPanel == uiBtnLessBonus001 || selectedButtonBonusesPanel == uiBtnMoreBonus001 || selectedButtonBonusesPanel == uiBtnBuyBonus001)
                     {
                         if (selectedIndexBonusesPanel != 0)
                         {
@@ -2166,7 +2164,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 
                 if (EventSystem.current != null && selectedButtonBonusesPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonBonusesPanel.gameObject)
                 {
-                    if ((selectedButtonBonusesPanel == uiBtnLessBonus002 || selectedButtonBonusesPanel == uiBtnMoreBonus002 || selectedButtonBonusesPanel == uiBtnBuyBonus002))
+                    if (selectedButtonBonusesPanel == uiBtnLessBonus002 || selectedButtonBonusesPanel == uiBtnMoreBonus002 || selectedButtonBonusesPanel == uiBtnBuyBonus002)
                     {
                         if (selectedIndexBonusesPanel != 1)
                         {
@@ -2179,7 +2177,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     
                 if (EventSystem.current != null && selectedButtonBonusesPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonBonusesPanel.gameObject)
                 {
-                    if ((selectedButtonBonusesPanel == uiBtnLessBonus003 || selectedButtonBonusesPanel == uiBtnMoreBonus003 || selectedButtonBonusesPanel == uiBtnBuyBonus003))
+                    if (selectedButtonBonusesPanel == uiBtnLessBonus003 || selectedButtonBonusesPanel == uiBtnMoreBonus003 || selectedButtonBonusesPanel == uiBtnBuyBonus003)
                     {
                         if (selectedIndexBonusesPanel != 2)
                         {
@@ -2192,7 +2190,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 if (EventSystem.current != null && selectedButtonBonusesPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonBonusesPanel.gameObject)
                 {
-                    if ((selectedButtonBonusesPanel == uiBtnLessBonus004 || selectedButtonBonusesPanel == uiBtnMoreBonus004 || selectedButtonBonusesPanel == uiBtnBuyBonus004))
+                    if (selectedButtonBonusesPanel == uiBtnLessBonus004 || selectedButtonBonusesPanel == uiBtnMoreBonus004 || selectedButtonBonusesPanel == uiBtnBuyBonus004)
                     {
                         if (selectedIndexBonusesPanel != 3)
                         {
@@ -2224,7 +2222,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 #region gestion shoppingcart : restore selectedButtonWeaponsPanel (if null and shoppingCart has appearead and disapearead) or reselect manually btn precedemment selected before clicking ok/cancel for respecive good panel (no need for bonuses for exple)
                 // After Cancel, the tracked button is already set, so this only runs when the
                 // tracked button is null, which is the case the buy click leaves.
-                if (lastSelectedButtonBeforeShoppingCart != null && selectedButtonWeaponsPanel == null)//si le retour de affichage des shopping cart est dû a une annulation : selected est vide -> restaure selected
+                if (lastSelectedButtonBeforeShoppingCart != null && selectedButtonWeaponsPanel == null)
                 {
                     //restore
                     selectedButtonWeaponsPanel = lastSelectedButtonBeforeShoppingCart;
@@ -2241,7 +2239,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // indexes 0 to 4.
                 if (EventSystem.current != null && selectedButtonWeaponsPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonWeaponsPanel.gameObject)
                 {
-                    if ((selectedButtonWeaponsPanel == uiBtnLessObject002 || selectedButtonWeaponsPanel == uiBtnMoreObject002 || selectedButtonWeaponsPanel == uiBtnBuyObject002))
+                    if (selectedButtonWeaponsPanel == uiBtnLessObject002 || selectedButtonWeaponsPanel == uiBtnMoreObject002 || selectedButtonWeaponsPanel == uiBtnBuyObject002)
                     {
                         if (selectedIndexWeaponsPanel != 0)
                         {
@@ -2254,7 +2252,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     
                 if (EventSystem.current != null && selectedButtonWeaponsPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonWeaponsPanel.gameObject)
                 {
-                    if ((selectedButtonWeaponsPanel == uiBtnLessObject003 || selectedButtonWeaponsPanel == uiBtnMoreObject003 || selectedButtonWeaponsPanel == uiBtnBuyObject003))
+                    if (selectedButtonWeaponsPanel == uiBtnLessObject003 || selectedButtonWeaponsPanel == uiBtnMoreObject003 || selectedButtonWeaponsPanel == uiBtnBuyObject003)
                     {
                         if (selectedIndexWeaponsPanel != 1)
                         {
@@ -2267,7 +2265,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     
                 if (EventSystem.current != null && selectedButtonWeaponsPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonWeaponsPanel.gameObject)
                 {
-                    if ((selectedButtonWeaponsPanel == uiBtnLessObject004 || selectedButtonWeaponsPanel == uiBtnMoreObject004 || selectedButtonWeaponsPanel == uiBtnBuyObject004))
+                    if (selectedButtonWeaponsPanel == uiBtnLessObject004 || selectedButtonWeaponsPanel == uiBtnMoreObject004 || selectedButtonWeaponsPanel == uiBtnBuyObject004)
                     {
                         if (selectedIndexWeaponsPanel != 2)
                         {
@@ -2280,7 +2278,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 if (EventSystem.current != null && selectedButtonWeaponsPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonWeaponsPanel.gameObject)
                 {
-                    if ((selectedButtonWeaponsPanel == uiBtnLessObject005 || selectedButtonWeaponsPanel == uiBtnMoreObject005 || selectedButtonWeaponsPanel == uiBtnBuyObject005))
+                    if (selectedButtonWeaponsPanel == uiBtnLessObject005 || selectedButtonWeaponsPanel == uiBtnMoreObject005 || selectedButtonWeaponsPanel == uiBtnBuyObject005)
                     {
                         if (selectedIndexWeaponsPanel != 3)
                         {
@@ -2293,7 +2291,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 if (EventSystem.current != null && selectedButtonWeaponsPanel != null && EventSystem.current.currentSelectedGameObject == selectedButtonWeaponsPanel.gameObject)
                 {
-                    if ((selectedButtonWeaponsPanel == uiBtnLessObject006 || selectedButtonWeaponsPanel == uiBtnMoreObject006 || selectedButtonWeaponsPanel == uiBtnBuyObject006))
+                    if (selectedButtonWeaponsPanel == uiBtnLessObject006 || selectedButtonWeaponsPanel == uiBtnMoreObject006 || selectedButtonWeaponsPanel == uiBtnBuyObject006)
                     {
                         if (selectedIndexWeaponsPanel != 4)
                         {

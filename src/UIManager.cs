@@ -261,24 +261,23 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // whose world view is 10 units high gives 10.
             worldpositionScreenHeight = Helpers.Distance2D(Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.center.x, Screen.safeArea.yMax)), Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.center.x, Screen.safeArea.yMin)));
 
-            RectTransform rt = nuageGlidyFrog.gameObject.GetComponent<RectTransform>();
             SpriteRenderer sr = nuageGlidyFrog.gameObject.GetComponent<SpriteRenderer>();
             glidyWorldPointHeight = sr.bounds.size.y;
             // The world position of the lower-left corner of the safe area. The cloud's world
             // height is added to it to find the highest point the cloud reaches.
-            Vector2 viewportPoint = Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.xMin, Screen.safeArea.yMin));
-            glidyScreenPointHeight = Helpers.WorldToScreenPosition2D(new Vector2(viewportPoint.x, viewportPoint.y + glidyWorldPointHeight)).y;
+            Vector2 safeAreaBottomLeftWorld = Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.xMin, Screen.safeArea.yMin));
+            glidyScreenPointHeight = Helpers.WorldToScreenPosition2D(new Vector2(safeAreaBottomLeftWorld.x, safeAreaBottomLeftWorld.y + glidyWorldPointHeight)).y;
             // The MaxY screen value is the same as the height, because the measurement starts from
             // the bottom edge of the safe area.
             glidyScreenPointMaxY = glidyScreenPointHeight;
-            glidyWorldPointMaxY = new Vector2(viewportPoint.x, viewportPoint.y + glidyWorldPointHeight).y;
+            glidyWorldPointMaxY = safeAreaBottomLeftWorld.y + glidyWorldPointHeight;
 
             RectTransform barPanelRT = uiBarPanel.gameObject.GetComponent<RectTransform>();
-            Vector3[] v = new Vector3[4];
+            Vector3[] barCorners = new Vector3[4];
             // GetWorldCorners fills the array in the order bottom-left, top-left, top-right,
             // bottom-right, so index 0 is the lower edge of the bar.
-            barPanelRT.GetWorldCorners(v);
-            uiBarWorldPointMinY = v[0].y;
+            barPanelRT.GetWorldCorners(barCorners);
+            uiBarWorldPointMinY = barCorners[0].y;
             uiBarScreenPointMinY = Helpers.WorldToScreenPosition2D(new Vector2(0, uiBarWorldPointMinY)).y;
             // Screen pixels from the bottom of the bar up to the safe-area height. For example, a
             // height of 1080 with the bar bottom at 980 gives 100.
@@ -286,10 +285,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
             uiBarWorldPointHeight = Helpers.Distance2D(Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.center.x, Screen.safeArea.yMax)), new Vector2(0, uiBarWorldPointMinY));
 
             RectTransform armesPanelRT = uiArmesBarPanel.gameObject.GetComponent<RectTransform>();
-            Vector3[] v2 = new Vector3[4];
-            armesPanelRT.GetWorldCorners(v2);
-            // v2[0].y is a world coordinate, turned into a screen y as for the bar above.
-            uiArmesBarWorldPointMinY = v2[0].y;
+            Vector3[] armesBarCorners = new Vector3[4];
+            armesPanelRT.GetWorldCorners(armesBarCorners);
+            // armesBarCorners[0].y is a world coordinate, turned into a screen y as for the bar above.
+            uiArmesBarWorldPointMinY = armesBarCorners[0].y;
             uiArmesBarScreenPointMinY = Helpers.WorldToScreenPosition2D(new Vector2(0, uiArmesBarWorldPointMinY)).y;
         }
 
@@ -453,7 +452,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // Every tenth level (level % 10 == 0) that is finished and won hides the Next/Reload
             // button in normal play, so only select-level and arsenal remain. For example, level
             // 20 won hides it, while level 21 or a lost level 20 keeps it.
-            if (!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode && ((Deroulement.Instance.level % 10) == 0) && Deroulement.Instance.niveauTermine && Deroulement.Instance.gagne)
+            if (!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode && Deroulement.Instance.level % 10 == 0 && Deroulement.Instance.niveauTermine && Deroulement.Instance.gagne)
             {
                 uiBtnNextOrReload.gameObject.SetActive(false);
             }
@@ -479,7 +478,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             uiTxtBtnNextOrReload.text = buttonText;
 
             // Same rule as in AfficherMessageEtBouton: training and tutorial always keep the button.
-            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
+            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || Deroulement.Instance.level % 10 != 0 || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne;
             uiBtnNextOrReload.gameObject.SetActive(nextLevelButtonVisible);
             uiBtnEndStageSelectLevel.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
             uiBtnEndLevelArsenal.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
@@ -533,7 +532,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // appear at the next frame.
             yield return new WaitForSeconds(retardement * Time.timeScale);
 
-            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || (((Deroulement.Instance.level % 10) != 0) || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne);
+            bool nextLevelButtonVisible = Deroulement.Instance.trainingMode || Deroulement.Instance.tutorialMode || Deroulement.Instance.level % 10 != 0 || !Deroulement.Instance.niveauTermine || !Deroulement.Instance.gagne;
             uiBtnNextOrReload.gameObject.SetActive(nextLevelButtonVisible);
             uiBtnEndStageSelectLevel.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
             uiBtnEndLevelArsenal.gameObject.SetActive(!Deroulement.Instance.trainingMode && !Deroulement.Instance.tutorialMode);
@@ -613,19 +612,19 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal IEnumerator GlisseMessageRightToLeftThenLeftToRight()
         {
             WaitForEndOfFrame waitEndOfFrame = new WaitForEndOfFrame();
-            float x1 = 1f;
-            float x2 = 2f;
-            float x3 = 1.5f;
-            while (x1 > 0f)
+            float anchorMinX = 1f;
+            float anchorMaxX = 2f;
+            float pivotX = 1.5f;
+            while (anchorMinX > 0f)
             {
                 // Floating-point steps of 0.05 may not land exactly on 0, so the anchors are set
                 // to exact values after the loop.
-                x1 -= 0.05f;
-                x2 -= 0.05f;
-                x3 -= 0.05f;
-                uiMessagePanelRectTransform.anchorMin = new Vector2(x1, 0.5f);
-                uiMessagePanelRectTransform.anchorMax = new Vector2(x2, 0.5f);
-                uiMessagePanelRectTransform.pivot = new Vector2(x3, 0.5f);
+                anchorMinX -= 0.05f;
+                anchorMaxX -= 0.05f;
+                pivotX -= 0.05f;
+                uiMessagePanelRectTransform.anchorMin = new Vector2(anchorMinX, 0.5f);
+                uiMessagePanelRectTransform.anchorMax = new Vector2(anchorMaxX, 0.5f);
+                uiMessagePanelRectTransform.pivot = new Vector2(pivotX, 0.5f);
                 if (stopGetReady)
                 {
                     stopGetReady = false;
@@ -662,14 +661,14 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
             }
 
-            while (x1 < 1f)
+            while (anchorMinX < 1f)
             {
-                x1 += 0.05f;
-                x2 += 0.05f;
-                x3 += 0.05f;
-                uiMessagePanelRectTransform.anchorMin = new Vector2(x1, 0.5f);
-                uiMessagePanelRectTransform.anchorMax = new Vector2(x2, 0.5f);
-                uiMessagePanelRectTransform.pivot = new Vector2(x3, 0.5f);
+                anchorMinX += 0.05f;
+                anchorMaxX += 0.05f;
+                pivotX += 0.05f;
+                uiMessagePanelRectTransform.anchorMin = new Vector2(anchorMinX, 0.5f);
+                uiMessagePanelRectTransform.anchorMax = new Vector2(anchorMaxX, 0.5f);
+                uiMessagePanelRectTransform.pivot = new Vector2(pivotX, 0.5f);
                 if (stopGetReady)
                 {
                     stopGetReady = false;
@@ -707,17 +706,17 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal IEnumerator GlisseMessage()
         {
             WaitForEndOfFrame waitEndOfFrame = new WaitForEndOfFrame();
-            float x1 = -1f;
-            float x2 = 0f;
-            float x3 = -0.5f;
-            while (x1 < 0f)
+            float anchorMinX = -1f;
+            float anchorMaxX = 0f;
+            float pivotX = -0.5f;
+            while (anchorMinX < 0f)
             {
-                x1 += 0.05f;
-                x2 += 0.05f;
-                x3 += 0.05f;
-                uiMessagePanelRectTransform.anchorMin = new Vector2(x1, 0.5f);
-                uiMessagePanelRectTransform.anchorMax = new Vector2(x2, 0.5f);
-                uiMessagePanelRectTransform.pivot = new Vector2(x3, 0.5f);
+                anchorMinX += 0.05f;
+                anchorMaxX += 0.05f;
+                pivotX += 0.05f;
+                uiMessagePanelRectTransform.anchorMin = new Vector2(anchorMinX, 0.5f);
+                uiMessagePanelRectTransform.anchorMax = new Vector2(anchorMaxX, 0.5f);
+                uiMessagePanelRectTransform.pivot = new Vector2(pivotX, 0.5f);
                 yield return waitEndOfFrame;
             }
             uiMessagePanelRectTransform.anchorMin = new Vector2(0f, 0.5f);
