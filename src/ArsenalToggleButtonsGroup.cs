@@ -96,11 +96,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             // Only active children are searched, so the panel has to be activated before this
             // runs.
-            Button panelContentButtons = panelContent.GetComponentInChildren<Button>(false);
-            if (panelContentButtons != null)
+            Button firstButton = panelContent.GetComponentInChildren<Button>(false);
+            if (firstButton != null)
             {
-                UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(panelContentButtons.gameObject);
-                panelContentButtons.Select();
+                UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(firstButton.gameObject);
+                firstButton.Select();
             }
             else
             {

@@ -438,7 +438,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// These are the scrollbar positions for the eight level buttons, indexed by LevelEnum
         /// value (0 to 7). The array must keep one entry per level, because
         /// OnSelectLevelPanelEnable indexes it with the level number and Update indexes it with the
-        /// constants 0 to 7. The spacing is not even, so each value places its button in view
+        /// LevelEnum values. The spacing is not even, so each value places its button in view
         /// rather than dividing the range evenly.
         /// </summary>
         private float[] scrollvalues = { 0f, 0.05f, 0.25f, 0.4f, 0.6f, 0.75f, 0.95f, 1f };
@@ -604,13 +604,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // Every boss is marked not beaten, which encodes as "00000000" for eight levels.
             // Because isBossBeaten gates IsLevelUnlockable, after this call only Level01 can be
             // unlocked.
-            string clearedDict = string.Empty;
+            string defaultBossesBeaten = string.Empty;
             for (int i = 0; i < Enum.GetValues(typeof(LevelEnum)).Length; i++)
             {
                 dictBeatenBosses.Add((LevelEnum)i, false);
-                clearedDict += "0";
+                defaultBossesBeaten += "0";
             }
-            RestoreBeatenBossesFromSavedGame(clearedDict);
+            RestoreBeatenBossesFromSavedGame(defaultBossesBeaten);
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             int nbStarsMin = 0;
             //Vérifie si le niveau est encore verrouillé, si le gameplayer a assez d'étoile et s'il a été capable de battre le boss du niveau précédent
             return nbStarsToUnlockLevel != null && nbStarsToUnlockLevel.TryGetValue(level, out nbStarsMin) && !Singleton<LevelSelector>.Instance.IsUnlocked(level) && Singleton<StarsManager>.Instance.GetNbStars() >= nbStarsMin
-                && isBossBeaten((LevelEnum)((int)level - 1));
+                && isBossBeaten(level - 1);
         }
 
         /// <summary>
@@ -1235,7 +1235,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             nbStarsToUnlockLevel.Add(LevelEnum.Level07, 350);
             nbStarsToUnlockLevel.Add(LevelEnum.Level08, 400);
 
-            string onlyFirstElementUnlocked = string.Empty;
+            string defaultUnlockedLevels = string.Empty;
 
             // Both dictionaries start with every level false, and their keys must run 0 to
             // Length-1 in order, because the string codecs and
@@ -1245,13 +1245,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
             for (int i = 0; i < Enum.GetValues(typeof(LevelEnum)).Length; i++)
             {
                 unlockedLevels.Add((LevelEnum)i, false);
-                onlyFirstElementUnlocked += "0";
+                defaultUnlockedLevels += "0";
             }
-            string dictionaryOfBeatenBosses = string.Empty;
+            string defaultBossesBeaten = string.Empty;
             for (int i = 0; i < Enum.GetValues(typeof(LevelEnum)).Length; i++)
             {
                 dictBeatenBosses.Add((LevelEnum)i, false);
-                dictionaryOfBeatenBosses += "0";
+                defaultBossesBeaten += "0";
             }
 
             SetUnlockButtonsTxtAccordingToStarsManager();
@@ -1269,8 +1269,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             }
             else
             {
-                RestoreUnlockedLevelsFromSavedGame(onlyFirstElementUnlocked);
-                RestoreBeatenBossesFromSavedGame(dictionaryOfBeatenBosses);
+                RestoreUnlockedLevelsFromSavedGame(defaultUnlockedLevels);
+                RestoreBeatenBossesFromSavedGame(defaultBossesBeaten);
             }
 
             Singleton<LoadingScreen>.Instance.ProgressOnLoad(1);
@@ -1297,11 +1297,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 if (unlockedLevels.ContainsKey((LevelEnum)i))
                 {
-                    unlockedLevels[(LevelEnum)i] = unlockedLevelsAsString[i] == '1' ? true : false;
+                    unlockedLevels[(LevelEnum)i] = unlockedLevelsAsString[i] == '1';
                 }
                 else
                 {
-                    unlockedLevels.Add((LevelEnum)i, unlockedLevelsAsString[i] == '1' ? true : false);
+                    unlockedLevels.Add((LevelEnum)i, unlockedLevelsAsString[i] == '1');
                 }
             }
             // The order here matters. The lock icons and the cost buttons are refreshed from the
@@ -1325,11 +1325,11 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 if (dictBeatenBosses.ContainsKey((LevelEnum)i))
                 {
-                    dictBeatenBosses[(LevelEnum)i] = beatenBossesAsString[i] == '1' ? true : false;
+                    dictBeatenBosses[(LevelEnum)i] = beatenBossesAsString[i] == '1';
                 }
                 else
                 {
-                    dictBeatenBosses.Add((LevelEnum)i, beatenBossesAsString[i] == '1' ? true : false);
+                    dictBeatenBosses.Add((LevelEnum)i, beatenBossesAsString[i] == '1');
                 }
             }
         }
@@ -1609,42 +1609,42 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 Color chosenColor = unlockedLevels[(LevelEnum)i] ? Color.green : Color.red;
                 switch (i)
                 {
-                    case 0: // LevelEnum.Level01
+                    case (int)LevelEnum.Level01:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel01, chosenColor);
                             break;
                         }
-                    case 1: //LevelEnum.Level02
+                    case (int)LevelEnum.Level02:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel02, chosenColor);
                             break;
                         }
-                    case 2: //LevelEnum.Level03
+                    case (int)LevelEnum.Level03:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel03, chosenColor);
                             break;
                         }
-                    case 3: //LevelEnum.Level04
+                    case (int)LevelEnum.Level04:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel04, chosenColor);
                             break;
                         }
-                    case 4: //LevelEnum.Level05
+                    case (int)LevelEnum.Level05:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel05, chosenColor);
                             break;
                         }
-                    case 5: //LevelEnum.Level06
+                    case (int)LevelEnum.Level06:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel06, chosenColor);
                             break;
                         }
-                    case 6: //LevelEnum.Level07
+                    case (int)LevelEnum.Level07:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel07, chosenColor);
                             break;
                         }
-                    case 7:  //LevelEnum.Level08
+                    case (int)LevelEnum.Level08:
                         {
                             Helpers.ChangeButtonColor(uiBtnSelectLevel08, chosenColor);
                             break;
@@ -1710,7 +1710,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             string result = string.Empty;
             for (int i = 0; i < unlockedLevels.Count; i++)
             {
-                result += string.Format("{0}", unlockedLevels[(LevelEnum)i] ? "1" : "0");
+                result += unlockedLevels[(LevelEnum)i] ? "1" : "0";
             }
             return result;
         }
@@ -1724,7 +1724,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             string result = string.Empty;
             for (int i = 0; i < dictBeatenBosses.Count; i++)
             {
-                result += string.Format("{0}", dictBeatenBosses[(LevelEnum)i] ? "1" : "0");
+                result += dictBeatenBosses[(LevelEnum)i] ? "1" : "0";
             }
             return result;
         }
@@ -1736,7 +1736,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             // This counts the unlocked entries. After initialization Level01 is always included,
             // so the result is at least 1.
-            return unlockedLevels.Count(x => x.Value == true);
+            return unlockedLevels.Count(x => x.Value);
         }
 
         internal void OnSelectLevelPanelEnable()
@@ -1837,8 +1837,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         // values. In that case the code falls back to the first button and the
                         // first scroll position.
                         default:
-                            scrbar.value = scrollvalues[0];
-                            selectedIndex = 0;
+                            scrbar.value = scrollvalues[(int)LevelEnum.Level01];
+                            selectedIndex = (int)LevelEnum.Level01;
                             if (EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel01.gameObject)
                             {
                                 uiBtnSelectLevel01.Select();
@@ -1869,42 +1869,42 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // Unlock or Cancel does not scroll here.
                 if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel01 && selectedIndex != (int)LevelEnum.Level01)
                 {
-                    scrbar.value = scrollvalues[0];
-                    selectedIndex = 0;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level01];
+                    selectedIndex = (int)LevelEnum.Level01;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel02 && selectedIndex != (int)LevelEnum.Level02)
                 {
-                    scrbar.value = scrollvalues[1];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level02];
                     selectedIndex = (int)LevelEnum.Level02;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel03 && selectedIndex != (int)LevelEnum.Level03)
                 {
-                    scrbar.value = scrollvalues[2];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level03];
                     selectedIndex = (int)LevelEnum.Level03;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel04 && selectedIndex != (int)LevelEnum.Level04)
                 {
-                    scrbar.value = scrollvalues[3];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level04];
                     selectedIndex = (int)LevelEnum.Level04;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel05 && selectedIndex != (int)LevelEnum.Level05)
                 {
-                    scrbar.value = scrollvalues[4];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level05];
                     selectedIndex = (int)LevelEnum.Level05;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel06 && selectedIndex != (int)LevelEnum.Level06)
                 {
-                    scrbar.value = scrollvalues[5];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level06];
                     selectedIndex = (int)LevelEnum.Level06;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel07 && selectedIndex != (int)LevelEnum.Level07)
                 {
-                    scrbar.value = scrollvalues[6];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level07];
                     selectedIndex = (int)LevelEnum.Level07;
                 }
                 else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel08 && selectedIndex != (int)LevelEnum.Level08)
                 {
-                    scrbar.value = scrollvalues[7];
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level08];
                     selectedIndex = (int)LevelEnum.Level08;
                 }
                 else if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject != null)

@@ -1239,35 +1239,35 @@ namespace FenviTor.ArmedFlyingRobotFrog
 	
 			switch(i)
 			{
-				case 0:
+				case (int)LevelEnum.Level01:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel01, color);
 					continue;
 				
-				case 1:
+				case (int)LevelEnum.Level02:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel02, color);
 					continue;
 
-				case 2:
+				case (int)LevelEnum.Level03:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel03, color);
 					continue;
 	
-				case 3:
+				case (int)LevelEnum.Level04:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel04, color);
 					continue;
 	
-				case 4:
+				case (int)LevelEnum.Level05:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel05, color);
 					continue;
 
-				case 5:
+				case (int)LevelEnum.Level06:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel06, color);
 					continue;
 
-				case 6:
+				case (int)LevelEnum.Level07:
 					Helpers.ChangeButtonColor(uiBtnSelectLevel07, color);
 					continue;
 
-                case 7:
+                case (int)LevelEnum.Level08:
                     Helpers.ChangeButtonColor(uiBtnSelectLevel08, color);
                     break;
 			}
@@ -1353,7 +1353,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		
 		for (int i = 0; i < unlockedLevels.Count; i++) 
 		{
-			levels += string.Format("{0}", unlockedLevels[(LevelEnum)i] ? "1" : "0");
+			levels += unlockedLevels[(LevelEnum)i] ? "1" : "0";
 		}
 		
 		return levels;
@@ -1365,7 +1365,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		
 		for (int i = 0; i < dictBeatenBosses.Count; i++) 
 		{
-			levels += string.Format("{0}", dictBeatenBosses[(LevelEnum)i] ? "1" : "0");
+			levels += dictBeatenBosses[(LevelEnum)i] ? "1" : "0";
 		}
 		
 		return levels;
@@ -1373,7 +1373,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 	
 	internal int GetHowManyUnlockedLevels()
 	{
-		return unlockedLevels.Count(x => x.Value == true);
+		return unlockedLevels.Count(x => x.Value);
 	}
 
 	/// <summary>
@@ -1390,7 +1390,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				switch(i)
 				{
                     
-					case 7:
+					case (int)LevelEnum.Level08:
 						// scrollvalues holds one scroll position per level index, so it must have
 						// at least as many entries as LevelEnum.
 						scrbar.value =  scrollvalues[i];
@@ -1403,7 +1403,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 
-					case 6:
+					case (int)LevelEnum.Level07:
 						scrbar.value =  scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel07.gameObject)
@@ -1414,7 +1414,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 
-					case 5:
+					case (int)LevelEnum.Level06:
 						scrbar.value =  scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel06.gameObject)
@@ -1425,7 +1425,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 
-					case 4:
+					case (int)LevelEnum.Level05:
 						scrbar.value = scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel05.gameObject)
@@ -1436,7 +1436,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 					
-					case 3:
+					case (int)LevelEnum.Level04:
 						scrbar.value = scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel04.gameObject)
@@ -1447,7 +1447,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 					
-					case 2:
+					case (int)LevelEnum.Level03:
 						scrbar.value = scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel03.gameObject)
@@ -1458,7 +1458,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 					
-					case 1:
+					case (int)LevelEnum.Level02:
 						scrbar.value = scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel02.gameObject)
@@ -1469,7 +1469,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						}
 						return;
 					
-					case 0:
+					case (int)LevelEnum.Level01:
 						scrbar.value = scrollvalues[i];
                         selectedIndex = i;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel01.gameObject)
@@ -1481,8 +1481,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
 						return;
 					
 					default:
-						scrbar.value = scrollvalues[0];
-                        selectedIndex = 0;
+						scrbar.value = scrollvalues[(int)LevelEnum.Level01];
+                        selectedIndex = (int)LevelEnum.Level01;
 						if(EventSystem.current.currentSelectedGameObject != uiBtnSelectLevel01.gameObject)
 						{
 							uiBtnSelectLevel01.Select();	
@@ -1513,45 +1513,45 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		{
 			// The scroll moves only when focus lands on a level button whose index differs from
 			// selectedIndex, so it is set once per change and not every frame.
-			if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel01 && selectedIndex != 0)
+			if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel01 && selectedIndex != (int)LevelEnum.Level01)
 				{
-                    scrbar.value = scrollvalues[0];
-                    selectedIndex = 0;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level01];
+                    selectedIndex = (int)LevelEnum.Level01;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel02 && selectedIndex != 1)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel02 && selectedIndex != (int)LevelEnum.Level02)
                 {
-                    scrbar.value = scrollvalues[1];
-                    selectedIndex = 1;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level02];
+                    selectedIndex = (int)LevelEnum.Level02;
                 }
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel03 && selectedIndex != 2)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel03 && selectedIndex != (int)LevelEnum.Level03)
 				{
-                    scrbar.value = scrollvalues[2];
-                    selectedIndex = 2;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level03];
+                    selectedIndex = (int)LevelEnum.Level03;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel04 && selectedIndex != 3)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel04 && selectedIndex != (int)LevelEnum.Level04)
 				{
-                    scrbar.value = scrollvalues[3];
-                    selectedIndex = 3;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level04];
+                    selectedIndex = (int)LevelEnum.Level04;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel05 && selectedIndex != 4)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel05 && selectedIndex != (int)LevelEnum.Level05)
 				{
-                    scrbar.value = scrollvalues[4];
-                    selectedIndex = 4;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level05];
+                    selectedIndex = (int)LevelEnum.Level05;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel06 && selectedIndex != 5)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel06 && selectedIndex != (int)LevelEnum.Level06)
 				{
-                    scrbar.value = scrollvalues[5];
-                    selectedIndex = 5;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level06];
+                    selectedIndex = (int)LevelEnum.Level06;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel07 && selectedIndex != 6)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel07 && selectedIndex != (int)LevelEnum.Level07)
 				{
-                    scrbar.value = scrollvalues[6];
-                    selectedIndex = 6;
+                    scrbar.value = scrollvalues[(int)LevelEnum.Level07];
+                    selectedIndex = (int)LevelEnum.Level07;
 				}
-                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel08 && selectedIndex != 7)
+                else if (EventSystem.current != null && selectedButton != null && EventSystem.current.currentSelectedGameObject == selectedButton.gameObject && selectedButton == uiBtnSelectLevel08 && selectedIndex != (int)LevelEnum.Level08)
 				{
-					scrbar.value = scrollvalues[7];
-                    selectedIndex = 7;
+					scrbar.value = scrollvalues[(int)LevelEnum.Level08];
+                    selectedIndex = (int)LevelEnum.Level08;
 				}
 
 				else if(EventSystem.current != null && EventSystem.current.currentSelectedGameObject != null)
