@@ -87,7 +87,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         // Only the direction of the reflection is kept; the speed is rebuilt from
                         // Vitesse, so every bounce resets the speed to the same value.
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.x >= maxX) && rigidbody.velocity.x > 0)
@@ -95,7 +95,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(Mathf.Clamp(this.transform.position.x, minX, maxX), this.transform.position.y, this.transform.position.z);
                         Vector2 WallNormal = new Vector2(-1, 0);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.y <= minY) && rigidbody.velocity.y < 0)
@@ -103,7 +103,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(this.transform.position.x, Mathf.Clamp(this.transform.position.y, minY, maxY), this.transform.position.z);
                         Vector2 WallNormal = new Vector2(0, 1);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.y >= maxY) && rigidbody.velocity.y > 0)
@@ -111,7 +111,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(this.transform.position.x, Mathf.Clamp(this.transform.position.y, minY, maxY), this.transform.position.z);
                         Vector2 WallNormal = new Vector2(0, -1);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                     }
                 }
             }

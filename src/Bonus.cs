@@ -76,7 +76,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         // The speed is rebuilt from Vitesse, so after a bounce only the direction
                         // is kept.
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.x >= maxX) && rigidbody.velocity.x > 0)
@@ -84,7 +84,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(Mathf.Clamp(this.transform.position.x, minX, maxX), this.transform.position.y, this.transform.position.z);
                         Vector2 WallNormal = new Vector2(-1, 0);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.y <= minY) && rigidbody.velocity.y < 0)
@@ -92,7 +92,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(this.transform.position.x, Mathf.Clamp(this.transform.position.y, minY, maxY), this.transform.position.z);
                         Vector2 WallNormal = new Vector2(0, 1);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                         return;
                     }
                     if ((this.transform.position.y >= maxY) && rigidbody.velocity.y > 0)
@@ -100,7 +100,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         this.transform.position = new Vector3(this.transform.position.x, Mathf.Clamp(this.transform.position.y, minY, maxY), this.transform.position.z);
                         Vector2 WallNormal = new Vector2(0, -1);
                         Vector2 direction = Vector2.Reflect(velocity, WallNormal).normalized;
-                        rigidbody.velocity = new Vector2(direction.x, direction.y) * Vitesse * Time.deltaTime * speedMultiplicator;
+                        rigidbody.velocity = direction * Vitesse * Time.deltaTime * speedMultiplicator;
                     }
                 }
             }

@@ -24,7 +24,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         int tapCount = 0; 	// number of times tap has been pressed
         float doubleTapTimer = 0; // time between taps
         internal bool isJumping = false;
-        private float isJumpingTimer = 0;
+        private float jumpingTimer = 0;
 
         public SpriteRenderer flyingfrogSR;
         private Sprite jumpingFrog;
@@ -120,19 +120,19 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         // Unscaled time, so the jump timeout keeps counting when Time.timeScale
                         // changes.
-                        isJumpingTimer += Time.unscaledDeltaTime;
+                        jumpingTimer += Time.unscaledDeltaTime;
                     }
                     // Safety reset after one second. Jump itself lasts at most about 1 s (0.5 s
                     // up, up to 0.5 s down), so this forces the normal sprite and scale back if
                     // the coroutine was stopped or stalled.
-                    if (isJumpingTimer >= 1)
+                    if (jumpingTimer >= 1)
                     {
                         StopCoroutine("Jump");
                         // Berserk keeps Constantes.kingsize as its resting scale, otherwise the
                         // scale is 1.
                         this.gameObject.transform.localScale = Singleton<RobotFrog>.Instance.isBerserk ? Constantes.kingsize : new Vector3(1f, 1f, 1f);
                         isJumping = false;
-                        isJumpingTimer = 0;
+                        jumpingTimer = 0;
 
                         flyingfrogSR.sprite = flyingFrog;
                         ventremask.transform.position = flyingfrogSR.gameObject.transform.position;
@@ -273,7 +273,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                                 break;
                             default:
                                 break;
-                        };
+                        }
 
                         Singleton<RobotFrog>.Instance.StopCoroutine("Rougir");
                         Singleton<RobotFrog>.Instance.StartCoroutine("Rougir");
@@ -368,7 +368,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
             this.transform.localScale = Singleton<RobotFrog>.Instance.isBerserk ? Constantes.kingsize : new Vector3(1f, 1f, 1f);
             isJumping = false;
-            isJumpingTimer = 0;
+            jumpingTimer = 0;
         }
     }
 }

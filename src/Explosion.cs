@@ -26,8 +26,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         IEnumerator Start()
         {
-            // A lock cannot be held across a yield in a Unity coroutine, since the method returns
-            // at each yield.
+            // The lock stays entered across the yields below until Start finishes; Update runs on the
+            // same main thread and Monitor is re-entrant, so it is not blocked.
             lock (synclock)
             {
                 // Taken before the wait, since a bomb may set mustExplode meanwhile.
@@ -79,7 +79,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             WaitForEndOfFrame waitEndOfFrame = new WaitForEndOfFrame();
 
-            // start is interrupted to wait for an event
             isExploding = true;
             int counter = 0;
 

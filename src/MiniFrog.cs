@@ -93,7 +93,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             munitionTerDingAudioSource.clip = null;
                         }
 
-				// On s'assure que les balles des modes tourelles perdurent bien d'une partie Ã  l'autre
+				// On s'assure que les balles des modes tourelles perdurent bien d'une partie à l'autre
 				DontDestroyOnLoad(bullet);
 			}
 		}
@@ -105,7 +105,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		{
 			lock(syncLock)
 			{
-				// Pour Ã©viter qu'on ne fasse pleut la petite grenouille sans raison
+				// Pour éviter qu'on ne fasse pleut la petite grenouille sans raison
 				if (Singleton<UIManager>.Instance.isMenuOpen)
 					return;
 
@@ -178,13 +178,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		{
 				// Put the bullet in the bullet position.
             Vector3 instantiationPos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.9f, 0f);
-			GameObject s = Instantiate(bullet, instantiationPos, Quaternion.identity);
-			if (s != null)
+			GameObject newBullet = Instantiate(bullet, instantiationPos, Quaternion.identity);
+			if (newBullet != null)
 			{
-				Rigidbody2D rb2d = s.GetComponent<Rigidbody2D>();
-				if (!s.activeSelf)
+				Rigidbody2D rb2d = newBullet.GetComponent<Rigidbody2D>();
+				if (!newBullet.activeSelf)
 				{
-					s.SetActive(true);
+					newBullet.SetActive(true);
 				}
 
 				if (rb2d != null)
@@ -198,7 +198,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				PlayWeaponSound();
 
 				// Every bullet is destroyed after 5 seconds whether or not it hit.
-				Destroy(s, 5.0f);
+				Destroy(newBullet, 5.0f);
 			}
 			yield return null;
 		}

@@ -253,7 +253,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             {
                                 // On incrémente le distanceProgressCounter selon la distance à couvrir
                                 distanceProgressCounter += (Time.deltaTime / distanceACouvrir) * 8f;
-                                // On avance entre les deux positions, d’une quantité en fonction du distanceDistanceProgressCounter
+                                // On avance entre les deux positions, d’une quantité en fonction du distanceProgressCounter
                                 gameObject.transform.position = Vector3.Lerp(fileIndiennePath[destPoint - 1], fileIndiennePath[destPoint], Mathf.Clamp01(distanceProgressCounter));
                             }
                         }
@@ -307,7 +307,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                                         // seconds if nothing hits them.
                                         var force = Constantes.munitionSpeed / 3f;
                                         bullet.SetActive(true);
-                                        rigidbodybullet.velocity = (direction * force);
+                                        rigidbodybullet.velocity = direction * force;
                                         Destroy(bullet, 10f);
                                     }
                                 }
@@ -324,7 +324,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                                         bullet.gameObject.transform.rotation = Quaternion.FromToRotation(Vector3.up, direction);
                                         var force = Constantes.munitionSpeed / 3f;
                                         bullet.SetActive(true);
-                                        rigidbodybullet.velocity = (direction * force);
+                                        rigidbodybullet.velocity = direction * force;
                                         Destroy(bullet, 10f);
                                     }
                                 }
@@ -365,7 +365,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 {
                     if (null != transform)
                     {
-                        var pos = transform.position;
                         // A fly leaving through the bottom of the safe area while the game runs
                         // counts as lost: its sound stops and this component stops updating.
                         // Bosses are never lost this way.
@@ -389,7 +388,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 {
                     // Any failure here also marks the fly lost and disables it, so it stops
                     // updating.
-                    Debug.LogError(string.Format("#### com.FenviTor.TerminafrogHellOWorld Exception dans Mouche.OnBecameInvisible"));
+                    Debug.LogError("#### com.FenviTor.TerminafrogHellOWorld Exception dans Mouche.OnBecameInvisible");
                     Debug.LogException(e);
                     isLost = true;
                     enabled = false;
@@ -475,7 +474,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         internal IEnumerator ToucheeParUneBombe(Vector3 bombWorldPosition)
         {
             // Only flies within 7.5 world units of the bomb take damage.
-            if (Vector3.Distance(gameObject.transform.position, bombWorldPosition) > 7.5f )
+            if (Vector3.Distance(gameObject.transform.position, bombWorldPosition) > Constantes.BOMB_RANGE_RADIUS_IN_WORLD_SIZE )
             {
                 yield break;
             }
@@ -483,9 +482,9 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 // Boss road progress is capped by remaining resistance, so it never counts more
                 // than the boss had left.
-                if(ResistanceActuelle > 6)
+                if(ResistanceActuelle > Constantes.DEGATS_DE_BOMBE)
                 {
-                    Singleton<UIManager>.Instance.ProgressOnRoad(6);
+                    Singleton<UIManager>.Instance.ProgressOnRoad(Constantes.DEGATS_DE_BOMBE);
                 }
                 else
                 {
@@ -493,7 +492,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
             }
             // A bomb always deals 6 damage.
-            TakeDamage(6);
+            TakeDamage(Constantes.DEGATS_DE_BOMBE);
             StopCoroutine("Rougir");
             StartCoroutine("Rougir");
             if (ResistanceActuelle <= 0)
@@ -655,10 +654,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
             var pixelsScreenLeft = safeArea.xMin;
             var pixelsScreenRight = safeArea.xMax;
             var pixelsScreenBottom = safeArea.yMin;
-            var pixelsScreenTopdown = safeArea.yMax;
+            var pixelsScreenTop = safeArea.yMax;
 
             // Upper limit for the boss and the clear stage sits 30 pixels under the UI bar.
-            float stageNoFlyArea = Singleton<UIManager>.Instance.uiBarScreenPointMinY - (30f);
+            float stageNoFlyArea = Singleton<UIManager>.Instance.uiBarScreenPointMinY - 30f;
 
             float stageFlyMinY = Singleton<UIManager>.Instance.glidyScreenPointMaxY;
             // SI TU CHANGE CETTE VALEUR IL FAUT CHANGER LA VARIABLE minYisDegagezLesMouchesStage
@@ -669,26 +668,26 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 Bounds bounds = renderer.bounds;
                 // Sprite size converted into screen pixels by measuring projected offsets from the
                 // world origin.
-                var widthV3Scrn = Helpers.Distance2D(
+                var spriteScreenWidth = Helpers.Distance2D(
                     Helpers.WorldToScreenPosition2D(new Vector3(bounds.size.x, 0, 0)),
                     Helpers.WorldToScreenPosition2D(Vector3.zero));
-                var heightV3Scrn = Helpers.Distance2D(
+                var spriteScreenHeight = Helpers.Distance2D(
                     Helpers.WorldToScreenPosition2D(new Vector3(0, bounds.size.y, 0)),
                     Helpers.WorldToScreenPosition2D(Vector3.zero));
 
                 // Horizontal margin is 30 pixels plus one sprite width on each side.
-                minX = Helpers.ScreenToWorldPosition2D(new Vector3(pixelsScreenLeft + (30f + widthV3Scrn), 0, 0)).x;
-                maxX = Helpers.ScreenToWorldPosition2D(new Vector3(pixelsScreenRight - (30f + widthV3Scrn), 0, 0)).x;
+                minX = Helpers.ScreenToWorldPosition2D(new Vector3(pixelsScreenLeft + (30f + spriteScreenWidth), 0, 0)).x;
+                maxX = Helpers.ScreenToWorldPosition2D(new Vector3(pixelsScreenRight - (30f + spriteScreenWidth), 0, 0)).x;
 
                 // In classic stages minY lies two sprite heights under the screen bottom, so flies
                 // can drift off screen and be counted lost.
-                minYclassicStage = Helpers.ScreenToWorldPosition2D(new Vector3(0, pixelsScreenBottom - (heightV3Scrn * 2f), 0)).y;
+                minYclassicStage = Helpers.ScreenToWorldPosition2D(new Vector3(0, pixelsScreenBottom - (spriteScreenHeight * 2f), 0)).y;
 
-                minYisDegagezLesMouchesStage = Helpers.ScreenToWorldPosition2D(new Vector3(0, stageFlyMinY + heightV3Scrn, 0)).y;
+                minYisDegagezLesMouchesStage = Helpers.ScreenToWorldPosition2D(new Vector3(0, stageFlyMinY + spriteScreenHeight, 0)).y;
 
                 minY = (isBoss || isDegagezLesMouchesStage) ? minYisDegagezLesMouchesStage : minYclassicStage;
 
-                maxY = (isBoss || isDegagezLesMouchesStage) ? Helpers.ScreenToWorldPosition2D(new Vector3(0, stageNoFlyArea - (heightV3Scrn / 2f), 0)).y : Helpers.ScreenToWorldPosition2D(new Vector3(0, pixelsScreenTopdown - (heightV3Scrn / 2f), 0)).y;
+                maxY = (isBoss || isDegagezLesMouchesStage) ? Helpers.ScreenToWorldPosition2D(new Vector3(0, stageNoFlyArea - (spriteScreenHeight / 2f), 0)).y : Helpers.ScreenToWorldPosition2D(new Vector3(0, pixelsScreenTop - (spriteScreenHeight / 2f), 0)).y;
             }
         }
 

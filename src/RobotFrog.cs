@@ -139,10 +139,6 @@ namespace FenviTor.ArmedFlyingRobotFrog
         private float aimSpeed = 1500f;
 
         #region Vibrations
-        /// <summary>
-        /// The VERY_LOW value is also used as the seconds-between-shots threshold for weapon 2
-        /// during fury. Changing it changes that fire rate as well as the vibration strength.
-        /// </summary>
         private const float VIBRATION_LEVEL_VERY_LOW = 0.1f;
         private const float VIBRATION_LEVEL_LOW = 0.2f;
         private const float VIBRATION_LEVEL_MEDIUM = 0.5f;
@@ -206,8 +202,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // The starting spot is three quarters of the safe-area width and one eighth of its
                 // height. For example, a 1920×1080 safe area gives pixel (1440, 135), which is
                 // then converted to world space.
-                Vector2 framepositionatstart = Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.width * 6 / 8, Screen.safeArea.height / 8));
-                gameObject.transform.position = framepositionatstart;
+                gameObject.transform.position = Helpers.ScreenToWorldPosition2D(new Vector2(Screen.safeArea.width * 6 / 8, Screen.safeArea.height / 8));
 
                 // The sound bundle and the level flow must be ready before the slash component,
                 // the audio and ReinitFrog are set up. ReinitFrog reads the Deroulement tutorial
@@ -236,7 +231,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     // AssetsLoadingHelper above ensures.
                     AssetBundle soundsBundle = Singleton<AssetsLoadingHelper>.Instance.GetLoadedAssetBundle(AssetsBundlesEnum.sounds);
                     AssetBundleRequest bulletDing_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_BULLET_AUDIO_FILE);
-                    yield return new WaitUntil(() => bulletDing_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => bulletDing_clipRQ.isDone);
                     bulletDing_clip = bulletDing_clipRQ.asset as AudioClip;
                     if (bulletDing_clip != null)
                     {
@@ -246,27 +241,27 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     }
 
                     AssetBundleRequest flameDing_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_FLAME_AUDIO_FILE);
-                    yield return new WaitUntil(() => flameDing_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => flameDing_clipRQ.isDone);
                     flameDing_clip = flameDing_clipRQ.asset as AudioClip;
 
                     AssetBundleRequest desintegrationDing_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_DESINTEGRATION_AUDIO_FILE);
-                    yield return new WaitUntil(() => desintegrationDing_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => desintegrationDing_clipRQ.isDone);
                     desintegrationDing_clip = desintegrationDing_clipRQ.asset as AudioClip;
 
                     AssetBundleRequest laserDing_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_LASER_AUDIO_FILE);
-                    yield return new WaitUntil(() => laserDing_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => laserDing_clipRQ.isDone);
                     laserDing_clip = laserDing_clipRQ.asset as AudioClip;
 
                     AssetBundleRequest laser2Ding_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_LASER2_AUDIO_FILE);
-                    yield return new WaitUntil(() => laser2Ding_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => laser2Ding_clipRQ.isDone);
                     laser2Ding_clip = laser2Ding_clipRQ.asset as AudioClip;
 
                     AssetBundleRequest laser3Ding_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_LASER3_AUDIO_FILE);
-                    yield return new WaitUntil(() => laser3Ding_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => laser3Ding_clipRQ.isDone);
                     laser3Ding_clip = laser3Ding_clipRQ.asset as AudioClip;
 
                     AssetBundleRequest ricochetDing_clipRQ = soundsBundle.LoadAssetAsync<AudioClip>(MUNITION_BULLET_RICOCHET_AUDIO_FILE);
-                    yield return new WaitUntil(() => ricochetDing_clipRQ.isDone == true);
+                    yield return new WaitUntil(() => ricochetDing_clipRQ.isDone);
                     bulletRicochetDing_clip = ricochetDing_clipRQ.asset as AudioClip;
 
                     // The fury enter and exit sounds get their own source at a different priority,
@@ -276,10 +271,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     toOrFromBerserkAudioSource.loop = false;
                     toOrFromBerserkAudioSource.playOnAwake = false;
                     AssetBundleRequest toberserkAudioClipRQ = soundsBundle.LoadAssetAsync<AudioClip>(TO_BERSERK_SOUND);
-                    yield return new WaitUntil(() => toberserkAudioClipRQ.isDone == true);
+                    yield return new WaitUntil(() => toberserkAudioClipRQ.isDone);
                     toberserkAudioClip = toberserkAudioClipRQ.asset as AudioClip;
                     AssetBundleRequest fromberserkAudioClipRQ = soundsBundle.LoadAssetAsync<AudioClip>(FROM_BERSERK_SOUND);
-                    yield return new WaitUntil(() => fromberserkAudioClipRQ.isDone == true);
+                    yield return new WaitUntil(() => fromberserkAudioClipRQ.isDone);
                     fromberserkAudioClip = fromberserkAudioClipRQ.asset as AudioClip;
                 }
 
@@ -428,8 +423,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 yield return waitEndOfFrame;
                 sizecounter += Time.unscaledDeltaTime;
-                Vector3 newsizeVec = Vector3.Lerp(normalsize, Constantes.kingsize, Mathf.Clamp01(sizecounter));
-                gameObject.transform.localScale = newsizeVec;
+                gameObject.transform.localScale = Vector3.Lerp(normalsize, Constantes.kingsize, Mathf.Clamp01(sizecounter));
             }
             gameObject.transform.localScale = Constantes.kingsize;
             isKingSize = true;
@@ -453,8 +447,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 yield return waitEndOfFrame;
                 sizecounter += Time.unscaledDeltaTime;
-                Vector3 newsizeVec = Vector3.Lerp(Constantes.kingsize, normalsize, Mathf.Clamp01(sizecounter));
-                gameObject.transform.localScale = newsizeVec;
+                gameObject.transform.localScale = Vector3.Lerp(Constantes.kingsize, normalsize, Mathf.Clamp01(sizecounter));
             }
             gameObject.transform.localScale = normalsize;
             isKingSize = false;
@@ -764,7 +757,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 // On release outside fury, the mouth closes and the weapon 3 flame stops. During
                 // fury, DemoAngerDestruction owns both.
-                if ((player.GetButtonUp("Fire") && !isBerserk))
+                if (player.GetButtonUp("Fire") && !isBerserk)
                 {
                     fingerTouch.SetActive(false);
                     if (bouche != null && bouche.activeSelf)
@@ -775,7 +768,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         dessusBouche.SetActive(false);
                     }
-                    if (object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_003) && flame != null && flame.activeSelf)
+                    if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme == ArmeEnum.Arme_003 && flame != null && flame.activeSelf)
                     {
                         flame.gameObject.SetActive(false);
                     }
@@ -793,7 +786,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         dessusBouche.SetActive(false);
                     }
-                    if (object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_003) && flame != null && flame.activeSelf)
+                    if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme == ArmeEnum.Arme_003 && flame != null && flame.activeSelf)
                     {
                         flame.gameObject.SetActive(false);
                     }
@@ -867,7 +860,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     {
                         // When switching away from weapon 3, its flame is turned off before the
                         // new shot.
-                        if (!object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_003) && flame != null && flame.gameObject.activeSelf)
+                        if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme != ArmeEnum.Arme_003 && flame != null && flame.gameObject.activeSelf)
                         {
                             flame.gameObject.SetActive(false);
                         }
@@ -947,23 +940,23 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     int amount = 20;
                     if (type.Equals(ArmeEnum.Arme_002))
                     {
-                        amount = 200;
+                        amount = Constantes.ARME002_LOAD_QTY;
                     }
                     else if (type.Equals(ArmeEnum.Arme_003))
                     {
-                        amount = 100;
+                        amount = Constantes.ARME003_LOAD_QTY;
                     }
                     else if (type.Equals(ArmeEnum.Arme_005))
                     {
-                        amount = 5;
+                        amount = Constantes.ARME005_LOAD_QTY;
                     }
                     else if (type.Equals(ArmeEnum.Arme_006))
                     {
-                        amount = 3;
+                        amount = Constantes.ARME006_LOAD_QTY;
                     }
                     else if (type.Equals(ArmeEnum.Arme_BombPackante))
                     {
-                        amount = 5; 
+                        amount = Constantes.ARMEBOMBPACKANTE_LOAD_QTY;
                     }
                     Singleton<MunitionsManager>.Instance.AddMunitions(type, amount);
                 }
@@ -984,13 +977,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
                             // costs no health.
                             if (!Singleton<Deroulement>.Instance.trainingMode)
                             {
-                                vieCounter -= ((munition.Force) / 100f);
+                                vieCounter -= munition.Force / 100f;
                                 BarreDeVie.fillAmount = Mathf.Clamp01(vieCounter); 
                             }
                             StopCoroutine("Rougir");
                             StartCoroutine("Rougir");
                             Singleton<CameraShake>.Instance.ShakeHard();
-                            VibrateMedium(0.5f);
+                            VibrateMedium(VIBRATION_DURATION_FROG_SHOT);
                         }
                     }
                     // Toggling the impact off and on restarts its effect at the new hit position.
@@ -1061,12 +1054,12 @@ namespace FenviTor.ArmedFlyingRobotFrog
             slashTrail.SetActive(true);
             Vector3 lowerleft = Helpers.ScreenToWorldPosition2D(new Vector3(Screen.safeArea.xMin, Screen.safeArea.yMin, 0));
             Vector3 topright = Helpers.ScreenToWorldPosition2D(new Vector3(Screen.safeArea.xMax, Screen.safeArea.yMax, 0));
-            float distToScreenXMaxInPixels = Vector3.Distance(lowerleft, topright);
-            float distInPixels = Vector3.Distance(startToEndWorldPositions[0], startToEndWorldPositions[1]);
-            float timeToParcours = distInPixels * 0.2f / distToScreenXMaxInPixels;
+            float safeAreaDiagonalWorld = Vector3.Distance(lowerleft, topright);
+            float slashDistanceWorld = Vector3.Distance(startToEndWorldPositions[0], startToEndWorldPositions[1]);
+            float timeToParcours = slashDistanceWorld * 0.2f / safeAreaDiagonalWorld;
             // A zero-length slash is undone right away. It would otherwise divide by zero in
             // counter / timeToParcours. The trail stays on until Update hides it.
-            if (distInPixels == 0)
+            if (slashDistanceWorld == 0)
             {
                 collider.isTrigger = false;
                 slashSaber.enabled = false;
@@ -1090,7 +1083,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             if (!Singleton<Deroulement>.Instance.trainingMode)
             {
                 fureurbonusCounter += 0.2f;
-                BarreDeFureur.fillAmount = Mathf.Clamp01(((fureurArme2Counter + fureurArme3Counter + fureurArme4Counter + fureurbonusCounter) / 100f));
+                BarreDeFureur.fillAmount = Mathf.Clamp01((fureurArme2Counter + fureurArme3Counter + fureurArme4Counter + fureurbonusCounter) / 100f);
             }
 
             counter = 0;
@@ -1137,7 +1130,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         // Each shot adds a per-weapon amount to fury, capped at 33: 0.1 for weapon
                         // 2, 0.15 for weapon 3 and 1 for weapon 4. For example, 33 laser shots
                         // fill one third of the bar.
-                        this.fureurArme2Counter = Mathf.Clamp(fureurArme2Counter += 0.1f, 0, 33f);
+                        this.fureurArme2Counter = Mathf.Clamp(fureurArme2Counter + 0.1f, 0, 33f);
                     }
                     break;
                 case ArmeEnum.Arme_003:
@@ -1151,7 +1144,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     newMunition = flame;
                     if (!Singleton<Deroulement>.Instance.trainingMode)
                     {
-                        fureurArme3Counter = Mathf.Clamp(fureurArme3Counter += 0.15f, 0, 33f);
+                        fureurArme3Counter = Mathf.Clamp(fureurArme3Counter + 0.15f, 0, 33f);
                     }
                     break;
                 case ArmeEnum.Arme_004:
@@ -1163,7 +1156,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     newMunition = Instantiate(laser, frogmouthposition, Quaternion.identity);
                     if (!Singleton<Deroulement>.Instance.trainingMode)
                     {
-                        fureurArme4Counter = Mathf.Clamp(fureurArme4Counter += 1, 0, 33f);
+                        fureurArme4Counter = Mathf.Clamp(fureurArme4Counter + 1, 0, 33f);
                     }
                     break;
                 case ArmeEnum.Arme_001:
@@ -1185,13 +1178,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
                 if (rb != null)
                 {
-                    if (object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_004))
+                    if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme == ArmeEnum.Arme_004)
                     {
                         // Dividing by timeScale keeps the on-screen speed the same. At timeScale
                         // 2, during Malade, the velocity is halved.
                         rb.velocity = munitionLaserVelocity / Time.timeScale;
                     }
-                    else if (object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_003))
+                    else if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme == ArmeEnum.Arme_003)
                     {
                         rb.velocity = Vector2.zero;
                     }
@@ -1217,13 +1210,13 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 }
                 PlayWeaponSound();
                 // Weapon 1 never uses ammo, and training mode never uses any.
-                if (!object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_001) && !Singleton<Deroulement>.Instance.trainingMode)
+                if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme != ArmeEnum.Arme_001 && !Singleton<Deroulement>.Instance.trainingMode)
                 {
                     Singleton<MunitionsManager>.Instance.RemoveMunitions(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, 1);
                 }
                 // Created projectiles clean themselves up after 5 seconds. The shared flame must
                 // survive.
-                if (!object.Equals(Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme, ArmeEnum.Arme_003) && newMunition != flame)
+                if (Singleton<MunitionsManager>.Instance.CurrentWeapon.TypeArme != ArmeEnum.Arme_003 && newMunition != flame)
                 {
                     Destroy(newMunition, 5);
                 }
@@ -1315,8 +1308,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         IEnumerator DemoAngerDestruction()
         {
-            // The vibration lasts 2 seconds, the same as VIBRATION_DURATION_FURY.
-            VibrateHard(2);
+            VibrateHard(VIBRATION_DURATION_FURY);
             // Bonus 3 is stopped right away when fury starts.
             Singleton<Deroulement>.Instance.StopBonus3Immediate();
             Singleton<BulleBDManager>.Instance.StartCoroutine("SaySomething", "BULLE_BD_ANGER_DESTRUCTION");
@@ -1328,8 +1320,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
             Singleton<MunitionsManager>.Instance.uiBtnArme001_onClick();
             var waituntilNonJeuEnPause = new WaitUntil(() => { return !Singleton<Deroulement>.Instance.jeuEnPause; });
             // The timers keep running across phases. Laser shots every 1 s and bombs every 1.5 s
-            // keep firing through each 4 s phase. Bullet and weapon 2 timers only count during
-            // their own phases.
+            // keep firing through each 4 s phase, and weapon 1 bullets also fire during the laser
+            // and bomb phases. Only the weapon 2 timer counts during its own phases alone.
             float munition1subcounter = 0f;
             float munition2subcounter = 0f;
             float munition3subcounter = 0f;
@@ -1369,7 +1361,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     munition5subcounter += Time.unscaledDeltaTime;
                     counter += Time.unscaledDeltaTime;
                     // A weapon 1 bullet fires every 0.4 s, so about 10 per 4 s phase.
-                    if (munition1subcounter >= 0.4f)
+                    if (munition1subcounter >= Constantes.ARME001_CADENCE)
                     {
                         // next munition
                         newMunition = Instantiate(bullet, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
@@ -1380,7 +1372,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition1subcounter = 0;
                     }
-                    if (munition4subcounter >= 1f)
+                    if (munition4subcounter >= Constantes.ARME004_CADENCE)
                     {
                         newMunition = Instantiate(laser, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
                         rb = newMunition.GetComponent<Rigidbody2D>();
@@ -1392,7 +1384,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition4subcounter = 0;
                     }
-                    if (munition5subcounter >= 1.5f)
+                    if (munition5subcounter >= Constantes.ARME005_CADENCE)
                     {
                         Singleton<MunitionsManager>.Instance.StartCoroutine("AnimateBombe005Launch");
                         munition5subcounter = 0;
@@ -1434,7 +1426,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     counter += Time.unscaledDeltaTime;
                     munition3subcounter += Time.unscaledDeltaTime;
                     // During the flame, a shake, vibration and sound repeat every 0.15 s.
-                    if (munition3subcounter >= 0.15f)
+                    if (munition3subcounter >= Constantes.ARME003_CADENCE)
                     {
                         Singleton<CameraShake>.Instance.Shake();
                         Vibrate(ArmeEnum.Arme_003);
@@ -1484,7 +1476,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     munition4subcounter += Time.unscaledDeltaTime;
                     munition5subcounter += Time.unscaledDeltaTime;
                     // During fury, weapon 2 fires every 0.1 s, about 40 shots per phase.
-                    if (munition2subcounter >= VIBRATION_LEVEL_VERY_LOW)
+                    if (munition2subcounter >= Constantes.ARME002_CADENCE)
                     {
                         // next munition
                         newMunition = Instantiate(bullet, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
@@ -1497,7 +1489,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition2subcounter = 0;
                     }
-                    if (munition4subcounter >= 1f)
+                    if (munition4subcounter >= Constantes.ARME004_CADENCE)
                     {
                         newMunition = Instantiate(laser, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
                         rb = newMunition.GetComponent<Rigidbody2D>();
@@ -1509,7 +1501,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition4subcounter = 0;
                     }
-                    if (munition5subcounter >= 1.5f)
+                    if (munition5subcounter >= Constantes.ARME005_CADENCE)
                     {
                         Singleton<MunitionsManager>.Instance.StartCoroutine("AnimateBombe005Launch");
                         munition5subcounter = 0;
@@ -1548,7 +1540,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     counter += Time.unscaledDeltaTime;
                     munition3subcounter += Time.unscaledDeltaTime;
                     newMunition.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0);
-                    if (munition3subcounter >= 0.15f)
+                    if (munition3subcounter >= Constantes.ARME003_CADENCE)
                     {
                         Singleton<CameraShake>.Instance.Shake();
                         Vibrate(ArmeEnum.Arme_003);
@@ -1597,7 +1589,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     munition5subcounter += Time.unscaledDeltaTime;
                     // Weapon 1 bullets keep firing during the laser phase, because their timer is
                     // not reset here.
-                    if (munition1subcounter >= 0.4f)
+                    if (munition1subcounter >= Constantes.ARME001_CADENCE)
                     {
                         // next munition
                         newMunition = Instantiate(bullet, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
@@ -1608,7 +1600,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition1subcounter = 0;
                     }
-                    if (munition4subcounter >= 1f)
+                    if (munition4subcounter >= Constantes.ARME004_CADENCE)
                     {
                         newMunition = Instantiate(laser, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
                         rb = newMunition.GetComponent<Rigidbody2D>();
@@ -1620,7 +1612,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition4subcounter = 0;
                     }
-                    if (munition5subcounter >= 1.5f)
+                    if (munition5subcounter >= Constantes.ARME005_CADENCE)
                     {
                         Singleton<MunitionsManager>.Instance.StartCoroutine("AnimateBombe005Launch");
                         munition5subcounter = 0;
@@ -1665,7 +1657,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     munition2subcounter += Time.unscaledDeltaTime;
                     munition4subcounter += Time.unscaledDeltaTime;
                     munition5subcounter += Time.unscaledDeltaTime;
-                    if (munition2subcounter >= VIBRATION_LEVEL_VERY_LOW)
+                    if (munition2subcounter >= Constantes.ARME002_CADENCE)
                     {
                         // next munition
                         newMunition = Instantiate(bullet, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
@@ -1678,7 +1670,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition2subcounter = 0;
                     }
-                    if (munition4subcounter >= 1f)
+                    if (munition4subcounter >= Constantes.ARME004_CADENCE)
                     {
                         newMunition = Instantiate(laser, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
                         rb = newMunition.GetComponent<Rigidbody2D>();
@@ -1690,7 +1682,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition4subcounter = 0;
                     }
-                    if (munition5subcounter >= 1.5f)
+                    if (munition5subcounter >= Constantes.ARME005_CADENCE)
                     {
                         Singleton<MunitionsManager>.Instance.StartCoroutine("AnimateBombe005Launch");
                         munition5subcounter = 0;
@@ -1730,7 +1722,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     munition1subcounter += Time.unscaledDeltaTime;
                     munition4subcounter += Time.unscaledDeltaTime;
                     munition5subcounter += Time.unscaledDeltaTime;
-                    if (munition1subcounter >= 0.4f)
+                    if (munition1subcounter >= Constantes.ARME001_CADENCE)
                     {
                         // next munition
                         newMunition = Instantiate(bullet, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
@@ -1741,7 +1733,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition1subcounter = 0;
                     }
-                    if (munition4subcounter >= 1f)
+                    if (munition4subcounter >= Constantes.ARME004_CADENCE)
                     {
                         newMunition = Instantiate(laser, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0), Quaternion.identity);
                         rb = newMunition.GetComponent<Rigidbody2D>();
@@ -1753,7 +1745,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         Destroy(newMunition, 5);
                         munition4subcounter = 0;
                     }
-                    if (munition5subcounter >= 1.5f)
+                    if (munition5subcounter >= Constantes.ARME005_CADENCE)
                     {
                         Singleton<MunitionsManager>.Instance.StartCoroutine("AnimateBombe005Launch");
                         munition5subcounter = 0;
@@ -1791,7 +1783,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     counter += Time.unscaledDeltaTime;
                     munition3subcounter += Time.unscaledDeltaTime;
                     newMunition.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.9f, 0);
-                    if (munition3subcounter >= 0.15f)
+                    if (munition3subcounter >= Constantes.ARME003_CADENCE)
                     {
                         Singleton<CameraShake>.Instance.Shake();
                         Vibrate(ArmeEnum.Arme_003);
@@ -1877,10 +1869,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             // A new vibration replaces the current one only if it is stronger, so weak effects
             // never cut short a strong one.
-            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < 1)
+            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < VIBRATION_LEVEL_HARD)
             {
                 player.StopVibration();
-                player.SetVibration(0, 1, duration);
+                player.SetVibration(0, VIBRATION_LEVEL_HARD, duration);
             }
         }
 
@@ -1889,10 +1881,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         internal void VibrateMedium(float duration = 1)
         {
-            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < .5f)
+            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < VIBRATION_LEVEL_MEDIUM)
             {
                 player.StopVibration();
-                player.SetVibration(0, 0.5f, duration);
+                player.SetVibration(0, VIBRATION_LEVEL_MEDIUM, duration);
             }
         }
 
@@ -1901,10 +1893,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         internal void VibrateLow(float duration = 1)
         {
-            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < 0.2f)
+            if (Singleton<Deroulement>.Instance.isVibrationAllowed && player.GetVibration(0) < VIBRATION_LEVEL_LOW)
             {
                 player.StopVibration();
-                player.SetVibration(0, 0.2f, duration);
+                player.SetVibration(0, VIBRATION_LEVEL_LOW, duration);
             }
         }
 
