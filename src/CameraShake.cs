@@ -96,7 +96,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
                 shakeAmount = SHAKE_MEDIUM_AMOUNT;
                 shakeDuration = SHAKE_DURATION;
-                isShaking = true; ;
+                isShaking = true;
                 this.enabled = true;
             } // lock (syncLock) { // protection from multi thread
         }

@@ -54,7 +54,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // The scale is multiplied so its proportions stay, and divided by the current x
                 // scale so the width fills the screen. The fullwidthed flag keeps this from
                 // running twice.
-                transform.localScale *= scaleWidth / transform.localScale.x; //Need to divide by width of sprite
+                transform.localScale *= scaleWidth / transform.localScale.x;
 
                 fullwidthed = true;
             }

@@ -425,23 +425,23 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     StartCoroutine("AnimateArmeButton", uiBtnArme002);
                     // Counts are clamped to 0..999 so the three-digit display fits; for example
                     // 995 plus 10 stays at 999.
-                    nbMunitions002 = Mathf.Clamp(nbMunitions002 += qte, 0, 999);
+                    nbMunitions002 = Mathf.Clamp(nbMunitions002 + qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_003:
                     StartCoroutine("AnimateArmeButton", uiBtnArme003);
-                    nbMunitions003 = Mathf.Clamp(nbMunitions003 += qte, 0, 999);
+                    nbMunitions003 = Mathf.Clamp(nbMunitions003 + qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_004:
                     StartCoroutine("AnimateArmeButton", uiBtnArme004);
-                    nbMunitions004 = Mathf.Clamp(nbMunitions004 += qte, 0, 999);
+                    nbMunitions004 = Mathf.Clamp(nbMunitions004 + qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_005:
                     StartCoroutine("AnimateArmeButton", uiBtnArme005);
-                    nbMunitions005 = Mathf.Clamp(nbMunitions005 += qte, 0, 999);
+                    nbMunitions005 = Mathf.Clamp(nbMunitions005 + qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_BombPackante:
                     StartCoroutine("AnimateArmeButton", uiBtnArme005);
-                    nbBombPackantes = Mathf.Clamp(nbBombPackantes += qte, 0, 999);
+                    nbBombPackantes = Mathf.Clamp(nbBombPackantes + qte, 0, 999);
                     break;
                 default:
                     break;
@@ -461,19 +461,19 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 case ArmeEnum.Arme_001:
                     break;
                 case ArmeEnum.Arme_002:
-                    nbMunitions002 = Mathf.Clamp(nbMunitions002 -= qte, 0, 999);
+                    nbMunitions002 = Mathf.Clamp(nbMunitions002 - qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_003:
-                    nbMunitions003 = Mathf.Clamp(nbMunitions003 -= qte, 0, 999);
+                    nbMunitions003 = Mathf.Clamp(nbMunitions003 - qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_004:
-                    nbMunitions004 = Mathf.Clamp(nbMunitions004 -= qte, 0, 999);
+                    nbMunitions004 = Mathf.Clamp(nbMunitions004 - qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_005:
-                    nbMunitions005 = Mathf.Clamp(nbMunitions005 -= qte, 0, 999);
+                    nbMunitions005 = Mathf.Clamp(nbMunitions005 - qte, 0, 999);
                     break;
                 case ArmeEnum.Arme_BombPackante:
-                    nbBombPackantes = Mathf.Clamp(nbBombPackantes -= qte, 0, 999);
+                    nbBombPackantes = Mathf.Clamp(nbBombPackantes - qte, 0, 999);
                     break;
                 default:
                     break;
@@ -491,38 +491,38 @@ namespace FenviTor.ArmedFlyingRobotFrog
             {
                 case ArmeEnum.Arme_001:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 0.4f;
+                    CurrentWeapon.Cadence = Constantes.ARME001_CADENCE;
                     StopFlammes();
                     break;
                 case ArmeEnum.Arme_002:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 0.1f;
+                    CurrentWeapon.Cadence = Constantes.ARME002_CADENCE;
                     StopFlammes();
                     break;
                 // Arme_003 is the only weapon that leaves the flame active; every other choice
                 // turns it off.
                 case ArmeEnum.Arme_003:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 0.15f;
+                    CurrentWeapon.Cadence = Constantes.ARME003_CADENCE;
                     break;
                 case ArmeEnum.Arme_004:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 1f;
+                    CurrentWeapon.Cadence = Constantes.ARME004_CADENCE;
                     StopFlammes();
                     break;
                 case ArmeEnum.Arme_005:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 1.5f;
+                    CurrentWeapon.Cadence = Constantes.ARME005_CADENCE;
                     StopFlammes();
                     break;
                 case ArmeEnum.Arme_BombPackante:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 1.5f;
+                    CurrentWeapon.Cadence = Constantes.ARMEBOMBPACKANTE_CADENCE;
                     StopFlammes();
                     break;
                 default:
                     CurrentWeapon.TypeArme = type;
-                    CurrentWeapon.Cadence = 0.4f;
+                    CurrentWeapon.Cadence = Constantes.ARME001_CADENCE;
                     StopFlammes();
                     break;
             }

@@ -21,7 +21,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 			SpriteRenderer spriteRenderer = this.gameObject.GetComponent<SpriteRenderer>();
 			if (spriteRenderer != null && spriteRenderer.sprite != null) {
-				backgroundVerticalLength = (spriteRenderer.sprite.bounds.size.y * transform.localScale.y);
+				backgroundVerticalLength = spriteRenderer.sprite.bounds.size.y * transform.localScale.y;
 			}
 
 			if (isRepeater)
@@ -48,8 +48,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		{
 			// Jumping two heights puts this tile just above its twin; with height 10, y -10.5
 			// becomes 9.5.
-			Vector3 vector = new Vector3(0f, backgroundVerticalLength * 2f, 0f);
-			transform.position = (transform.position + vector);
+			transform.position = transform.position + new Vector3(0f, backgroundVerticalLength * 2f, 0f);
 		}
 	}
 }

@@ -412,10 +412,10 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 			int musicWanted;
 
-			// Integer division runs before the float cast, so levels 1-10 give 0, 11-20 give 1,
+			// Integer division means levels 1-10 give 0, 11-20 give 1,
 			// and level 75 gives 7. Anything past level 80 is clamped to 7, so the music stops
 			// changing after the eighth track while backgrounds wrap around.
-			musicWanted = (int)Mathf.Clamp((float)((levelNumber - 1) / 10), 0, 7);
+			musicWanted = Mathf.Clamp((levelNumber - 1) / 10, 0, 7);
 			currentMusic = (MusicEnum)musicWanted;
 
 			switch (currentMusic)
@@ -614,7 +614,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				// Tutorial and training never use these special rules.
 				bool isBossLevel = levelNumber % 10 == 0 && !tutorialMode && !trainingMode;
 				bool isPrepLevel = levelNumber.ToString().EndsWith("4") && !tutorialMode && !trainingMode;
-				bool isDegagezLesMouchesLevel = levelNumber.ToString().EndsWith("7") && !tutorialMode && !trainingMode;
+				bool isBombLevel = levelNumber.ToString().EndsWith("7") && !tutorialMode && !trainingMode;
 				bool isRoundWayLevel = levelNumber.ToString().EndsWith("3") && !tutorialMode && !trainingMode;
 
 				if (isBossLevel)
@@ -629,7 +629,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				{
 					// Levels ending in 7 get no regular mouches, so unless they are boss levels
 					// their list stays empty before the inserted files.
-					if (!isDegagezLesMouchesLevel)
+					if (!isBombLevel)
 					{
 						mouches.AddRange(InitializeMouches(levelNumber));
 					}
@@ -645,7 +645,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 				PlaceMouches(mouches, false, isPrepLevel);
 
 				//doit toujours se faire avant la regle de vitesse
-				if (!isPrepLevel && !isDegagezLesMouchesLevel && !isBossLevel && !isRoundWayLevel)
+				if (!isPrepLevel && !isBombLevel && !isBossLevel && !isRoundWayLevel)
 				{
 					for (int i = 0; i < mouches.Count; i++)
 					{
@@ -737,9 +737,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
 			// Levels 1-10 map to background 1, 11-20 to 2, and 80 to 8. The loop above first folds
 			// level 81 back to 1 and level 165 back to 5.
-			var computedBackgroundNumber = (levelNumber - 1) / 10;
-
-			backgroundnumber = computedBackgroundNumber + 1;
+			backgroundnumber = (levelNumber - 1) / 10 + 1;
 			// When the background number is unchanged, no fade runs and no sprites are swapped.
 			// The flags are still reset below so later callers are not blocked.
 			if (currentBackgroundNumber != backgroundnumber)
@@ -793,7 +791,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 			// Bosses cycle every 80 levels: 10 gives case 1, 80 gives case 0. Past 80, a regular
 			// wave of the level just below the boss is added. Past 160, the previous boss is also
 			// added, or for case 1 the level 79 wave.
-			switch ((int)((levelNumber / 10) % 8))
+			switch ((levelNumber / 10) % 8)
 			{
 				case 0:
 					boss_list.AddRange(Singleton<SpriteFactory>.Instance.GetMouches(MouchesEnum.Mouche_Boss_008, 1));
@@ -997,7 +995,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 			if (!bossLevel)
 			{
 				// Non-boss waves count as 20 levels harder, and training adds another 20. Level 5
-				// outside training uses 25: 25 of type 001, 3 of type 002, 3 of type 003, and no
+				// outside training uses 25: 25 of type 001, 3 each of types 002, 003 and 004, and no
 				// others.
 				levelNumber = levelNumber + 20; //on gonfle un peu les mouches pour les niveaux autres que boss ...
 			}
@@ -1202,8 +1200,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 					else
 					{
 						var xyStart = camera.ScreenToWorldPoint(new Vector3(_randomizer.Next((int)Screen.safeArea.xMin, (int)Screen.safeArea.xMax), Screen.safeArea.yMax));
-						var wantedX = xyStart.x;
-						var x = Mathf.Clamp(wantedX, spr.minX, spr.maxX);
+						var x = Mathf.Clamp(xyStart.x, spr.minX, spr.maxX);
 						spr.gameObject.transform.position = new Vector3(x, xyStart.y, 0);
 					}
 

@@ -444,7 +444,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     mouche.ResistanceActuelle = mouche.ResistanceInitiale;
                     // Toxic covers Mouche_004, Mouche_007 and every boss. GetMouches gives the
                     // toxic smoke effect only to toxic mouches that are not bosses.
-                    mouche.toxic = ((mouche.TypeMouche == MouchesEnum.Mouche_004) || (mouche.TypeMouche == MouchesEnum.Mouche_007) || isBoss);
+                    mouche.toxic = (mouche.TypeMouche == MouchesEnum.Mouche_004) || (mouche.TypeMouche == MouchesEnum.Mouche_007) || isBoss;
                     mouche.isBoss = isBoss;
                 }
 
@@ -542,7 +542,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                         // get the toxic smoke.
                         mou.mortDeBoss = Instantiate(mortDeBoss, mouche.transform, false);
                     }
-                    if (mou.toxic && (mou.isBoss == false))
+                    if (mou.toxic && !mou.isBoss)
                     {
                         mou.fumeeToxique = Instantiate(fumeeToxique, mouche.transform, false);
                     }
@@ -694,14 +694,14 @@ namespace FenviTor.ArmedFlyingRobotFrog
             GameObject load = Instantiate(dicoLoadsObjects[armeType]);
             load.name = string.Format("{0}_{1}", armeType.ToString(), Guid.NewGuid().ToString());
             // le script ...
-            ArmeLoad obj = load.GetComponent<ArmeLoad>();
-            if (obj != null)
+            ArmeLoad armeLoad = load.GetComponent<ArmeLoad>();
+            if (armeLoad != null)
             {
                 // surface de déplacement des loader dans les stages
-                obj.SetScreenBounds(null, null, null, false);
+                armeLoad.SetScreenBounds(null, null, null, false);
             }
 
-            return obj;
+            return armeLoad;
         }
     }
 }
