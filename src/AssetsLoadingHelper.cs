@@ -27,8 +27,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         {
             // Total progress units, matching the ProgressOnLoad steps: backgrounds 4 + music 4 +
             // ui 2 + five other bundles at 1 each = 15, if the enum has exactly those eight values.
-            int nb = 15;
-            return nb;
+            return 15;
         }
 
         private IEnumerator Start()

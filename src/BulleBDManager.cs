@@ -51,7 +51,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 
         private void LateUpdate()
         {
-            lock (syncLock) // Initialisation protected from multi thread
+            lock (syncLock) // protected from multi thread
             {
                 // Skips work while the singleton is shutting down.
                 if (Singleton<BulleBDManager>.m_ShuttingDown) {
@@ -64,7 +64,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                     Vector3 convertedPos = Helpers.WorldToScreenPosition2D(nuageGlidy.transform.position + new Vector3(-2.5f, 0.5f, 0f) * camera.aspect);
                     rt.position = new Vector3(Mathf.Clamp(convertedPos.x, Screen.safeArea.xMin, Screen.safeArea.xMax - rt.rect.width), Mathf.Clamp(convertedPos.y, Screen.safeArea.yMin, Screen.safeArea.yMax - rt.rect.height), 0);
                 }
-            } // lock (syncLock) { // Initialisation protected from multi thread
+            } // lock (syncLock) { // protected from multi thread
         }
 
         /// <summary>

@@ -100,8 +100,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
 		public const string CONTROLLER_PROMPTS_BUNDLE_NAME = "controller_prompts";
 
 		/// <summary>
-		/// This is literal text, not a lookup key. It is the only string in this region whose value
-		/// differs from its name.
+		/// This is literal text, not a lookup key.
 		/// </summary>
 		public const string LOCALIZED_TEXT_NOT_FOUND = "Localized text not found";
 

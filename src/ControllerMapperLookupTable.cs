@@ -517,7 +517,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 // The ContainsKey check skips enum values that have no ID list. Without it, the
                 // indexer would throw KeyNotFoundException for those types.
                 if(dictJoystickGUID.ContainsKey(joystick)
-                   && dictJoystickGUID[joystick].Contains(guid) == true)
+                   && dictJoystickGUID[joystick].Contains(guid))
                 {
                     lJoystick = joystick;
                     // Stop at the first match, so later types cannot override it.
@@ -543,7 +543,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             // nothing matches. Checking first turns a missing identifier into "" instead of an
             // exception.
             if(dictJoystickElementIdentifiers.ContainsKey(joystick) 
-               && dictJoystickElementIdentifiers[joystick].Any(x => x.Item1 == identifier) == true)
+               && dictJoystickElementIdentifiers[joystick].Any(x => x.Item1 == identifier))
             {
                 // Only the first matching pair is used. Later duplicates are ignored.
                 assetName = dictJoystickElementIdentifiers[joystick].First(x => x.Item1 == identifier).Item2;

@@ -168,7 +168,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         public static float Distance2D(this Vector2 position, Vector2 target)
         {
-            return Vector3.Distance(new Vector2(position.x, position.y), new Vector2(target.x, target.y));
+            return Vector3.Distance(position, target);
         }
 
         /// <summary>
@@ -177,12 +177,12 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// </summary>
         public static float Distance2D(this Vector3 position, Vector2 target)
         {
-            return Vector3.Distance(new Vector3(position.x, position.y, 0), new Vector2(target.x, target.y));
+            return Vector3.Distance(new Vector3(position.x, position.y, 0), target);
         }
 
         public static float Distance2D(this Vector2 position, Vector3 target)
         {
-            return Vector3.Distance(new Vector2(position.x, position.y), new Vector3(target.x, target.y,0));
+            return Vector3.Distance(position, new Vector3(target.x, target.y,0));
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
         /// Stretched text that fills its parent. Size is in points. Wrap and overflow control
         /// whether long text wraps, spills over or is cut off.
         /// </summary>
-        public static GameObject CreateUIText(string name="Text", string text="Text", string fontName= "Bangers", TextAnchor position= TextAnchor.MiddleCenter, int size=14, HorizontalWrapMode horizontalWrap= HorizontalWrapMode.Wrap, VerticalWrapMode verticalWrap = VerticalWrapMode.Truncate)
+        public static GameObject CreateUIText(string name="Text", string text="Text", string fontName= "Bangers", TextAnchor alignment= TextAnchor.MiddleCenter, int size=14, HorizontalWrapMode horizontalWrap= HorizontalWrapMode.Wrap, VerticalWrapMode verticalWrap = VerticalWrapMode.Truncate)
         {
             GameObject textGameObject = new GameObject(name);
             textGameObject.AddComponent<CanvasRenderer>();
@@ -419,7 +419,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             Text textComponent = textGameObject.AddComponent<Text>();
             textComponent.text = text;
             textComponent.font = GetDefaultUnityUIFontByName(fontName);
-            textComponent.alignment = position;
+            textComponent.alignment = alignment;
             textComponent.color = Color.black;
             textComponent.fontSize = size;
             textComponent.horizontalOverflow = horizontalWrap;

@@ -43,8 +43,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
 			loadingSlider.maxValue += Singleton<LevelSelector>.Instance.GetInitialLoadingEventsNumber();
 			loadingSlider.maxValue += Singleton<UIManager>.Instance.GetInitialLoadingEventsNumber();
 			loadingSlider.maxValue += Singleton<Deroulement>.Instance.GetInitialLoadingEventsNumber();
-			// The bomb detector's five loads: the jumping and flying frog sprites of the animating
-			// handle, and three bomb sounds
+			// The bomb detector's five loads: its jumping and flying frog sprites, and three bomb
+			// sounds
 			loadingSlider.maxValue += 5;
 
 			// The sprite bundle can only be read once AssetsLoadingHelper has cached it; asking
@@ -71,7 +71,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
          */
         private void Update()
         {
-            // si pas initialisÃ© on arrÃªte l'update.
+            // si pas initialisé on arrête l'update.
             if (!isInitialized)
             {
                 // Before the sprites are loaded both fields are null, so toggling would blank the

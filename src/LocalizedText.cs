@@ -31,7 +31,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
          */
         private void Initialize()
         {
-            if(Singleton<LocalizationManager>.Instance == null || Singleton<LocalizationManager>.Instance.GetIsReady() == false)
+            if(Singleton<LocalizationManager>.Instance == null || !Singleton<LocalizationManager>.Instance.GetIsReady())
             {
                 return;
             }

@@ -307,7 +307,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 string equipment = PlayerPrefs.GetString("equipment");
                 string equipmentColors = PlayerPrefs.GetString("equipmentColors");
 
-                ArmedFlyingRobotFrogSavedGame asg = new ArmedFlyingRobotFrogSavedGame() {
+                ArmedFlyingRobotFrogSavedGame savedGame = new ArmedFlyingRobotFrogSavedGame() {
                     isVibrationAllowed = isVibrationAllowed,
                     isMute = isMute,
                     currentLevel = currentlevel,
@@ -322,8 +322,8 @@ namespace FenviTor.ArmedFlyingRobotFrog
                 };
                 // Cached so the managers that read the last restored game get the moved progress;
                 // the RestoreAvancement call that follows in Start still reads the file back.
-                lastRestoredSavedGame = asg;
-                string json = JsonUtility.ToJson(asg);
+                lastRestoredSavedGame = savedGame;
+                string json = JsonUtility.ToJson(savedGame);
                 string encodedSavedGame = EncodeTo64(json);
                 if(encodedSavedGame != null)
                 {
@@ -447,7 +447,7 @@ namespace FenviTor.ArmedFlyingRobotFrog
             }
 
             // An empty or blank file is treated as no saved game.
-            if(string.IsNullOrEmpty(encodedSavedGame) || string.IsNullOrWhiteSpace(encodedSavedGame))
+            if(string.IsNullOrWhiteSpace(encodedSavedGame))
             {
                 isRestoring = false;
                 return false;
