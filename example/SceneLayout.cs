@@ -11,7 +11,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         // Sibling order = insertion order; it matters where GetComponentInChildren picks the first match.
         internal static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
         {
-            // Top-level UI panels: each is shown/hidden on its own (UIManager.cs:302-366 CacherMenuPanels/AfficherMenu, Deroulement.cs:1434-1500 Escape).
+            // Top-level UI panels: each is shown/hidden on its own (UIManager.cs:301-365 CacherMenuPanels/AfficherMenu, Deroulement.cs:1434-1500 Escape).
             { "uiMenuPanel", "Canvas" }, { "titleLayout", "Canvas" }, { "uiGameTitle", "Canvas" },
             { "uiFenviTorLoadingPanel", "Canvas" }, { "uiBtnFenviTor", "Canvas" }, { "uiTxtVersion", "Canvas" },
             { "uiGameModesPanel", "Canvas" }, { "uiTutorialSelectionPanel", "Canvas" }, { "uiInfoPanel", "Canvas" },
@@ -26,11 +26,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "slider", "uiArsenalLaboPanel" }, { "uiImgStuffToEquipVisual", "uiArsenalLaboPanel" },
             { "uiGamePadPanel", "Canvas" }, { "bulleBD", "Canvas" }, { "canvasMenu", "Canvas" },
 
-            // Main menu buttons: Deroulement.cs:78 (uiMenuPanel "gérer l'affichage des boutons"); AfficherMenu focuses Reprendre/CurrentWorldTour (UIManager.cs:348-360);
+            // Main menu buttons: Deroulement.cs:78 (uiMenuPanel "gérer l'affichage des boutons"); AfficherMenu focuses Reprendre/CurrentWorldTour (UIManager.cs:347-359);
             // Escape with the menu open refocuses uiBtnInfo/uiBtnArsenalPanel/uiBtnOptions (Deroulement.cs:1441,1467,1493).
             { "uiBtnReprendre", "uiMenuPanel" }, { "uiBtnCurrentWorldTour", "uiMenuPanel" }, { "uiBtnNouvellePartie", "uiMenuPanel" },
             { "uiBtnArsenalPanel", "uiMenuPanel" }, { "uiBtnOptions", "uiMenuPanel" }, { "uiBtnInfo", "uiMenuPanel" }, { "uiBtnQuitter", "uiMenuPanel" },
-            // Resume icon swapped with the button (UIManager.cs:784-810).
+            // Resume icon swapped with the button (UIManager.cs:783-809).
             { "uiBtnReprendreIcone", "uiBtnReprendre" },
 
             // Loading panel hidden when loading ends (Deroulement.cs:613); the slider's handle image (LoadingScreen.cs:11,86).
@@ -49,7 +49,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             // closing the wipe panel refocuses uiBtnCleanData (SavedGameManager.cs:133-139).
             { "uiBtnSound", "uiOptionsPanel" }, { "uiBtnRewiredRemapper", "uiOptionsPanel" }, { "uiBtnToggleVibration", "uiOptionsPanel" },
             { "uiBtnCleanData", "uiOptionsPanel" }, { "uiBtnCloseOptionsPanel", "uiOptionsPanel" },
-            // Sound on/off icon of the sound button (UIManager.cs:772-782).
+            // Sound on/off icon of the sound button (UIManager.cs:771-781).
             { "soundIcon", "uiBtnSound" },
 
             // Wipe data panel: first Button under uiWipeDataPanelLayout gets focus, uiBtnWipeSettings first (SavedGameManager.cs:116-127, 164).
@@ -60,12 +60,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiTxtConfirmWipeDataPanel", "uiConfirmWipeDataPanel" },
             { "uiBtnOKConfirmWipeData", "uiConfirmWipeDataPanel" }, { "uiBtnCancelConfirmWipeData", "uiConfirmWipeDataPanel" },
 
-            // Game bar: level/score panels "dans la barre" (UIManager.cs:36-39), mode icon beside the level panel (UIManager.cs:742), button named InUIBar.
+            // Game bar: level/score panels "dans la barre" (UIManager.cs:36-39), mode icon beside the level panel (UIManager.cs:741), button named InUIBar.
             { "uiBarModeIconImage", "uiBarPanel" }, { "uiBarNiveauPanel", "uiBarPanel" }, { "uiBarScorePanel", "uiBarPanel" },
             { "uiBtnControlMapMentionInUIBar", "uiBarPanel" },
-            // Level label of the level panel (Deroulement.cs:2226-2227).
+            // Level label of the level panel (Deroulement.cs:2225-2226).
             { "uiTextNiveau", "uiBarNiveauPanel" }, { "uiTextNiveau_surligne", "uiBarNiveauPanel" },
-            // Tutorial step buttons shown with the training message panel (UIManager.cs:403-410).
+            // Tutorial step buttons shown with the training message panel (UIManager.cs:402-409).
             { "uiBtnTrainingPreviousStep", "uiBtnTrainingMessagePanel" }, { "uiBtnTrainingNextStep", "uiBtnTrainingMessagePanel" },
 
             // Bonus bar holds the bonus buttons (Deroulement.cs:84 "gérer l'affichage des boutons des bonus").
@@ -81,19 +81,19 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiIconBtnArme001", "uiBtnArme001" }, { "uiTxtBtnArme001", "uiBtnArme001" }, { "uiIconBtnArme002", "uiBtnArme002" }, { "uiTxtBtnArme002", "uiBtnArme002" },
             { "uiIconBtnArme003", "uiBtnArme003" }, { "uiTxtBtnArme003", "uiBtnArme003" }, { "uiIconBtnArme004", "uiBtnArme004" }, { "uiTxtBtnArme004", "uiBtnArme004" },
             { "uiIconBtnArme005", "uiBtnArme005" }, { "uiTxtBtnArme005", "uiBtnArme005" },
-            // Life and fury bars inside their containers, toggled as a whole (UIManager.cs:333-334, 437-438; RobotFrog.cs:88-90, 577-585).
+            // Life and fury bars inside their containers, toggled as a whole (UIManager.cs:332-333, 436-437; RobotFrog.cs:88-90, 570-578).
             { "BarreDeVie", "barreDeVieContainer" }, { "BarreDeFureur", "barreDeFureurContainer" }, { "uiBtnBarreFureur", "barreDeFureurContainer" },
-            // Star total label and its fitter (StarsManager.cs:447-459).
+            // Star total label and its fitter (StarsManager.cs:447-457).
             { "uiTxtNbTotalEtoiles", "uiNbTotalEtoilesPanel" }, { "uiTxtNbTotalEtoiles_surligne", "uiNbTotalEtoilesPanel" },
             { "uiTxtNbTotalEtoilesFitter", "uiNbTotalEtoilesPanel" },
 
-            // Message panel: text set then panel shown (UIManager.cs:514-529, 575-609); end-level buttons checked through uiEndLevelButtons (Deroulement.cs:3347-3361).
+            // Message panel: text set then panel shown (UIManager.cs:513-528, 574-608); end-level buttons checked through uiEndLevelButtons (Deroulement.cs:3340-3354).
             { "uiTxtMessage", "uiMessagePanel" }, { "uiTxtMessage_surligne", "uiMessagePanel" }, { "uiEndLevelButtons", "uiMessagePanel" },
             { "uiBtnNextOrReload", "uiEndLevelButtons" }, { "uiBtnEndStageSelectLevel", "uiEndLevelButtons" },
             { "uiBtnEndLevelArsenalPanel", "uiEndLevelButtons" }, { "uiBtnEndLevelArsenal", "uiEndLevelButtons" },
-            // Label and icon of the Next/Reload button (UIManager.cs:478, 812-822).
+            // Label and icon of the Next/Reload button (UIManager.cs:477, 811-821).
             { "uiTxtBtnNextOrReload", "uiBtnNextOrReload" }, { "btnNextOrReloadIcon", "uiBtnNextOrReload" },
-            // Star panels "dans le panel message" (UIManager.cs:40-43) and their stars (Deroulement.cs:3052-3201); score gauge shown with them (Deroulement.cs:3099-3104).
+            // Star panels "dans le panel message" (UIManager.cs:40-43) and their stars (Deroulement.cs:3044-3193); score gauge shown with them (Deroulement.cs:3091-3096).
             { "uiScoreStarsPanel", "uiMessagePanel" }, { "uiAdditionalStarsPanel", "uiMessagePanel" }, { "uiScoreSlider", "uiMessagePanel" },
             { "uiScoreEtoile1", "uiScoreStarsPanel" }, { "uiScoreEtoile2", "uiScoreStarsPanel" }, { "uiScoreEtoile3", "uiScoreStarsPanel" },
             { "uiScoreEtoile4", "uiScoreStarsPanel" }, { "uiScoreEtoile5", "uiScoreStarsPanel" }, { "uiScoreEtoile6", "uiScoreStarsPanel" },
@@ -101,11 +101,11 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiAdditionalEtoile1", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile2", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile3", "uiAdditionalStarsPanel" },
             { "uiAdditionalEtoile4", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile5", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile6", "uiAdditionalStarsPanel" },
             { "uiAdditionalEtoile7", "uiAdditionalStarsPanel" }, { "uiAdditionalEtoile8", "uiAdditionalStarsPanel" },
-            // Score label anchored at the slider's top-left, its outline stretched over the label (Deroulement.cs:3023-3047).
+            // Score label anchored at the slider's top-left, its outline stretched over the label (Deroulement.cs:3019-3039).
             { "uiTextHardcoreScoreBehindSlider", "uiScoreSlider" }, { "uiTextHardcoreScoreBehindSlider_RT", "uiScoreSlider" },
             { "uiTextHardcoreScoreBehindSlider_surligne", "uiTextHardcoreScoreBehindSlider" },
             { "uiTextHardcoreScoreBehindSlider_surligne_RT", "uiTextHardcoreScoreBehindSlider_RT" },
-            // Boss star burst: BossStarsX3 animates rt/img while bossStarsX3 is shown (BossStarsX3.cs:36-90, Deroulement.cs:2842).
+            // Boss star burst: BossStarsX3 animates rt/img while bossStarsX3 is shown (BossStarsX3.cs:36-90, Deroulement.cs:2840).
             { "rt", "bossStarsX3" }, { "img", "rt" },
 
             // World tour panel: close button, scrollbar, level buttons with their image (LevelSelector.cs:1211-1217, 1742-1860, 68-96 "image du bouton").
@@ -149,7 +149,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiTxtBtnSelectLevel05Cancel", "uiBtnSelectLevel05Cancel" }, { "uiTxtBtnSelectLevel06Cancel", "uiBtnSelectLevel06Cancel" },
             { "uiTxtBtnSelectLevel07Cancel", "uiBtnSelectLevel07Cancel" }, { "uiTxtBtnSelectLevel08Cancel", "uiBtnSelectLevel08Cancel" },
 
-            // Shopping cart: text, icon and the item's OK/Cancel layout set, cart shown, OK selected (StarsManager.cs:748-761, 552-630; LevelSelector.cs:393-413, 619-637).
+            // Shopping cart: text, icon and the item's OK/Cancel layout set, cart shown, OK selected (StarsManager.cs:746-759, 550-628; LevelSelector.cs:393-413, 619-637).
             { "uiImgObjectToBuy", "uiShoppingCartPanel" }, { "uiTxtShoppingCart", "uiShoppingCartPanel" },
             { "BuyLevelButtonsLayout", "uiShoppingCartPanel" },
             { "uiBtnOKBuyLevel", "BuyLevelButtonsLayout" }, { "uiBtnCancelBuyLevel", "BuyLevelButtonsLayout" },
@@ -167,12 +167,12 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiBtnOKBuyBonus003", "Bonus003ButtonsLayout" }, { "uiBtnCancelBuyBonus003", "Bonus003ButtonsLayout" },
             { "uiBtnOKBuyBonus004", "Bonus004ButtonsLayout" }, { "uiBtnCancelBuyBonus004", "Bonus004ButtonsLayout" },
 
-            // Arsenal: close button, three tab buttons and tab panels toggled by ArsenalToggleButtonsGroup (StarsManager.cs:470-497; ArsenalToggleButtonsGroup.cs:87-170).
+            // Arsenal: close button, three tab buttons and tab panels toggled by ArsenalToggleButtonsGroup (StarsManager.cs:468-495; ArsenalToggleButtonsGroup.cs:87-170).
             { "uiBtnCloseArsenalPanel", "uiArsenalPanel" },
             { "uiBtnArsenalAmmo", "uiArsenalPanel" }, { "uiBtnArsenalBonuses", "uiArsenalPanel" }, { "uiBtnArsenalLabo", "uiArsenalPanel" },
             { "uiArsenalAmmoPanel", "uiArsenalPanel" }, { "uiArsenalBonusesPanel", "uiArsenalPanel" }, { "uiArsenalLaboPanel", "uiArsenalPanel" },
-            // Tab content: the first Button found under the ammo/bonuses tab must be a row button (ArsenalToggleButtonsGroup.cs:99; StarsManager.cs:2131, 2222).
-                        // Weapon rows (Less, More, Buy per row; StarsManager.cs:2150-2310) and their scrollbar.
+            // Tab content: the first Button found under the ammo/bonuses tab must be a row button (ArsenalToggleButtonsGroup.cs:99; StarsManager.cs:2129, 2220).
+                        // Weapon rows (Less, More, Buy per row; StarsManager.cs:2148-2308) and their scrollbar.
             { "uiBtnLessObject002", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject002", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject002", "uiArsenalAmmoPanel" },
             { "uiTxtNbObject002ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject002ToBuy", "uiArsenalAmmoPanel" },
             { "uiBtnLessObject003", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject003", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject003", "uiArsenalAmmoPanel" },
@@ -184,7 +184,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             { "uiBtnLessObject006", "uiArsenalAmmoPanel" }, { "uiBtnMoreObject006", "uiArsenalAmmoPanel" }, { "uiBtnBuyObject006", "uiArsenalAmmoPanel" },
             { "uiTxtNbObject006ToBuy", "uiArsenalAmmoPanel" }, { "uiTxtPriceObject006ToBuy", "uiArsenalAmmoPanel" },
             { "scrbarWeaponsPanel", "uiArsenalAmmoPanel" },
-            // Bonus rows and their scrollbar (StarsManager.cs:2150-2220).
+            // Bonus rows and their scrollbar (StarsManager.cs:2148-2218).
             { "uiBtnLessBonus001", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus001", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus001", "uiArsenalBonusesPanel" },
             { "uiTxtNbBonus001ToBuy", "uiArsenalBonusesPanel" }, { "uiTxtPriceBonus001ToBuy", "uiArsenalBonusesPanel" },
             { "uiBtnLessBonus002", "uiArsenalBonusesPanel" }, { "uiBtnMoreBonus002", "uiArsenalBonusesPanel" }, { "uiBtnBuyBonus002", "uiArsenalBonusesPanel" },
@@ -209,33 +209,33 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
 
             // World: the shaken transform carries the camera (CameraShake.cs:7, 50-58).
             { "camera", "camTransform" },
-            // World: Explosion toggles its effects but never moves them, so they sit under it (Explosion.cs:91-93, 104-107).
+            // World: Explosion toggles its effects but never moves them, so they sit under it (Explosion.cs:90-92, 103-106).
             { "explosion1", "expl" }, { "explosion2", "expl" }, { "explosion3", "expl" },
-            // World: renderers faded while only their object is toggled (Deroulement.cs:995-1012, 1028-1060, 1287-1340; RobotFrog.cs:471-510).
+            // World: renderers faded while only their object is toggled (Deroulement.cs:995-1012, 1028-1060, 1287-1340; RobotFrog.cs:464-503).
             { "glassShieldSR", "glassShield" }, { "roueDenteeSR", "roueDentee" },
             { "miniFrog1SR", "miniFrog1" }, { "miniFrogBouche1SR", "miniFrog1" }, { "miniFrogBoucheDessus1SR", "miniFrog1" },
             { "miniFrog2SR", "miniFrog2" }, { "miniFrogBouche2SR", "miniFrog2" }, { "miniFrogBoucheDessus2SR", "miniFrog2" },
-            // World: mouth/belly renderers coloured with the frog (RobotFrog.cs:335-355) on the toggled/moved mouth and belly objects (RobotFrog.cs:602-606; DetecteurBombe.cs:138-140).
+            // World: mouth/belly renderers coloured with the frog (RobotFrog.cs:330-350) on the toggled/moved mouth and belly objects (RobotFrog.cs:595-599; DetecteurBombe.cs:138-140).
             { "boucheSR", "bouche" }, { "bouche_dessusSR", "dessusBouche" }, { "ventre_maskSR", "ventremask" },
         };
 
         // Objects that are inactive when the scene loads (SetActive(false) in the editor).
         internal static readonly HashSet<string> InactiveAtStart = new HashSet<string>
         {
-            // On-demand panels hidden at start (UIManager.cs:302-316 CacherMenuPanels, 322-334 AfficherMenu; BulleBDManager.cs:46).
+            // On-demand panels hidden at start (UIManager.cs:301-315 CacherMenuPanels, 322-334 AfficherMenu; BulleBDManager.cs:46).
             "uiGameModesPanel", "uiInfoPanel", "uiBtnTrainingMessagePanel", "uiTutorialSelectionPanel", "uiArsenalPanel", "uiSelectLevelPanel",
             "uiStuffCategoriesPanel", "uiStuffListPanel", "uiConfirmEquipStuffPanel", "uiOptionsPanel", "uiConfirmWipeDataPanel", "uiWipeDataPanel",
             "uiGamePadPanel", "bulleBD",
-            // Resume only once a level > 0 exists (Deroulement.cs:375, 3464; NouvellePartie shows it).
+            // Resume only once a level > 0 exists (Deroulement.cs:375, 3457; NouvellePartie shows it).
             "uiBtnReprendre",
-            // Message panel and end-level content (UIManager.cs:557-568 CacherMessageEtBouton; Deroulement.cs:2056-2083 ResetLevelValues).
+            // Message panel and end-level content (UIManager.cs:556-567 CacherMessageEtBouton; Deroulement.cs:2056-2083 ResetLevelValues).
             "uiMessagePanel", "uiBtnNextOrReload", "uiBtnEndStageSelectLevel", "uiBtnEndLevelArsenal", "uiBtnEndLevelArsenalPanel",
             "uiScoreStarsPanel", "uiAdditionalStarsPanel", "bossStarsX3", "uiScoreSlider",
             "uiTextHardcoreScoreBehindSlider", "uiTextHardcoreScoreBehindSlider_surligne",
             "uiScoreEtoile1", "uiScoreEtoile2", "uiScoreEtoile3", "uiScoreEtoile4", "uiScoreEtoile5", "uiScoreEtoile6", "uiScoreEtoile7",
             "uiAdditionalEtoile1", "uiAdditionalEtoile2", "uiAdditionalEtoile3", "uiAdditionalEtoile4",
             "uiAdditionalEtoile5", "uiAdditionalEtoile6", "uiAdditionalEtoile7", "uiAdditionalEtoile8",
-            // Bar items only shown in tutorial/training, score panel never shown (UIManager.cs:385-430).
+            // Bar items only shown in tutorial/training, score panel never shown (UIManager.cs:384-429).
             "uiBarScorePanel", "uiBtnReloadTraining", "uiBtnStopTraining", "uiBtnControlMapMentionInUIBar",
             "uiBtnTrainingPreviousStep", "uiBtnTrainingNextStep",
             // Shopping cart and its OK/Cancel layouts (StarsManager.cs:381-393; LevelSelector.cs:570).
@@ -250,20 +250,20 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
             // Control map opens on the gamepad page (Deroulement.cs:1421-1429).
             "uiGamePadPanelKeyboardMouseSubPanel",
 
-            // Templates whose clones are SetActive(true) right after Instantiate: RobotFrog.cs:1171-1175, 1341, 1363, 1373...; MiniFrog.cs:181-187;
-            // Deroulement.cs:2323-2324 (bombe); MunitionsManager.cs:549-552, 639-641; Mouche.cs:301-309, 321-326 (bulletDeMouche copy).
+            // Templates whose clones are SetActive(true) right after Instantiate: RobotFrog.cs:1164-1168, 1333, 1355, 1365...; MiniFrog.cs:181-187;
+            // Deroulement.cs:2322-2323 (bombe); MunitionsManager.cs:549-552, 639-641; Mouche.cs:301-309, 321-326 (bulletDeMouche copy).
             "bullet", "laser", "bombe", "bombArme005", "bombePackante",
-            // flame is not cloned: the object itself is switched on while firing weapon 3 (RobotFrog.cs:1139-1141, 1402-1431).
+            // flame is not cloned: the object itself is switched on while firing weapon 3 (RobotFrog.cs:1132-1134, 1394-1423).
             "flame",
-            // Per-fly effect templates cloned under each fly (SpriteFactory.cs:500-547); Mouche activates its copies on hit/death (Mouche.cs:301-326, 416-469, 614-622).
+            // Per-fly effect templates cloned under each fly (SpriteFactory.cs:500-547); Mouche activates its copies on hit/death (Mouche.cs:301-326, 415-468, 613-621).
             "fumeeMoucheAbattue", "fumeeToxique", "bulletDeMouche", "impactDeBalle", "impactDeFlammes", "impactDeLaser", "impactDeSlash", "mortDeBoss",
-            // Cloned WITHOUT SetActive(true) (RobotFrog.cs:288), but the copy is only ever shown by SetActive(false)+SetActive(true) on each hit (RobotFrog.cs:987-989).
+            // Cloned WITHOUT SetActive(true) (RobotFrog.cs:283), but the copy is only ever shown by SetActive(false)+SetActive(true) on each hit (RobotFrog.cs:980-982).
             "impactDeBalleDoNotUse",
-            // Bomb explosion effects (Explosion.cs:91-93, 104-107), bomb warning (Deroulement.cs:2311, ResetLevelValues).
+            // Bomb explosion effects (Explosion.cs:90-92, 103-106), bomb warning (Deroulement.cs:2310, ResetLevelValues).
             "explosion1", "explosion2", "explosion3", "warningDeBombe",
-            // Bonus visuals shown on demand (Deroulement.cs:1004, 1045-1046, 1300-1334; RobotFrog.cs:203, 477).
+            // Bonus visuals shown on demand (Deroulement.cs:1004, 1045-1046, 1300-1334; RobotFrog.cs:199, 470).
             "glassShield", "miniFrog1", "miniFrog2", "roueDentee",
-            // Frog extras shown only while aiming/slashing/firing (RobotFrog.cs:583-606, 632-669, 759, 1051, 1100).
+            // Frog extras shown only while aiming/slashing/firing (RobotFrog.cs:576-599, 625-662, 752, 1044, 1093).
             "crosshairs", "slashTrail", "fingerTouch", "bouche", "dessusBouche",
         };
 
@@ -271,7 +271,7 @@ namespace FenviTor.ArmedFlyingRobotFrog.Example
         // (Buttons/Text/Image/Slider/... fields are UI anyway.)
         internal static readonly HashSet<string> UiObjects = new HashSet<string>
         {
-            // UIManager / Deroulement panels (RectTransform read: UIManager.cs:276, 288, 426, 744; the rest are panels of the menus above).
+            // UIManager / Deroulement panels (RectTransform read: UIManager.cs:275, 287, 425, 743; the rest are panels of the menus above).
             "uiMenuPanel", "titleLayout", "uiGameTitle", "uiFenviTorLoadingPanel", "uiBarPanel", "uiBarNiveauPanel", "uiBarScorePanel",
             "uiInfoPanel", "uiGameModesPanel", "uiOptionsPanel", "uiSelectLevelPanel", "uiArsenalPanel", "uiTutorialSelectionPanel",
             "uiScoreStarsPanel", "uiAdditionalStarsPanel", "uiMessagePanel", "uiEndLevelButtons", "uiBonusBarPanel", "bonusBarPanel", "uiArmesBarPanel",
